@@ -1,0 +1,163 @@
+using VelteLix;
+using UnityEngine;
+using System;
+using VelteLix.Archive;
+
+public class Egame3PayAgent : MonoBehaviour
+{
+    public static event OnAppPaySuccess OnEgameSuccess;
+    public static event OnAppPayFaild OnEgameFaild;
+    public static event OnAppPayCanceled OnEgameCancel;
+
+
+    private const string PHONE_PAYMENT_SUCCESS = "2000";
+    private const string PHONE_PAYMENT_FAILURE = "4000";
+    private const string PHONE_LOGIN_FAILURE = "3000";
+    private const string PHONE_LOGIN_SUCCESS = "3001";
+    private const string PHONE_PAUSE_SHOW = "true";
+    private int index=0;
+
+    void Start()
+    {
+        CommonFunction.getMobilePhoneType();
+        if (GlobalPlayerInfo.instance.payChannel != IAPPlugin.Egame3Pay)
+        {
+            this.gameObject.SetActive(false);
+            return;
+        }
+        DontDestroyOnLoad(gameObject);
+        StoryModule.instance.show();
+        
+        
+        Debug.Log("Egame3PayAgent start");
+
+    }
+
+    private string CallAndroidMethod(string functionName, params string[] values)
+    {
+        if (!GameConstants.StartAndroid)
+            return string.Empty;
+
+        Debug.Log("CallAndroidMethod : " + functionName+" values:"+values.Length);
+        string b = string.Empty;
+
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                switch (values.Length)
+                {
+                    case 0:
+                        Debug.Log("CallAndroidMethod 0: " + functionName);
+                        b = jo.Call<string>(functionName);
+                        break;
+                    case 1:
+                        Debug.Log("CallAndroidMethod 1: " + functionName+" v0:"+values[0]);
+                        jo.Call(functionName, values[0]);
+                        break;
+                    case 2:
+                        Debug.Log("CallAndroidMethod 2: " + functionName + " v0:" + values[0]+" v1:"+values[1]);
+                        jo.Call(functionName, values[0], values[1]);
+                        break;
+                    case 3:
+                        Debug.Log("CallAndroidMethod 3: " + functionName + " v0:" + values[0] + " v1:" + values[1] + " v2:" + values[2]);
+                        jo.Call(functionName, values[0], values[1], values[2]);
+                        break;
+                }
+            }
+        }
+        return b;
+    }
+
+    public void ThreeSixtyLoginCallBack(string code)
+    {
+        Debug.Log("Egame3PayAgent:" + code);
+        GameData.isNormalLogin = false;
+        if (GameData.startSenceEventHandle != null)
+        {
+            if (code == "0")
+            {
+                GameData.startSenceEventHandle.loginGame();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 易接短代支付功能
+    /// </summary>
+    public void PayMoneyByEgameSdk(string moneys, string intro)
+    {
+
+        CallAndroidMethod("payment", moneys, intro);
+    }
+
+    /// <summary>
+    /// 易接回调
+    /// </summary>
+    public void PayResult(string code)
+    {
+        code = StringUtil.chgSpace(code);
+        Debug.Log("1PayResult : " + code);
+        string[] data = code.Split('&');
+        string itemCode = string.Empty;
+        code = data[0];
+        if (data.Length >= 2)
+        {
+            itemCode = data[1];
+        }
+        Debug.Log("2PayResult: code:" + code + " itemCode:" + itemCode);
+        Debug.Log("3OnEgameSuccess:" + OnEgameSuccess + " OnEgameCancel:" + OnEgameCancel + " OnEgameSuccess:" + OnEgameSuccess);
+
+        GameData.currentCode = itemCode;
+        if (code.Equals(PHONE_PAYMENT_SUCCESS))
+        {
+            Debug.Log("4PayResult=Pay Success");
+            if (OnEgameSuccess != null)
+            {
+                OnEgameSuccess();
+            }
+            else
+            {
+                Debug.Log("5pay success  is  null ; OnEgameCancel:"+OnEgameCancel);
+                OnEgameCancel();
+            }
+
+        }
+        else if (code.Equals(PHONE_PAYMENT_FAILURE))
+        {
+            Debug.Log("6PayResult= Pay Failure");
+            if (OnEgameFaild != null)
+            {
+                OnEgameFaild();
+            }
+            else
+            {
+                Debug.Log("7pay faild is null, OnEgameCancel:" + OnEgameCancel);
+                OnEgameCancel();
+            }
+        }
+        else if (code.Equals(PHONE_LOGIN_FAILURE))
+        {
+            Debug.Log("8eorror  data=" + code+" OnEgameCancel:"+OnEgameCancel);
+            OnEgameCancel();
+        }
+
+    }
+
+    public void GameBack(string game)
+    {
+        Debug.Log("GameBack=" + game);
+        if (OnEgameCancel != null)
+        {
+            OnEgameCancel();
+        }
+    }
+
+    public void ItsLog(string log)
+    {
+        index++;
+        Debug.Log("log" + index + "=" + log);
+    }
+
+
+}
