@@ -13,8 +13,8 @@ public static class CommonTools
     /// </summary>
     public static void UpdateToken()
     {
-        GameObject.Find("goldNum").GetComponent<UILabel>().text = VelteLix.PlayerStoreData.Instance.Gold.ToString();
-        GameObject.Find("diamondNum").GetComponent<UILabel>().text = VelteLix.PlayerStoreData.Instance.Diamond.ToString();
+        GameObject.Find("goldNum").GetComponent<UILabel>().text = PlayerStoreData.Instance.Gold.ToString();
+        GameObject.Find("diamondNum").GetComponent<UILabel>().text = PlayerStoreData.Instance.Diamond.ToString();
 
         float expCount = 0f;
         float barLength = 0f;

@@ -15,13 +15,13 @@ public class CsConst
 	
 	public static readonly string TEST_INTERNET_SERVER_IP = "192.168.0.109"; 
 	public static readonly string PUBLIC_INTERNET_SERVER_IP = "203.0.113.18";
-	public static readonly string INTERNET_SERVER_IP = PUBLIC_INTERNET_SERVER_IP;
+	public static readonly string INTERNET_SERVER_IP = ServerSetting.Host;
 	
 	public const int  REFRESH_COUNT = 10;
 	public static readonly string CHECK_URL = "127.0.0.1";
 	public static readonly float CHECK_TIMEOUT = 3.0f;
-	public static readonly string TIME_HOST = "202.120.2.101";
-	public static readonly string[] NTP_HOST_LIST = {"202.120.2.101", "202.112.10.60"};
+	public static readonly string TIME_HOST = ServerSetting.Host;
+	public static readonly string[] NTP_HOST_LIST = {ServerSetting.Host};
 	public static readonly int NTP_PORT = 123;
 
 

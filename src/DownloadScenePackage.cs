@@ -7,7 +7,7 @@ using VelteLix;
 public class DownloadScenePackage : MonoBehaviour {
 
 	private WebLoader _loader;
-	private string httpSceneURL = "http://203.0.113.153/apk/";//所有场景包下载地址
+	private string httpSceneURL = ServerSetting.SceneURL;//所有场景包下载地址
 	private string downLoadFileName=string.Empty;
 	private string loadSceneDire=string.Empty;
 	private int _errorCount = 0 ;

@@ -1,7 +1,6 @@
 using VelteLix;
 using UnityEngine;
 using System;
-using VelteLix.Archive;
 
 public class Egame3PayAgent : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Mogo.Util;
 using UnityEngine;
 
 public class UnlockClass

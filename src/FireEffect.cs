@@ -31,7 +31,7 @@ public class FireEffect : MonoBehaviour {
 		_hitFlash = this.GetComponent<HitFlash>();
 		_renderArray = this.GetComponentsInChildren<SkinnedMeshRenderer>();
 	}
-	public void startBurn(float delay) {
+	public void startBurn(float delay = 1f) {
 		_changeColor = new Color(0.4f, 0.4f, 0.4f, 1);
 		_delayTime = delay;
 		_startTime = Time.time;
@@ -53,7 +53,7 @@ public class FireEffect : MonoBehaviour {
 		}
 	}
 
-	public void startFrozen(float delay) {
+	public void startFrozen(float delay = 1f) {
 		EnemyStatus enemyStatus = this.GetComponent<EnemyStatus>();
 		if (enemyStatus == null) {
 			return;

@@ -71,7 +71,7 @@ public class FirstChongZhiPanel : MonoBehaviour {
             {
                 SyncWeaponData(shouChong[i].ItemId);
             }
-            else if (shouChong[i].ItemType.Equals(ShouChongItemType.Item))
+            else if (shouChong[i].ItemType.Equals(ShouChongItemType.item))
             {
                 SyncItemData(shouChong[i]);
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using VelteLix;
-using Mogo.Util;
 using System;
 
 public class IPayForUnlockAgent : MonoBehaviour
@@ -121,7 +120,7 @@ public class IPayForUnlockAgent : MonoBehaviour
     private void EndlessPayResult(string code)
     {
     	string type = code;
-        if (VelteLix.GlobalPlayerInfo.instance.payChannel == VelteLix.IAPPlugin.XiaoMiPay)
+        if (GlobalPlayerInfo.instance.payChannel == VelteLix.IAPPlugin.XiaoMiPay)
         {
             type = code.Substring(0, 4);
         }
@@ -159,7 +158,7 @@ public class IPayForUnlockAgent : MonoBehaviour
     private void AssignPayResult(string code)
     {
 		string type = code;
-		if (VelteLix.GlobalPlayerInfo.instance.payChannel == VelteLix.IAPPlugin.XiaoMiPay)
+		if (GlobalPlayerInfo.instance.payChannel == VelteLix.IAPPlugin.XiaoMiPay)
 		{
 			type = code.Substring(0,4);
 		}

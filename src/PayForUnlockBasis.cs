@@ -1,6 +1,5 @@
 using UnityEngine;
 using VelteLix;
-using Mogo.Util;
 
 public class PayForUnlockBasis : MonoBehaviour
 {

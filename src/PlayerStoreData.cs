@@ -830,7 +830,7 @@ public class PlayerStoreData
             if (fileData == string.Empty)
             {
                 Debug.Log("解密文件出错，需要删除配置文件重新启动游戏~~~");
-                CommonFunction.deleteFile(BackUpMoneyFliePath);
+                CommonFunction.deleteAppointFile(BackUpMoneyFliePath);
                 return false;
             }
             backUpMoneyXmlDoc.LoadXml(fileData);

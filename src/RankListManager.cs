@@ -48,7 +48,7 @@ public class RankListManager : EventDispatcher
 				return;
 			}
 			
-			Debug.Log ("id:" + id + "  name:" + playerName);
+			Debug.Log ("id:" + sendBean.id + "  name:" + playerName);
 			
 			GameData.socket.send (sendBean);
 			

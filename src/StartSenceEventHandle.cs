@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using UnityEngine;
 using VelteLix;
-using AtlasConstantData;
-using CommonLibrary;
 using Debug = UnityEngine.Debug;
 // 启动场景逻辑接口类
 public class StartSenceEventHandle : MonoBehaviour

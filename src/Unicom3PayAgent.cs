@@ -29,7 +29,7 @@ public class Unicom3PayAgent : MonoBehaviour
     void Start()
     {
         CommonFunction.getMobilePhoneType();
-        if (VelteLix.GlobalPlayerInfo.instance.payChannel != IAPPlugin.Unicom3Pay)
+        if (GlobalPlayerInfo.instance.payChannel != IAPPlugin.Unicom3Pay)
         {
             this.gameObject.SetActive(false);
             return;

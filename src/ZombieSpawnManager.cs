@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using VelteLix;
-using CnBattleSystem;
 //ZombieSpawner
 public class ZombieSpawnManager : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using VelteLix;
-using CnBattleSystem;
 // 波段僵尸生成器
 public class ZombieWaveSpawn : MonoBehaviour
 {

@@ -6,7 +6,7 @@ public class iTweenCallBack : MonoBehaviour
 {
 	private HashMap _map = new HashMap();
 	
-	public void addCallBack(string id, Dispatcher.Method method, Events evt)
+	public void addCallBack(string id, VelteLix.Dispatcher.Method method, Events evt)
 	{
 		EventBean bean = new EventBean();
 		bean.method = method;

@@ -866,7 +866,7 @@ namespace VelteLix
             if (PlayerStoreData.Instance.ShouChongGiftType == 0)
             {
                 Debug.Log("领取48充值礼包");
-                if (GameData.buyTypeGlobal == GameData.BuyType.NORMAL_SHOP)
+                if (GameData.buyTypeGlobal == BuyType.NORMAL_SHOP)
                 {
                     PlayerStoreData.Instance.ShouChongGiftType = 1;
                     CommonFunction.pushMessage(StaticGameScripts.GetSceneScript("MainMenu").GetScript("GetShouChong"), true, false, true);
@@ -877,7 +877,7 @@ namespace VelteLix
             PlayerStoreData.Instance.SaveData();
             Debug.Log("当前金币和钻石数量:" + PlayerStoreData.Instance.Gold + "@" + PlayerStoreData.Instance.Diamond);
             //本地存储购买状态。
-            if (GameData.buyTypeGlobal != GameData.BuyType.NORMAL_SHOP)
+            if (GameData.buyTypeGlobal != BuyType.NORMAL_SHOP)
             {
                 CommonFunction.afterBuyMoney();
             }

@@ -160,7 +160,7 @@ namespace VelteLix
 		
 		void changeClick(Events evt)
 		{
-			GameObject go = evt.data.Get("go") as GameObject;
+			GameObject go = evt.data.get("go") as GameObject;
 			if (go == null) {
 				Debug.Log("EquipClick click go is null");
 				return;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using com.brimefen.Loader;
 using com.brimeFen.Events;
 
 namespace VelteLix

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.braleza.smile.model;
 using ProtoBuf;
-using com.braleza.smile.log;
 
 namespace VelteLix
 {

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using com.braleza.smile.model;
-using com.braleza.smile.util;
-using com.braleza.smile.monitor;
 
 namespace VelteLix
 {

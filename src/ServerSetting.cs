@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// Where the game's servers are: the game server (ranking, nicknames), the time server and the
+/// web server of the scene packages. Each is read from an environment variable when set, else it
+/// is this machine (127.0.0.1).
+/// </summary>
+public class ServerSetting
+{
+	/// <summary>
+	/// Game server and time server address (GAME_SERVER_HOST).
+	/// </summary>
+	public static string Host = read("GAME_SERVER_HOST", "127.0.0.1");
+	/// <summary>
+	/// Folder URL the scene packages are downloaded from (GAME_SCENE_URL).
+	/// </summary>
+	public static string SceneURL = read("GAME_SCENE_URL", "http://127.0.0.1:8080/apk/");
+
+	private static string read(string name, string defaultValue)
+	{
+		string value = Environment.GetEnvironmentVariable(name);
+		return string.IsNullOrEmpty(value) ? defaultValue : value;
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The shop's tabs.
+/// </summary>
+public enum ShopCategory
+{
+    Weapon,
+    Skill,
+    Innate,
+    Package,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Type of a SYSTEM achievement or daily task.
+/// </summary>
+public enum SystemAchieve
+{
+    BATTLE_TIME = 1,
+}

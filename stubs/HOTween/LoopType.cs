@@ -1,0 +1,13 @@
+// Stand-in for HOTween's LoopType: what a tween does on each loop after the first.
+namespace Holoville.HOTween
+{
+	public enum LoopType
+	{
+		// Starts again from the beginning.
+		Restart,
+		// Goes back and forth, the way back on the same ease played backwards.
+		Yoyo,
+		// Goes back and forth, the way back on the ease itself.
+		YoyoInverse
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for NGUI's UICamera: the component on the UI camera that turns touches into NGUI's
+// messages. The host's click on an object comes in through Click.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	private static readonly List<UICamera> list = new List<UICamera>();
+
+	static UICamera()
+	{
+		EngineHost.ResetHooks.Add(list.Clear);
+	}
+
+	/// <summary>
+	/// The first UICamera that is enabled on an active object; null when there is none.
+	/// </summary>
+	public static UICamera eventHandler
+	{
+		get
+		{
+			for (int i = 0; i < list.Count; i++)
+			{
+				UICamera cam = list[i];
+				if (cam == null || !cam.enabled || !cam.gameObject.activeInHierarchy)
+					continue;
+				return cam;
+			}
+			return null;
+		}
+	}
+
+	private void Awake()
+	{
+		list.Add(this);
+	}
+
+	private void OnDestroy()
+	{
+		list.Remove(this);
+	}
+
+	/// <summary>
+	/// A tap on the object, as NGUI delivers it: OnPress(true), OnPress(false), then OnClick sent
+	/// to every script on it (UIEventListener's callbacks, UIButtonMessage, buttons, the game's
+	/// own OnClick). An inactive object, or one whose collider is switched off or shrunk to
+	/// nothing, gets nothing, as NGUI's ray would not hit it. True when the click was delivered.
+	/// </summary>
+	public static bool Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy)
+			return false;
+		Collider col = go.collider;
+		if (col != null && !col.enabled)
+			return false;
+		BoxCollider box = col as BoxCollider;
+		if (box != null && box.size == Vector3.zero)
+			return false;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+}

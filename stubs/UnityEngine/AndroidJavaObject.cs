@@ -1,0 +1,164 @@
+// Stand-in for Unity's AndroidJavaObject: a Java object on the phone. The stand-in phone records
+// every call (Calls) and answers as its SDKs do, on the next frame, to the game's own listener:
+// a payment comes back unpaid (the game's failure code) unless a test has set
+// AndroidJavaClass.AnswerPaid, and a login comes back not logged in where the game listens for that.
+// Getters answer from Answers (method or field name -> value), else with Java's null/zero.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		// Every call made, in order.
+		public static readonly List<AndroidJavaCall> Calls = new List<AndroidJavaCall>();
+
+		// What the phone's getters return, by method or field name (set by the host or a test).
+		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
+
+		// The SDKs' payment result codes the game's agents check.
+		const string PaySuccess = "2000";
+		const string PayFailure = "4000";
+		const string LoginFailure = "3000";
+
+		sealed class Reply
+		{
+			public int Frame;
+			public string Method;
+			public string Message;
+		}
+
+		static readonly List<Reply> _replies = new List<Reply>();
+		static bool _hooked;
+
+		readonly string _className;
+		bool _disposed;
+
+		public AndroidJavaObject(string className)
+		{
+			_className = className;
+			Hook();
+		}
+
+		public void Dispose()
+		{
+			_disposed = true;
+		}
+
+		public void Call(string methodName, params object[] args)
+		{
+			Record(methodName, args);
+			Answer(methodName, args ?? new object[0]);
+		}
+
+		public T Call<T>(string methodName, params object[] args)
+		{
+			Record(methodName, args);
+			Answer(methodName, args ?? new object[0]);
+			return Value<T>(methodName);
+		}
+
+		// A static field; one holding a Java object (UnityPlayer.currentActivity) is a new handle on it.
+		public T GetStatic<T>(string fieldName)
+		{
+			if (typeof(T) == typeof(AndroidJavaObject))
+				return (T)(object)new AndroidJavaObject(_className + "." + fieldName);
+			return Value<T>(fieldName);
+		}
+
+		static T Value<T>(string name)
+		{
+			object v;
+			if (Answers.TryGetValue(name, out v) && v is T)
+				return (T)v;
+			return default(T);
+		}
+
+		void Record(string methodName, object[] args)
+		{
+			if (_disposed)
+				throw new ObjectDisposedException(_className);
+			Calls.Add(new AndroidJavaCall { ClassName = _className, Method = methodName, Args = args ?? new object[0] });
+		}
+
+		// The SDKs' answers. A payment's last argument names what it is for: "0" unlocks endless mode
+		// and "1" the assigned scene (answered to the unlock agent), anything else is the channel
+		// agent's own purchase (answered to its PayResult). Xiaomi's answer carries the order number
+		// it was given after the code.
+		static void Answer(string method, object[] args)
+		{
+			string code = AndroidJavaClass.AnswerPaid ? PaySuccess : PayFailure;
+			string last = args.Length > 0 && args[args.Length - 1] != null ? args[args.Length - 1].ToString() : "";
+			switch (method)
+			{
+				case "payment":
+				case "phonemePayment":
+				case "unityCallSdkPayment":
+				case "miPayment":
+					if (method == "miPayment" && args.Length > 1)
+						code += args[1];
+					if (last == "0")
+						Send("EndlessPayResult", code);
+					else if (last == "1")
+						Send("AssignPayResult", code);
+					else
+						Send("PayResult", code);
+					break;
+				case "ndLogin":
+					Send("PayResult", LoginFailure);
+					break;
+			}
+		}
+
+		static void Send(string method, string message)
+		{
+			_replies.Add(new Reply { Frame = Time.frameCount + 1, Method = method, Message = message });
+		}
+
+		static void Hook()
+		{
+			if (_hooked)
+				return;
+			_hooked = true;
+			EngineHost.FrameHooks.Add(Deliver);
+			EngineHost.ResetHooks.Add(delegate
+			{
+				_replies.Clear();
+				Calls.Clear();
+				AndroidJavaClass.AnswerPaid = false;
+			});
+		}
+
+		// Sends the replies that are due to the active objects whose scripts listen with that method.
+		static void Deliver()
+		{
+			foreach (Reply r in _replies.ToArray())
+			{
+				if (r.Frame > Time.frameCount)
+					continue;
+				_replies.Remove(r);
+				foreach (GameObject go in Listeners(r.Method))
+					go.SendMessage(r.Method, r.Message, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		static List<GameObject> Listeners(string method)
+		{
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in EngineHost.SceneObjects())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				{
+					if (EngineHost.HasMethod(mb, method))
+					{
+						found.Add(go);
+						break;
+					}
+				}
+			}
+			return found;
+		}
+	}
+}

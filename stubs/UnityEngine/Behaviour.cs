@@ -1,0 +1,25 @@
+// Stand-in for Unity's Behaviour: a component that can be switched on and off.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		internal bool _enabled = true;
+
+		public bool enabled
+		{
+			get { return _enabled; }
+			set
+			{
+				if (_enabled == value)
+					return;
+				_enabled = value;
+				EngineHost.OnEnabledChanged(this);
+			}
+		}
+
+		public bool isActiveAndEnabled
+		{
+			get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
+		}
+	}
+}

@@ -1,0 +1,53 @@
+// Stand-in for Unity's Debug: writes the log lines to EngineHost.Log.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			EngineHost.Log(Text(message));
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Log(message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			EngineHost.Log("Warning: " + Text(message));
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			LogWarning(message);
+		}
+
+		public static void LogError(object message)
+		{
+			EngineHost.Log("Error: " + Text(message));
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			LogError(message);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			EngineHost.Log("Exception: " + exception);
+		}
+
+		public static void LogException(Exception exception, Object context)
+		{
+			LogException(exception);
+		}
+
+		static string Text(object message)
+		{
+			return message == null ? "Null" : message.ToString();
+		}
+	}
+}

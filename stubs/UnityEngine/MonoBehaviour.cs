@@ -1,0 +1,99 @@
+// Stand-in for Unity's MonoBehaviour: a script component; the engine calls its messages
+// (Awake, OnEnable, Start, Update, ...) by name and runs its invokes and coroutines.
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool _awoken;
+		internal bool _onEnableCalled;
+		internal bool _started;
+		internal bool _startQueued;
+		internal bool _deferred;
+
+		public bool useGUILayout = true;
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+
+		public void Invoke(string methodName, float time)
+		{
+			EngineHost.AddInvoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			EngineHost.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			EngineHost.CancelInvokes(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			EngineHost.CancelInvokes(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return EngineHost.HasInvoke(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return EngineHost.HasInvoke(this, methodName);
+		}
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return EngineHost.StartCoroutine(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = EngineHost.Call(this, methodName, value, true) as IEnumerator;
+			if (routine == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return EngineHost.StartCoroutine(this, routine, methodName);
+		}
+
+		public Coroutine StartCoroutine_Auto(IEnumerator routine)
+		{
+			return StartCoroutine(routine);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			EngineHost.StopCoroutines(this, methodName, null);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			EngineHost.StopCoroutines(this, null, routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null)
+				routine.Stop();
+		}
+
+		public void StopAllCoroutines()
+		{
+			EngineHost.StopCoroutines(this, null, null);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's NetworkReachability: how the phone reaches the internet (Application.internetReachability).
+namespace UnityEngine
+{
+	public enum NetworkReachability
+	{
+		NotReachable = 0,
+		ReachableViaCarrierDataNetwork = 1,
+		ReachableViaLocalAreaNetwork = 2
+	}
+}

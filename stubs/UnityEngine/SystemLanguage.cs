@@ -1,0 +1,12 @@
+// Stand-in for Unity's SystemLanguage: the phone's language (Application.systemLanguage).
+namespace UnityEngine
+{
+	public enum SystemLanguage
+	{
+		Chinese = 6,
+		English = 10,
+		Japanese = 22,
+		Korean = 23,
+		Unknown = 42
+	}
+}
