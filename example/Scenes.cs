@@ -15,7 +15,7 @@ public static class Scenes
     }
 
     /// <summary>A new object with the given components, under parent (a root when null).</summary>
-    static GameObject Node(string name, Transform parent, params Type[] components)
+    public static GameObject Node(string name, Transform parent, params Type[] components)
     {
         GameObject go = new GameObject(name);
         if (parent != null)
@@ -26,7 +26,7 @@ public static class Scenes
     }
 
     /// <summary>An instance of a prefab under parent, named as the prefab.</summary>
-    static GameObject Prefab(string path, Transform parent)
+    public static GameObject Prefab(string path, Transform parent)
     {
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
         go.name = path.Substring(path.LastIndexOf('/') + 1);
@@ -35,7 +35,7 @@ public static class Scenes
     }
 
     /// <summary>The NGUI root and its camera, under which the game puts its windows.</summary>
-    static Transform UIRoot()
+    public static Transform UIRoot()
     {
         GameObject root = Node("UI Root", null);
         GameObject camera = Node("Camera", root.transform, typeof(Camera), typeof(UICamera));
@@ -43,13 +43,13 @@ public static class Scenes
         return camera.transform;
     }
 
-    static GameObject Label(string name, Transform parent)
+    public static GameObject Label(string name, Transform parent)
     {
         return Node(name, parent, typeof(UILabel));
     }
 
     /// <summary>The object that keeps the player's session across scenes.</summary>
-    static void GlobalData()
+    public static void GlobalData()
     {
         if (GameObject.Find("GlobalData") != null)
             return;

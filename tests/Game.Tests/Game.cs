@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,7 @@ public static class Game
     public static string Start()
     {
         EngineHost.Reset();
+        ForgetSingletons();
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         EngineHost.DataPath = data;
@@ -21,6 +23,18 @@ public static class Game
         EngineHost.LoadScene(Scenes.First);
         EngineHost.RunFrames(2);
         return data;
+    }
+
+    /// <summary>
+    /// A new process starts with no singletons: drops every static field of the game that holds an
+    /// instance of its own class (the save, the modules), so they are made again from the new data.
+    /// </summary>
+    static void ForgetSingletons()
+    {
+        foreach (Type type in typeof(PlayerStoreData).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
+                    field.SetValue(null, null);
     }
 
     /// <summary>The object at a path from a root ("A/B/C"), active or not.</summary>
