@@ -17,6 +17,7 @@ public static class Program
         EngineHost.DataPath = dataPath;
         EngineHost.Log = line => Console.WriteLine(line);
         Scenes.RegisterAll();
+        GameServer.Start(dataPath, CsConst.INTERNET_SERVER_PORT, new Uri(ServerSetting.SceneURL).Port, CsConst.NTP_PORT);
         EngineHost.LoadScene(Scenes.First);
         EngineHost.RunFrames(2);
 
@@ -98,10 +99,23 @@ public static class Program
                 continue;
             Transform t = root.transform;
             for (int i = 1; i < names.Length && t != null; i++)
-                t = t.Find(names[i]);
+                t = Child(t, names[i]);
             if (t != null)
                 return t.gameObject;
         }
+        return null;
+    }
+
+    /// <summary>The child of that name; "Name#N" is the N-th child of that name (from 1), for lists of clones.</summary>
+    static Transform Child(Transform t, string name)
+    {
+        int mark = name.LastIndexOf('#');
+        int n;
+        if (mark < 0 || !int.TryParse(name.Substring(mark + 1), out n))
+            return t.Find(name);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).name == name.Substring(0, mark) && --n == 0)
+                return t.GetChild(i);
         return null;
     }
 

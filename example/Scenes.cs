@@ -12,6 +12,15 @@ public static class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("BeginScene", BeginScene);
+        // Where the intro story and the back buttons go: the same start screen (the session's
+        // objects are kept, so only the screen is built again).
+        EngineHost.RegisterScene("MainMenu", BeginScene);
+        EngineHost.RegisterScene("Loading", LoadingScene.Build);
+        BattleScene.Register();
+        EngineHost.RegisterScene("SelectHero", SelectHeroScene.Build);
+        EngineHost.RegisterScene("SelectLevel", SelectLevelScene.Build);
+        EngineHost.RegisterScene("Shop", ShopScene.Build); EngineHost.RegisterScene("ShopNew", ShopScene.Build);
+        EngineHost.RegisterScene("LuckyWheel", LuckyWheelScene.Build);
     }
 
     /// <summary>A new object with the given components, under parent (a root when null).</summary>
@@ -54,12 +63,36 @@ public static class Scenes
         if (GameObject.Find("GlobalData") != null)
             return;
         Node("GlobalData", null, typeof(SoundFXController), typeof(GlobalPlayerInfo));
+        // The phone SDKs' agents, under the names the game finds them by; each one but the build's
+        // pay channel turns itself off on Start.
+        Node("IPayForUnlockAgent", null, typeof(IPayForUnlockAgent));
+        Node("MobileMMPayAgent", null, typeof(MobileMMPayAgent));
+        Node("MobileJDPayAgent", null, typeof(MobileJDPayAgent));
+        Node("UnicomPayAgent", null, typeof(UnicomPayAgent));
+        Node("Unicom3PayAgent", null, typeof(Unicom3PayAgent));
+        Node("EgamePayAgent", null, typeof(EgamePayAgent));
+        Node("Egame3PayAgent", null, typeof(Egame3PayAgent));
+        Node("IMmAppPayAgent", null, typeof(MmSdkAgent));
+        Node("XiaoMiSDK", null, typeof(XiaoMiPayAgent));
+        Node("I91MobileAgent", null, typeof(NbSdkPayAgent));
+        Node("IThreeSixZeroAgent", null, typeof(ThreeSixZeroAgent));
+    }
+
+    /// <summary>A button that calls function on target when clicked (NGUI's UIButtonMessage).</summary>
+    public static GameObject Button(string name, Transform parent, GameObject target, string function)
+    {
+        GameObject go = Node(name, parent, typeof(UIButton), typeof(BoxCollider));
+        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        return go;
     }
 
     /// <summary>The start screen: the start button, its panels and the global data.</summary>
     static void BeginScene()
     {
         GlobalData();
+        Node("Main Camera", null, typeof(Camera)).tag = "MainCamera";
         Transform camera = UIRoot();
         GameObject menu = Prefab("MainMenuView", camera);
         menu.GetComponent<MainMenuModule>().startShow = true;
@@ -68,11 +101,22 @@ public static class Scenes
         Label("Label", Node("Btn_SureM", start).transform);
         Label("lab_WarnStrMode", start);
         GameObject challenge = Node("ChellgeMode", start, typeof(UIPanel), typeof(BoxCollider));
-        Node("Close", challenge.transform);
+        Button("Close", challenge.transform, start.gameObject, "CloseWuJinMoshi");
         Label("Tishi", challenge.transform);
+        challenge.transform.localPosition = new Vector3(0f, 300f, -15f);
+        challenge.GetComponent<UIPanel>().enabled = false;
+        challenge.GetComponent<BoxCollider>().enabled = false;
+        // The start screen's other buttons, each calling its handler on StartSence.
+        Button("btnSetting", start, start.gameObject, "SettingButtonClick");
+        Button("btnEndless", start, start.gameObject, "ShowTishi");
+        Button("btnMutiGame", start, start.gameObject, "ClickMutiGame");
         GameObject loading = Node("Loading", start, typeof(UIPanel));
         Label("LabLoading", loading.transform);
-        loading.AddComponent<LoadingAnimation>().enabled = false;
+        LoadingAnimation spinner = loading.AddComponent<LoadingAnimation>();
+        spinner.bigTu = Node("bigTu", loading.transform, typeof(UISprite));
+        spinner.samllTu = Node("samllTu", loading.transform, typeof(UISprite));
+        spinner.enabled = false;
+        loading.GetComponent<UIPanel>().enabled = false;
         SettingSenceWords words = Node("Panel", start).AddComponent<SettingSenceWords>();
         words.buttonGo = menu.transform.Find("ButtonGo").gameObject;
         words.btnThreeSixtyLogin = menu.transform.Find("btnThreeSixtyLogin").gameObject;

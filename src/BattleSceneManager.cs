@@ -717,6 +717,9 @@ public class BattleSceneManager : MonoBehaviour
 			if((int)(TaskModule.Instance.ScenePoints) > PlayerStoreData.Instance.SelectedChar.endlessRecord.points) {
 				PlayerStoreData.Instance.SelectedChar.endlessRecord.points = (int)(TaskModule.Instance.ScenePoints);
 			}
+			// This battle's points go to the ranking.
+			RankListManager.instance.score = (int)(TaskModule.Instance.ScenePoints);
+			RankListManager.instance.uploadScoreToServer();
 		}
 		
 		CountPlayTimeLength();

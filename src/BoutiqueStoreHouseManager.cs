@@ -20,6 +20,10 @@ public class BoutiqueStoreHouseManager : MonoBehaviour
     {
         get
         {
+            if (!GetComponent<BoutiqueChecker>().IsHasSaveList())
+            {
+                return false;
+            }
             string content = CommonFunction.ReadFile(GetComponent<ProductionBoutiques>().FliePath);
             if (content == string.Empty)
             {

@@ -105,7 +105,7 @@ public static class CommonFunction
 
 		t = child.transform;
 
-		while (t.parent != null) {
+		while (t != null) {
 			rigidbody = t.gameObject.GetComponent<Rigidbody> ();
 			if (rigidbody != null) {
 				parentGo = t.gameObject;

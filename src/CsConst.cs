@@ -22,7 +22,7 @@ public class CsConst
 	public static readonly float CHECK_TIMEOUT = 3.0f;
 	public static readonly string TIME_HOST = ServerSetting.Host;
 	public static readonly string[] NTP_HOST_LIST = {ServerSetting.Host};
-	public static readonly int NTP_PORT = 123;
+	public static readonly int NTP_PORT = ServerSetting.NtpPort;
 
 
 	public static readonly int TIME_TIMEOUT = 3;

@@ -44,9 +44,9 @@ public class DailyTaskPanelCenter : MonoBehaviour
             int index = 0;
             foreach (DailyTaskData data in datas)
             {
-                // Only Finished and Init tasks get a row. Null entries and entries in other states
+                // Only Finished and Active tasks get a row. Null entries and entries in other states
                 // are skipped.
-                if (data != null && (data.State == TaskState.Finished || data.State == TaskState.Init))
+                if (data != null && (data.State == TaskState.Finished || data.State == TaskState.Active))
                 {
                     DailyTask dailyTask = StaticGameData.GetDailyTask(data.AchieveId);
 					
@@ -63,7 +63,7 @@ public class DailyTaskPanelCenter : MonoBehaviour
 						item.data = data;
 					}
                     dailyTaskItemList.Add(dailyObj);
-					if (data.State == TaskState.Init) {
+					if (data.State == TaskState.Active) {
 						DailyTaskDataToItem(item,data,false);
 					} else {
 						DailyTaskDataToItem(item,data,true);

@@ -57,6 +57,7 @@ public class LuckyWheelController : MonoBehaviour
             _production.SaveTempItemToXml(_items);
         }
         _improveLuck = _houseManager.IsShiedState;
+        StartNewDay();
         if (luckBubbles != null)
         {
             luckBubbles.SetActive(!_improveLuck);
@@ -120,8 +121,7 @@ public class LuckyWheelController : MonoBehaviour
 
     /// <summary>
     /// One prize per slot, drawn by odds from the slot's level. Prizes the player has finished
-    /// (BoutiqueChecker.CheckEndBoutique) and prizes already on the wheel are left out while
-    /// others remain.
+    /// (IsFinished) and prizes already on the wheel are left out while others remain.
     /// </summary>
     private List<TempItem> DrawList()
     {
@@ -137,7 +137,7 @@ public class LuckyWheelController : MonoBehaviour
             List<TempItem> candidates = new List<TempItem>();
             foreach (TempItem item in levelItems[level])
             {
-                if (!_checker.CheckEndBoutique(item) && !ContainsId(list, item.Id))
+                if (!IsFinished(item) && !ContainsId(list, item.Id))
                 {
                     candidates.Add(item);
                 }
@@ -156,6 +156,24 @@ public class LuckyWheelController : MonoBehaviour
             list.Add(cell);
         }
         return list;
+    }
+
+    /// <summary>
+    /// Whether the player has nothing more to get from a prize. Items (main type 2) can always be
+    /// had again, and a talent not learned yet is still to be had; the rest is asked of
+    /// BoutiqueChecker.CheckEndBoutique.
+    /// </summary>
+    private bool IsFinished(TempItem item)
+    {
+        if (item.MainType == 2)
+        {
+            return false;
+        }
+        if (item.MainType == (int)BuyMainType.Innate && PlayerStoreData.Instance.GetInnate(item.Type) == null)
+        {
+            return false;
+        }
+        return _checker.CheckEndBoutique(item);
     }
 
     private static bool ContainsId(List<TempItem> list, int id)
@@ -453,9 +471,18 @@ public class LuckyWheelController : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the draw against the day's cap; the count starts again on a new day.
+    /// Counts the draw against the day's cap.
     /// </summary>
     private void CountDraw()
+    {
+        StartNewDay();
+        PlayerStoreData.Instance.LastDayLuckyWheelCount++;
+    }
+
+    /// <summary>
+    /// The day's count starts again on a new day.
+    /// </summary>
+    private void StartNewDay()
     {
         string today = System.DateTime.Now.ToString("yyyy-MM-dd");
         if (PlayerStoreData.Instance.LastLuckyWheelDay != today)
@@ -463,7 +490,6 @@ public class LuckyWheelController : MonoBehaviour
             PlayerStoreData.Instance.LastLuckyWheelDay = today;
             PlayerStoreData.Instance.LastDayLuckyWheelCount = 0;
         }
-        PlayerStoreData.Instance.LastDayLuckyWheelCount++;
     }
 
     /// <summary>
@@ -471,7 +497,7 @@ public class LuckyWheelController : MonoBehaviour
     /// </summary>
     public TempItem CheckEndBoutiqueDone(TempItem prize)
     {
-        if (prize == null || _checker.CheckEndBoutique(prize))
+        if (prize == null || IsFinished(prize))
         {
             return null;
         }

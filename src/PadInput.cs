@@ -94,6 +94,7 @@ public class PadInput : MonoBehaviour
 				{
 					_moveTouching = true;
 					_moveStart = pos;
+					CompleteGuide(GuideIdentifier.BattlePlayOperation);
 				}
 				_moveDir = StickDir(_moveStart, pos);
 				SetStickSprite(leftJoystick, _moveDir);
@@ -114,6 +115,7 @@ public class PadInput : MonoBehaviour
 					{
 						GameData.battleSceneManager.OnFirePress();
 					}
+					CompleteGuide(GuideIdentifier.BattlePlayOperationFire);
 				}
 				_fireDir = StickDir(_fireStart, pos);
 				SetStickSprite(rightJoystick, _fireDir);
@@ -232,6 +234,19 @@ public class PadInput : MonoBehaviour
 		}
 		Vector3 world = Quaternion.Euler(0, yaw, 0) * new Vector3(dir.x, 0, dir.y);
 		return new Vector2(world.x, world.z);
+	}
+
+	/// <summary>
+	/// The stick tutorials of the first battle end when the player first puts a finger on the
+	/// stick they teach.
+	/// </summary>
+	private void CompleteGuide(GuideIdentifier id)
+	{
+		GuideProcessBase guide = GuideManager.Instance.GetGuide(id);
+		if (guide != null)
+		{
+			guide.OnOperationComplete();
+		}
 	}
 
 	private void SetStickSprite(UISprite stick, Vector2 dir)

@@ -15,6 +15,10 @@ public class ServerSetting
 	/// Folder URL the scene packages are downloaded from (GAME_SCENE_URL).
 	/// </summary>
 	public static string SceneURL = read("GAME_SCENE_URL", "http://127.0.0.1:8080/apk/");
+	/// <summary>
+	/// UDP port of the time server (GAME_NTP_PORT); NTP's own port 123 needs root.
+	/// </summary>
+	public static int NtpPort = int.Parse(read("GAME_NTP_PORT", "12300"));
 
 	private static string read(string name, string defaultValue)
 	{

@@ -6,7 +6,7 @@ using System.Linq;
 namespace VelteLix
 {
 	/// <summary>
-	/// Screen listing daily tasks in Start or Finished state, where a finished task's gold or
+	/// Screen listing daily tasks in Active or Finished state, where a finished task's gold or
 	/// diamond reward can be claimed.
 	/// </summary>
 	public class DailyTaskNewModule : MonoModuleInterface
@@ -77,7 +77,7 @@ namespace VelteLix
 		}
 
 		/// <summary>
-		/// Rebuilds every row from the given list. Only tasks in Start or Finished state get a row,
+		/// Rebuilds every row from the given list. Only tasks in Active or Finished state get a row,
 		/// and rows are stacked 140 units apart, so the third shown row sits at y = -280.
 		/// </summary>
 		private void IntiDailyTaskItem(List<DailyTaskData> datas)
@@ -91,7 +91,7 @@ namespace VelteLix
 			{
 				if (data != null)
 				{
-					if(data.State == TaskState.Finished || data.State == TaskState.Start)
+					if(data.State == TaskState.Finished || data.State == TaskState.Active)
 					{
 						DailyTask dailyTask = StaticGameData.GetDailyTask(data.AchieveId);
 						GameObject dailyTaskObj = GamePool.instance.createGameObject("DailyMissionItem", true, null);
@@ -107,7 +107,7 @@ namespace VelteLix
 							dailyTaskItemCenter.data = data;
 						}
 						dailyTaskItemList.Add (dailyTaskObj);							
-						if(data.State == TaskState.Start)
+						if(data.State == TaskState.Active)
 						{
 							DailyTaskDataToItem(dailyTaskItemCenter, data, false);
 						} else 

@@ -72,7 +72,7 @@ namespace VelteLix
                 return;
             }
 
-            FindTag.instance.finds("Zombie", false);
+            _zombies = FindTag.instance.finds("Zombie", false);
 
             BulletInfo bulletInfo;
             BuffDmgInfo buffInfo;

@@ -40,7 +40,7 @@ namespace VelteLix
 		/// <summary>
 		/// Bullets at this speed or faster hit by ray at once instead of flying.
 		/// </summary>
-		public static readonly float RayBulletMinSpeed = 80f;
+		public static readonly float RayBulletMinSpeed = 40f;
 		/// <summary>
 		/// Zombies walking faster than this use their run animation.
 		/// </summary>

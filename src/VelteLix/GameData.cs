@@ -65,7 +65,22 @@ namespace VelteLix
 		public static BattleSceneNGUI battleSceneNGUI;
 		public static CameraFollow zombieCameraFollow;
 		public static GameObject zombieBattleCamera;
-		public static GameObject cameraShakeRoot;
+		private static GameObject _cameraShakeRoot;
+		/// <summary>
+		/// The rig the battle camera hangs under; the object of the scene's CameraShake when not set.
+		/// </summary>
+		public static GameObject cameraShakeRoot
+		{
+			get
+			{
+				if (_cameraShakeRoot == null && Thinksquirrel.Utilities.CameraShake.instance != null)
+				{
+					_cameraShakeRoot = Thinksquirrel.Utilities.CameraShake.instance.gameObject;
+				}
+				return _cameraShakeRoot;
+			}
+			set { _cameraShakeRoot = value; }
+		}
 		public static GameObject terrainGo;
 		private static GameObject _ngui2DCamera;
 		/// <summary>
@@ -84,7 +99,22 @@ namespace VelteLix
 			set { _ngui2DCamera = value; }
 		}
 		public static Camera camera;
-		public static GameObject cameraTarget;
+		private static GameObject _cameraTarget;
+		/// <summary>
+		/// The point the battle camera turns about; the follow camera's target when not set.
+		/// </summary>
+		public static GameObject cameraTarget
+		{
+			get
+			{
+				if (_cameraTarget == null && zombieCameraFollow != null && zombieCameraFollow.target != null)
+				{
+					_cameraTarget = zombieCameraFollow.target.gameObject;
+				}
+				return _cameraTarget;
+			}
+			set { _cameraTarget = value; }
+		}
 		public static FollowTarget followTarget;
 		public static UIPanel ThreeDTalkPanel;
 		public static GameObject ThreeDTalkBG;
@@ -114,7 +144,11 @@ namespace VelteLix
 		public static int alertScenePanelID = 4;
 		public static int alertScenePanelIDSecond = 7;
 		public static int currentDownLoadSceneCount = 0;
-		public static int sceneTotal = 0;
+		/// <summary>
+		/// Scenes in the running download; before one starts, all packages (the download panel
+		/// keeps the saved loadSceneID within it).
+		/// </summary>
+		public static int sceneTotal = CsConst.downLoadSceneFirst.Length + CsConst.downLoadSceneSecond.Length;
 		public static bool isEndLessDownloadScene = false;
 		public static bool isEndLessBack = false;
 

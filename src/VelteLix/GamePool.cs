@@ -122,11 +122,13 @@ namespace VelteLix
 				return;
 			}
 			List<GameObject> freeList = freeListOf(prefab);
+			// A returned object that its owner switched on again without the pool (a bullet of a
+			// gun's own list) is only hidden again.
+			go.SetActive(false);
 			if (freeList.Contains(go))
 			{
 				return;
 			}
-			go.SetActive(false);
 			go.transform.parent = root.transform;
 			freeList.Add(go);
 		}
@@ -215,9 +217,14 @@ namespace VelteLix
 			List<GameObject> freeList = freeListOf(prefab);
 			while (freeList.Count > 0 && go == null)
 			{
-				// Objects destroyed by their scene while returned are skipped.
+				// Objects destroyed by their scene while returned, and returned objects their owner
+				// switched on again, are skipped.
 				go = freeList[freeList.Count - 1];
 				freeList.RemoveAt(freeList.Count - 1);
+				if (go != null && go.activeSelf)
+				{
+					go = null;
+				}
 			}
 			if (go != null)
 			{

@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace VelteLix
 {
 	/// <summary>
-	/// The scene's main object: it puts itself in Main.instance, runs coroutines for code that has
-	/// no object of its own, and finds the walkable ground around a point.
+	/// The scene's main object: it puts itself in Main.instance, loads the scene's walkable grid,
+	/// runs coroutines for code that has no object of its own, and finds the walkable ground around
+	/// a point.
 	/// </summary>
 	public class MainTick : MonoBehaviour
 	{
@@ -17,6 +18,15 @@ namespace VelteLix
 		void Awake()
 		{
 			Main.instance.mainTick = this;
+		}
+
+		/// <summary>
+		/// Loads the walkable grid of the level this object came with, once the scene's AstarPath
+		/// is awake.
+		/// </summary>
+		void Start()
+		{
+			AStarManager.instance.loadSceneWalkable(Application.loadedLevelName);
 		}
 
 		void OnDestroy()

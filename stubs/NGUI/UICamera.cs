@@ -56,9 +56,18 @@ public class UICamera : MonoBehaviour
 		BoxCollider box = col as BoxCollider;
 		if (box != null && box.size == Vector3.zero)
 			return false;
-		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		// The scripts that ask Input.touchCount during the click see the finger that taps.
+		int finger = Input.BeginClickTouch();
+		try
+		{
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+		finally
+		{
+			Input.EndClickTouch(finger);
+		}
 		return true;
 	}
 }

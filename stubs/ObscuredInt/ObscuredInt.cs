@@ -1,9 +1,11 @@
 // Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredInt: an int kept in memory XOR-ed with a
-// random key of its own, turning back into a plain int (and from one) implicitly.
+// random key of its own, turning back into a plain int (and from one) implicitly. protobuf-net
+// writes it as the plain int (its surrogate), as a bean's int field.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
+	[ProtoBuf.ProtoContract(Surrogate = typeof(int))]
 	public struct ObscuredInt : IEquatable<ObscuredInt>
 	{
 		private static readonly Random keySource = new Random();

@@ -82,9 +82,10 @@ namespace UnityEngine
 		}
 
 		// The SDKs' answers. A payment's last argument names what it is for: "0" unlocks endless mode
-		// and "1" the assigned scene (answered to the unlock agent), anything else is the channel
-		// agent's own purchase (answered to its PayResult). Xiaomi's answer carries the order number
-		// it was given after the code.
+		// and "1" the assigned scene (answered to the unlock agent with the bare code), anything else
+		// is the channel agent's own purchase, answered to its PayResult as "code&product" with the
+		// product code it was asked to charge (its first argument). Xiaomi's code carries the order
+		// number it was given right after it.
 		static void Answer(string method, object[] args)
 		{
 			string code = AndroidJavaClass.AnswerPaid ? PaySuccess : PayFailure;
@@ -102,7 +103,7 @@ namespace UnityEngine
 					else if (last == "1")
 						Send("AssignPayResult", code);
 					else
-						Send("PayResult", code);
+						Send("PayResult", code + "&" + args[0]);
 					break;
 				case "ndLogin":
 					Send("PayResult", LoginFailure);

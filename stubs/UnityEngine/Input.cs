@@ -63,6 +63,26 @@ namespace UnityEngine
 			_queue.Add(new HostEvent { Finger = -1, Key = key, Phase = TouchPhase.Ended });
 		}
 
+		// A finger that taps while the host's click on an object is delivered (a tap on a phone is a
+		// touch that ends as NGUI sends OnClick): counted from now to EndClickTouch, in this frame only.
+		internal static int BeginClickTouch()
+		{
+			Advance();
+			int finger = _nextFinger++;
+			Touch t = new Touch();
+			t.fingerId = finger;
+			t.tapCount = 1;
+			t.phase = TouchPhase.Ended;
+			t.deltaTime = Time.deltaTime;
+			_touches.Add(t);
+			return finger;
+		}
+
+		internal static void EndClickTouch(int fingerId)
+		{
+			_touches.RemoveAll(t => t.fingerId == fingerId);
+		}
+
 		// ---- game side ----
 
 		public static int touchCount

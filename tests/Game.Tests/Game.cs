@@ -1,6 +1,7 @@
 // Starts the game as the example does: a fresh data folder, the example's scene builders, the start
 // scene. The engine is one static world, so the tests run one at a time.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,11 +12,12 @@ using Xunit;
 
 public static class Game
 {
-    public static string Start()
+    /// <summary>Starts the game as a new process would; with data, on that data folder (a restart).</summary>
+    public static string Start(string data = null)
     {
         EngineHost.Reset();
         ForgetSingletons();
-        string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        data = data ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         EngineHost.DataPath = data;
         if (!EngineHost.SceneNames.Contains(Scenes.First))
@@ -25,16 +27,27 @@ public static class Game
         return data;
     }
 
+    static List<(FieldInfo field, object value)> _firstStatics;
+
     /// <summary>
-    /// A new process starts with no singletons: drops every static field of the game that holds an
-    /// instance of its own class (the save, the modules), so they are made again from the new data.
+    /// A new process starts with the game's statics as they were first made: the first start keeps
+    /// every static field's value (singletons still null, flags at their defaults); each start puts
+    /// them back, with empty collections made anew so one test's entries don't reach the next.
     /// </summary>
     static void ForgetSingletons()
     {
-        foreach (Type type in typeof(PlayerStoreData).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
-                    field.SetValue(null, null);
+        if (_firstStatics == null)
+            _firstStatics = typeof(PlayerStoreData).Assembly.GetTypes()
+                .Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsInitOnly && !f.IsLiteral)
+                .Select(f => (f, f.GetValue(null))).ToList();
+        foreach ((FieldInfo field, object value) in _firstStatics)
+        {
+            bool emptyCollection = value is System.Collections.ICollection c && c.Count == 0
+                || value is VelteLix.HashMap m && m.size == 0;
+            field.SetValue(null, emptyCollection ? Activator.CreateInstance(value.GetType()) : value);
+        }
     }
 
     /// <summary>The object at a path from a root ("A/B/C"), active or not.</summary>

@@ -1,0 +1,74 @@
+// The hero select scene: the main camera that turns the hero stand, the hero select window, the
+// object that answers the scene's buttons (EventHandle) and the panels its scripts look up.
+using UnityEngine;
+using VelteLix;
+
+public static class SelectHeroScene
+{
+    public static void Build()
+    {
+        Scenes.GlobalData();
+
+        GameObject mainCamera = Scenes.Node("Main Camera", null, typeof(Camera), typeof(RotateHero));
+        mainCamera.tag = "MainCamera";
+        mainCamera.transform.position = new Vector3(0, 1, -6);
+
+        Transform camera = Scenes.UIRoot();
+        GameObject handle = Scenes.Node("EventHandle", camera, typeof(EventHandleFunction));
+
+        GameObject view = Scenes.Prefab("SelectHeroView", camera);
+        view.GetComponent<SelectHeroModule>().startShow = true;
+        Message(view, "btnStart", handle, "StartClick");
+        Message(view, "btnEndLess", handle, "GoEndLess");
+        Message(view, "btnUnlock", handle, "UnLockClick");
+        Message(view, "btnShop", handle, "ShopNewClick");
+        Message(view, "btnGun", handle, "ShopNewClick");
+        Message(view, "btnDuiHuanMa", handle, "DuiHuanMaClick");
+        Message(view, "btnExclusiveGift", handle, "ExclusiveGiftClick");
+        Message(view, "btnEgameMoreGame", handle, "EgameMoreGame");
+        Message(view, "btnEgameAbout", handle, "EgameAbout");
+
+        // The menu buttons around the hero stand.
+        GameObject gift = Button("GiftBack", camera, handle, "GiftBagClick");
+        Scenes.Node("Texture", gift.transform, typeof(UITexture));
+        Button("btnAchievement", camera, handle, "AchieveClick");
+        Button("btnDailyTask", camera, handle, "dailyTaskClick");
+        Button("btnGiftTask", camera, handle, "giftTaskClick");
+        Button("btnSetting", camera, handle, "SettingPanelClick");
+        Button("btnRank", camera, handle, "RankClick");
+        Button("btnLuckyWheel", camera, handle, "SelectHeroWheelClick");
+        Button("btnBuyGold", camera, handle, "BuyMoneyClick");
+        Button("btnBuyDiamond", camera, handle, "BuyDFIClick");
+        Button("btnBack", camera, handle, "SelectHeroGoBack");
+
+        // The unlock warning, hidden until a script shows it.
+        GameObject warn = Scenes.Node("WarnPanel", camera, typeof(UIPanel), typeof(BoxCollider), typeof(WarnPanleCenter));
+        warn.GetComponent<UIPanel>().enabled = false;
+        warn.GetComponent<BoxCollider>().enabled = false;
+        Scenes.Node("FunctionPanelParent", camera);
+
+        // The stage that draws a hero into the gift windows.
+        GameObject stage = Scenes.Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture));
+        stage.transform.position = new Vector3(0, -100, 0);
+    }
+
+    /// <summary>A button that calls functionName on target when clicked.</summary>
+    public static GameObject Button(string name, Transform parent, GameObject target, string functionName)
+    {
+        GameObject button = Scenes.Node(name, parent, typeof(UIButton), typeof(BoxCollider));
+        Message(button, target, functionName);
+        return button;
+    }
+
+    static void Message(GameObject view, string child, GameObject target, string functionName)
+    {
+        Message(view.transform.Find(child).gameObject, target, functionName);
+    }
+
+    public static void Message(GameObject button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+    }
+}

@@ -1,0 +1,142 @@
+using UnityEngine;
+using VelteLix;
+using Xunit;
+
+public class SelectHeroTests
+{
+    const string View = "UI Root/Camera/SelectHeroView/";
+
+    static void StartGame()
+    {
+        Game.Start();
+        // A new process has the scene talk manager its static field starts with.
+        if (SceneTalkManager.instance == null)
+            SceneTalkManager.instance = new SceneTalkManager();
+    }
+
+    /// <summary>The hero select as the player meets it, the sign-in window that opens first closed.</summary>
+    static void OpenSelectHero()
+    {
+        StartGame();
+        EngineHost.LoadScene("SelectHero");
+        EngineHost.RunFrames(40);
+        // It opens once a run (GameData.recvGiftWin).
+        GameObject sign = Game.Find("UI Root/Camera/DailySignView/Btn_ClosePanel");
+        if (sign != null && sign.activeInHierarchy)
+            Game.Click("UI Root/Camera/DailySignView/Btn_ClosePanel");
+    }
+
+    static Transform Stand
+    {
+        get { return Game.Find(View + "RoleRotation").transform; }
+    }
+
+    [Fact]
+    public void PlayerPicksALockedHeroUnlocksItAndGoesToLevelSelect()
+    {
+        OpenSelectHero();
+        PlayerStoreData player = PlayerStoreData.Instance;
+        int gold = player.Gold;
+
+        Game.Click(View + "Roy2");
+        Assert.Equal(2, player.selectedCharID);
+        Assert.Contains("露丝", Game.Find(View + "HeroName").GetComponent<UILabel>().text);
+        Assert.True(Game.Find(View + "btnUnlock").activeSelf);
+
+        // A locked hero's start button takes no clicks.
+        Assert.False(UICamera.Click(Game.Find(View + "btnStart")));
+
+        Game.Click(View + "btnUnlock");
+        Assert.False(player.charData[1].isLocked);
+        Assert.Equal(gold - player.charData[1].unlockMoney, player.Gold);
+        Assert.False(Game.Find(View + "btnUnlock").activeSelf);
+        Assert.Equal((gold - player.charData[1].unlockMoney).ToString(), Game.Find(View + "goldNum").GetComponent<UILabel>().text);
+
+        Game.Click(View + "btnStart");
+        Assert.Equal("SelectLevel", Application.loadedLevelName);
+        Assert.Equal(2, PlayerStoreData.Instance.selectedCharID);
+    }
+
+    [Fact]
+    public void UnlockPricesBelowFiveThousandArePaidInDiamonds()
+    {
+        OpenSelectHero();
+        PlayerStoreData player = PlayerStoreData.Instance;
+        int gold = player.Gold;
+        int diamonds = player.Diamond;
+
+        Game.Click(View + "Bernard3");
+        Game.Click(View + "btnUnlock");
+
+        Assert.True(player.charData[2].unlockMoney < 5000);
+        Assert.False(player.charData[2].isLocked);
+        Assert.Equal(diamonds - player.charData[2].unlockMoney, player.Diamond);
+        Assert.Equal(gold, player.Gold);
+    }
+
+    [Fact]
+    public void TooLittleMoneyAsksTheBillingWhichAnswersUnpaidAndTheHeroStaysLocked()
+    {
+        OpenSelectHero();
+        PlayerStoreData player = PlayerStoreData.Instance;
+        player.Gold = player.charData[1].unlockMoney - 1;
+        AndroidJavaObject.Calls.Clear();
+
+        Game.Click(View + "Roy2");
+        Game.Click(View + "btnUnlock");
+        EngineHost.RunFrames(5);
+
+        Assert.Contains(AndroidJavaObject.Calls, call => call.Method == "payment");
+        Assert.True(player.charData[1].isLocked);
+        Assert.Equal(player.charData[1].unlockMoney - 1, player.Gold);
+        Assert.True(Game.Find(View + "btnUnlock").activeSelf);
+    }
+
+    [Fact]
+    public void BackFromTheFirstBattleTheTrialGunIsTakenBack()
+    {
+        StartGame();
+        // What the first battle leaves: the trial gun given and held, the bought gun remembered.
+        PlayerStoreData player = PlayerStoreData.Instance;
+        int bought = player.SelectedChar.outfit.currentGunID;
+        int trial = player.SelectedChar.TryGunID;
+        player.BuyGun(trial);
+        player.FirstPlayBuyGunID = bought;
+        player.FirstPlayTryGunID = trial;
+        player.SelectedChar.outfit.currentGunID = trial;
+
+        EngineHost.LoadScene("SelectHero");
+        EngineHost.RunFrames(2);
+
+        Assert.False(player.HasGun(trial));
+        Assert.Equal(bought, player.SelectedChar.outfit.currentGunID);
+        Assert.Equal(0, player.FirstPlayTryGunID);
+        Assert.Equal(101, player.maxFinishedMapID);
+    }
+
+    [Fact]
+    public void DraggingTurnsTheStandUnlessAWindowIsOpen()
+    {
+        OpenSelectHero();
+        float before = Stand.eulerAngles.y;
+
+        int finger = Input.HostTouchDown(100, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchMove(finger, 200, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchUp(finger);
+        EngineHost.RunFrames(1);
+        float turned = Stand.eulerAngles.y;
+        Assert.NotEqual(before, turned);
+
+        // A window opened from the scene stops the stand.
+        Game.Click("UI Root/Camera/GiftBack");
+        finger = Input.HostTouchDown(100, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchMove(finger, 300, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchUp(finger);
+        EngineHost.RunFrames(1);
+        Assert.Equal(turned, Stand.eulerAngles.y);
+    }
+}
