@@ -16,10 +16,10 @@ public static class SelectLevelScene
         levelHandle.TuDiamond = (Texture)Resources.Load("Texture/Icon/bg_diamond", typeof(Texture));
         GameObject handle = Scenes.Node("AllClickEvent", camera, typeof(EventHandleFunction));
 
-        // The top bar.
+        // The top bar; the money window and CommonTools find its labels as goldNum and diamondNum.
         LevelPanelManager top = Scenes.Node("LevelTop", camera).AddComponent<LevelPanelManager>();
-        top.Money_NUM = Scenes.Label("Money_NUM", top.transform).GetComponent<UILabel>();
-        top.DFI_NUM = Scenes.Label("DFI_NUM", top.transform).GetComponent<UILabel>();
+        top.Money_NUM = Scenes.Label("goldNum", top.transform).GetComponent<UILabel>();
+        top.DFI_NUM = Scenes.Label("diamondNum", top.transform).GetComponent<UILabel>();
         top.lev_NUM = Scenes.Label("lev_NUM", top.transform).GetComponent<UILabel>();
         SelectHeroScene.Button("btnBuyGold", top.transform, handle, "BuyMoneyClick");
         SelectHeroScene.Button("btnBuyDiamond", top.transform, handle, "BuyDFIClick");

@@ -55,12 +55,12 @@ public class BoutiqueChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true when the character is locked, the reverse of what the name reads as.
+    /// Returns true when the character is unlocked.
     /// </summary>
     public bool CheckCharacterUnLock(int characterID)
     {
-        // charData is indexed directly, so an id outside its range throws.
-        if (PlayerStoreData.Instance.charData[characterID].isLocked)
+        // Character ids start at 1 while the array index starts at 0.
+        if (!PlayerStoreData.Instance.charData[characterID - 1].isLocked)
         {
             return true;
         }

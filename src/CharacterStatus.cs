@@ -9,7 +9,7 @@ using VelteLix;
 /// </summary>
 public class CharacterStatus : MonoBehaviour
 {
-	public GamingCharData gamingCharData;
+	public GamingCharData gamingCharData = new GamingCharData();
 	public bool alive = true;
 
 	/// <summary>

@@ -13,21 +13,30 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first UICamera that is enabled on an active object; null when there is none.
+	/// The UICamera that is enabled on an active object and whose camera has the highest depth
+	/// (the one drawn on top); of equal depths the first made. Null when there is none.
 	/// </summary>
 	public static UICamera eventHandler
 	{
 		get
 		{
+			UICamera found = null;
 			for (int i = 0; i < list.Count; i++)
 			{
 				UICamera cam = list[i];
 				if (cam == null || !cam.enabled || !cam.gameObject.activeInHierarchy)
 					continue;
-				return cam;
+				if (found == null || Depth(cam) > Depth(found))
+					found = cam;
 			}
-			return null;
+			return found;
 		}
+	}
+
+	private static float Depth(UICamera cam)
+	{
+		Camera camera = cam.GetComponent<Camera>();
+		return camera != null ? camera.depth : 0f;
 	}
 
 	private void Awake()

@@ -22,11 +22,6 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public bool selected
-	{
-		get { return _selected == this; }
-	}
-
 	private void OnClick()
 	{
 		_selected = this;

@@ -84,8 +84,9 @@ namespace UnityEngine
 		// The SDKs' answers. A payment's last argument names what it is for: "0" unlocks endless mode
 		// and "1" the assigned scene (answered to the unlock agent with the bare code), anything else
 		// is the channel agent's own purchase, answered to its PayResult as "code&product" with the
-		// product code it was asked to charge (its first argument). Xiaomi's code carries the order
-		// number it was given right after it.
+		// product code it was asked to charge (its first argument; 360's SDK is given a price in fen
+		// and names the product by its price in yuan). Xiaomi's code carries the order number it was
+		// given right after it.
 		static void Answer(string method, object[] args)
 		{
 			string code = AndroidJavaClass.AnswerPaid ? PaySuccess : PayFailure;
@@ -102,6 +103,8 @@ namespace UnityEngine
 						Send("EndlessPayResult", code);
 					else if (last == "1")
 						Send("AssignPayResult", code);
+					else if (method == "unityCallSdkPayment")
+						Send("PayResult", code + "&" + int.Parse(args[0].ToString()) / 100);
 					else
 						Send("PayResult", code + "&" + args[0]);
 					break;

@@ -15,7 +15,6 @@ public class GuideTests
     public void FirstBattleTeachesTheSticksStepByStepAndOnlyOnce()
     {
         string data = Game.Start();
-        SceneTalkManager.instance = new SceneTalkManager();
         Game.Click("UI Root/Camera/MainMenuView/ButtonGo");
         EngineHost.RunFrames(400);
         GuideManager guides = GuideManager.Instance;

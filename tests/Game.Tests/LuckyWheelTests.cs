@@ -16,18 +16,25 @@ public class LuckyWheelTests
         return data;
     }
 
-    /// <summary>Saves a wheel list of eight cells holding the TurnTable prize id, and enters the scene again.</summary>
-    static TempItem FillWheel(int level, int id)
+    /// <summary>
+    /// Saves a wheel list holding the TurnTable prize ids cell by cell (one id: in every cell), and
+    /// enters the scene again.
+    /// </summary>
+    static TempItem FillWheel(params int[] ids)
     {
         ProductionBoutiques production = Game.Find(Wheel).GetComponent<ProductionBoutiques>();
-        TempItem prize = production.GetAssignLevelTempItem(level.ToString()).Find(item => item.Id == id);
         List<TempItem> cells = new List<TempItem>();
         for (int i = 0; i < 8; i++)
-            cells.Add(new TempItem { Id = prize.Id, Level = prize.Level, MainType = prize.MainType, Type = prize.Type, Odds = prize.Odds, ValueNumber = prize.ValueNumber, Image = prize.Image, PositionNumber = i });
+        {
+            int id = ids[ids.Length == 1 ? 0 : i];
+            TempItem prize = production.GetAssignLevelTempItem((id / 100).ToString()).Find(item => item.Id == id);
+            prize.PositionNumber = i;
+            cells.Add(prize);
+        }
         production.SaveTempItemToXml(cells);
         EngineHost.LoadScene("LuckyWheel");
         EngineHost.RunFrames(2);
-        return prize;
+        return cells[0];
     }
 
     static void Spin()
@@ -45,7 +52,7 @@ public class LuckyWheelTests
     public void PlayerSpinsTheWheelGetsItsPrizeAndTheSaveKeepsIt()
     {
         string data = OpenWheel();
-        TempItem gold = FillWheel(1, 101);
+        TempItem gold = FillWheel(101);
         PlayerStoreData player = PlayerStoreData.Instance;
         int startGold = player.Gold;
         int diamonds = player.Diamond;
@@ -72,7 +79,7 @@ public class LuckyWheelTests
     public void AWonWeaponIsGivenOnceThenPaidBackAtHalfItsPrice()
     {
         OpenWheel();
-        TempItem gun = FillWheel(4, 401);
+        TempItem gun = FillWheel(401);
         PlayerStoreData player = PlayerStoreData.Instance;
         int gold = player.Gold;
         Spin();
@@ -82,6 +89,28 @@ public class LuckyWheelTests
         int refund = StaticGameData.GetWeaponData(gun.Type).Price / 2;
         Assert.Equal(gold + refund, player.Gold);
         Assert.Equal("X" + refund, Label(Wheel + "GetItem/NumLabel"));
+    }
+
+    [Fact]
+    public void FiftyPointsWinThePointsPrizeAHeroToUnlock()
+    {
+        OpenWheel();
+        FillWheel(101);
+        BoutiqueSettlement settlement = Game.Find(Wheel).GetComponent<BoutiqueSettlement>();
+        TempItem hero = Game.Find(Wheel).GetComponent<BoutiqueStoreHouseManager>().GetPrizeByfiveLevelId(502);
+        settlement.settlement.TaskPrize = hero.Id;
+        settlement.prizeByJiFen = hero;
+        settlement.settlement.Integral = settlement.AddUpIntegral - 1;
+        Assert.True(PlayerStoreData.Instance.charData[hero.Type - 1].isLocked);
+        Spin();
+        Assert.Equal(0, settlement.settlement.Integral);
+        Assert.False(PlayerStoreData.Instance.charData[hero.Type - 1].isLocked);
+
+        // The notice of the points prize slides away when its button is pressed.
+        GameObject tip = Game.Find("UI Root/Camera/FunctionPanelParent").transform.GetChild(0).gameObject;
+        Assert.True(UICamera.Click(tip.transform.Find("bg_ReturnBack/btnSure").gameObject));
+        EngineHost.RunFrames(40);
+        Assert.False(tip.activeInHierarchy);
     }
 
     [Fact]
@@ -107,7 +136,7 @@ public class LuckyWheelTests
     public void APaidDrawShortOfDiamondsOpensTheBillingWhichAnswersUnpaid()
     {
         OpenWheel();
-        FillWheel(1, 101);
+        FillWheel(101);
         Spin();
         PlayerStoreData player = PlayerStoreData.Instance;
         player.Diamond = 4;
@@ -124,17 +153,19 @@ public class LuckyWheelTests
     public void TheLuckBoostShieldsTheLevelOnePrizesAndCostsFiveMore()
     {
         OpenWheel();
+        FillWheel(101, 101, 101, 101, 101, 101, 101, 201);
+        TempItem big = Game.Find(Wheel).GetComponent<ProductionBoutiques>().GetAssignLevelTempItem("2").Find(item => item.Id == 201);
         Spin();
         PlayerStoreData player = PlayerStoreData.Instance;
         int diamonds = player.Diamond;
+        int gold = player.Gold;
         Game.Click(Wheel + "btnImproveLuck");
         LuckyWheelController wheel = Game.Find(Wheel + "Wheel").GetComponent<LuckyWheelController>();
-        for (int i = 0; i < wheel.cellLevels.Length; i++)
-            Assert.Equal(wheel.cellLevels[i] == 1, wheel.cellShields[i].activeSelf);
+        for (int i = 0; i < 8; i++)
+            Assert.Equal(i < 7, wheel.cellShields[i].activeSelf);
         Spin();
         Assert.Equal(diamonds - 10, player.Diamond);
-        int cell = Mathf.RoundToInt(Game.Find(Wheel + "Wheel").transform.localEulerAngles.z / (360f / wheel.cellLevels.Length));
-        Assert.NotEqual(1, wheel.cellLevels[cell]);
+        Assert.Equal(gold + big.ValueNumber, player.Gold);
     }
 
     [Fact]

@@ -9,18 +9,10 @@ public class PayTests
 {
     const string Shop = "UI Root/Camera/BattleConversionMonoView/UIGridMoney/ConversionItem(Clone)/buyMoney";
 
-    /// <summary>A new game; the battle's talk manager is made at class load, as in a new process.</summary>
-    static void Start()
-    {
-        Game.Start();
-        if (SceneTalkManager.instance == null)
-            SceneTalkManager.instance = new SceneTalkManager();
-    }
-
     /// <summary>The hero select screen, where a player behind the start screen's check buys.</summary>
     static void StartOnSelectHero()
     {
-        Start();
+        Game.Start();
         EngineHost.LoadScene("SelectHero");
         EngineHost.RunFrames(3);
     }
@@ -31,7 +23,7 @@ public class PayTests
     /// </summary>
     static void StartOnSelectHero<T>(IAPPlugin channel, string agentName) where T : MonoBehaviour
     {
-        Start();
+        Game.Start();
         GlobalPlayerInfo.instance.payChannel = channel;
         Object.Destroy(Game.Find("MobileMMPayAgent"));
         Scenes.Node(agentName, null, typeof(T));
@@ -138,9 +130,37 @@ public class PayTests
     }
 
     [Fact]
+    public void GiftPackShortOfDiamondsIsGivenAfterThePaidRecharge()
+    {
+        StartOnSelectHero();
+        PlayerStoreData.Instance.Diamond = 10;
+        int bottles = Count(2001);
+        Game.Click("UI Root/Camera/btnGiftTask");
+        Game.Click("UI Root/Camera/FirstChongZhiView/Gift");
+        string buy = "UI Root/Camera/GiftTaskView/UIGridGiftItem/GiftPackageItem(Clone)/ItemBuy";
+        Game.Click(buy);
+        EngineHost.RunFrames(3);
+        Assert.Single(Payments());
+        Assert.Equal(bottles, Count(2001));
+        Assert.Equal(10, PlayerStoreData.Instance.Diamond);
+
+        AndroidJavaClass.AnswerPaid = true;
+        Game.Click(buy);
+        EngineHost.RunFrames(3);
+        Assert.Equal(bottles + 5, Count(2001));
+        Assert.Equal(10 + CsConst.CommodityDiamondNum[0] - 20, PlayerStoreData.Instance.Diamond);
+    }
+
+    static int Count(int itemID)
+    {
+        CharacterItemData item = PlayerStoreData.Instance.GetItem(itemID);
+        return item == null ? 0 : item.number;
+    }
+
+    [Fact]
     public void EndlessModeIsUnlockedOnlyByAPaidUnlock()
     {
-        Start();
+        Game.Start();
         ConfirmUnlock(UnlockType.Endless);
         AndroidJavaCall call = Payments().Single();
         Assert.Equal(new object[] { "5", StaticGameScripts.GetSceneScript("MainMenu").GetScript("UnlockEndlessStr"), "0" }, call.Args);
@@ -156,14 +176,18 @@ public class PayTests
     }
 
     [Fact]
-    public void ThreeSixtyChargesTheUnlockInFen()
+    public void ThreeSixtyChargesInFenAndCreditsThePackItNamesInYuan()
     {
         StartOnSelectHero<ThreeSixZeroAgent>(IAPPlugin.ThreehundredAndSixty, "IThreeSixZeroAgent");
+        int diamonds = PlayerStoreData.Instance.Diamond;
+        BuyFirstDiamondPackTwice(() => Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond));
+        Assert.Equal(new object[] { "200", "-1" }, Payments("unityCallSdkPayment")[1].Args);
+        Assert.Equal(diamonds + CsConst.CommodityDiamondNum[0], PlayerStoreData.Instance.Diamond);
+
         EngineHost.LoadScene("MainMenu");
         EngineHost.RunFrames(2);
-        AndroidJavaClass.AnswerPaid = true;
         ConfirmUnlock(UnlockType.AssignScene);
-        Assert.Equal(new object[] { "500", "1" }, Payments("unityCallSdkPayment").Single().Args);
+        Assert.Equal(new object[] { "500", "1" }, Payments("unityCallSdkPayment").Last().Args);
         Assert.True(PlayerStoreData.Instance.AssignSceneUnLock);
         Assert.False(PlayerStoreData.Instance.EndlessHasUnlock);
     }

@@ -12,8 +12,6 @@ public class RewardTests
     static string SelectHero(Action before = null)
     {
         string data = Game.Start();
-        // The talk manager is made with the process, not on first use; a new game needs a new one.
-        SceneTalkManager.instance = new SceneTalkManager();
         if (before != null)
             before();
         EngineHost.LoadScene("SelectHero");

@@ -6,29 +6,29 @@ public class SelectHeroTests
 {
     const string View = "UI Root/Camera/SelectHeroView/";
 
-    static void StartGame()
-    {
-        Game.Start();
-        // A new process has the scene talk manager its static field starts with.
-        if (SceneTalkManager.instance == null)
-            SceneTalkManager.instance = new SceneTalkManager();
-    }
-
     /// <summary>The hero select as the player meets it, the sign-in window that opens first closed.</summary>
     static void OpenSelectHero()
     {
-        StartGame();
+        Game.Start();
         EngineHost.LoadScene("SelectHero");
         EngineHost.RunFrames(40);
-        // It opens once a run (GameData.recvGiftWin).
-        GameObject sign = Game.Find("UI Root/Camera/DailySignView/Btn_ClosePanel");
-        if (sign != null && sign.activeInHierarchy)
-            Game.Click("UI Root/Camera/DailySignView/Btn_ClosePanel");
+        Game.Click("UI Root/Camera/DailySignView/Btn_ClosePanel");
     }
 
     static Transform Stand
     {
         get { return Game.Find(View + "RoleRotation").transform; }
+    }
+
+    /// <summary>A finger put down, moved sideways by dx and lifted, a frame each.</summary>
+    static void Drag(float dx)
+    {
+        int finger = Input.HostTouchDown(100, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchMove(finger, 100 + dx, 200);
+        EngineHost.RunFrames(1);
+        Input.HostTouchUp(finger);
+        EngineHost.RunFrames(1);
     }
 
     [Fact]
@@ -95,7 +95,7 @@ public class SelectHeroTests
     [Fact]
     public void BackFromTheFirstBattleTheTrialGunIsTakenBack()
     {
-        StartGame();
+        Game.Start();
         // What the first battle leaves: the trial gun given and held, the bought gun remembered.
         PlayerStoreData player = PlayerStoreData.Instance;
         int bought = player.SelectedChar.outfit.currentGunID;
@@ -120,23 +120,13 @@ public class SelectHeroTests
         OpenSelectHero();
         float before = Stand.eulerAngles.y;
 
-        int finger = Input.HostTouchDown(100, 200);
-        EngineHost.RunFrames(1);
-        Input.HostTouchMove(finger, 200, 200);
-        EngineHost.RunFrames(1);
-        Input.HostTouchUp(finger);
-        EngineHost.RunFrames(1);
+        Drag(100);
         float turned = Stand.eulerAngles.y;
         Assert.NotEqual(before, turned);
 
         // A window opened from the scene stops the stand.
         Game.Click("UI Root/Camera/GiftBack");
-        finger = Input.HostTouchDown(100, 200);
-        EngineHost.RunFrames(1);
-        Input.HostTouchMove(finger, 300, 200);
-        EngineHost.RunFrames(1);
-        Input.HostTouchUp(finger);
-        EngineHost.RunFrames(1);
+        Drag(200);
         Assert.Equal(turned, Stand.eulerAngles.y);
     }
 }

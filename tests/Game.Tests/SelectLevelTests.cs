@@ -11,9 +11,6 @@ public class SelectLevelTests
     static void OpenSelectLevel()
     {
         Game.Start();
-        // A new process has the scene talk manager its static field starts with.
-        if (SceneTalkManager.instance == null)
-            SceneTalkManager.instance = new SceneTalkManager();
         EngineHost.LoadScene("SelectLevel");
         EngineHost.RunFrames(2);
     }
@@ -66,7 +63,7 @@ public class SelectLevelTests
 
         Assert.Equal(diamonds - price, player.Diamond);
         Assert.Contains(201, player.UnLockMapIDs);
-        Assert.Equal((diamonds - price).ToString("N0"), Label("UI Root/Camera/LevelTop/DFI_NUM"));
+        Assert.Equal((diamonds - price).ToString("N0"), Label("UI Root/Camera/LevelTop/diamondNum"));
         Assert.Equal(StaticGameData.GetMapTask(201).MissionTitle, Label(Start + "LevelTaskTitle"));
     }
 

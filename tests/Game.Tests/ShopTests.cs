@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelteLix;
 using Xunit;
 
 public class ShopTests
@@ -9,9 +8,6 @@ public class ShopTests
     static string OpenShop(string data = null)
     {
         data = Game.Start(data);
-        // A new process has the talk manager its field initializer makes; Game.Start drops it.
-        if (SceneTalkManager.instance == null)
-            SceneTalkManager.instance = new SceneTalkManager();
         EngineHost.LoadScene("ShopNew");
         EngineHost.RunFrames(2);
         return data;

@@ -5,10 +5,28 @@ using Xunit;
 public class StoryTests
 {
     [Fact]
+    public void OpeningStoryFadesInItsLinesThenTheMenuComesAndCloseSkipsIt()
+    {
+        Game.Start();
+        string story = "UI Root/Camera/StoryView/StoryContainer/";
+        Assert.Equal(StaticGameScripts.GetSceneScript("Story").GetScript("Begin11"), Game.Find(story + "Line1").GetComponent<UILabel>().text);
+        EngineHost.RunFrames(90);
+        Assert.True(Game.Find(story + "Line1").GetComponent<UILabel>().alpha > 0.99f);
+        Assert.True(Game.Find(story + "Line3").GetComponent<UILabel>().alpha < 0.01f);
+        EngineHost.RunFrames(360);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Null(Game.Find("UI Root/Camera/StoryView"));
+
+        Game.Start();
+        Game.Click("UI Root/Camera/StoryView/CloseButton");
+        EngineHost.RunFrames(5);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
     public void FirstBattleOpensWithTheMapsTalkLineByLineAndThenTheFightStarts()
     {
         Game.Start();
-        SceneTalkManager.instance = new SceneTalkManager();
         Game.Click("UI Root/Camera/MainMenuView/ButtonGo");
         UILabel line = null;
         for (int i = 0; i < 60 && (line == null || !line.gameObject.activeInHierarchy); i++)
