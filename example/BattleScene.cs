@@ -71,12 +71,17 @@ public static class BattleScene
         if (!endless)
         {
             manager.AddComponent<DefendModeController>().iconInfoUIPrefab = info;
-            manager.AddComponent<EscapeModeController>().iconInfoUIPrefab = info;
+            EscapeModeController escape = manager.AddComponent<EscapeModeController>();
+            escape.iconInfoUIPrefab = info;
+            escape.timeInSec = 90;
             manager.AddComponent<CollectModeController>().infoUIPrefab = info;
             manager.AddComponent<GatherModeController>().infoUIPrefab = info;
             manager.AddComponent<DestroyModeController>().infoUIPrefab = info;
-            manager.AddComponent<SurvivalModeController>().iconInfoUIPrefab = info;
-            manager.AddComponent<BossModeController>();
+            SurvivalModeController survival = manager.AddComponent<SurvivalModeController>();
+            survival.iconInfoUIPrefab = info;
+            survival.timeInSec = 60;
+            survival.madTimeInSec = 40;
+            manager.AddComponent<BossModeController>().BossLifeBarPrefab = (GameObject)Resources.Load("Battle/UI/BossLife");
         }
         foreach (MonoBehaviour mode in manager.GetComponents<MonoBehaviour>())
             if (!(mode is BattleSceneManager))

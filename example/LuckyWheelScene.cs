@@ -45,22 +45,22 @@ public static class LuckyWheelScene
         wheel.luckBubbles = Scenes.Node("luckBubbles", wheelGo.transform);
 
         // The buttons, answered by SceneButtonEvent on LuckWheel.
-        GameObject play = Button("btnPlay", luck, luckGo, "PlayLuckGameStart");
+        GameObject play = Scenes.Button("btnPlay", luck, luckGo, "PlayLuckGameStart");
         settlement.btnStart = Label("btnStart", play.transform);
         wheel.CoujiangPayNum = Scenes.Node("CoujiangPayNum", luck);
         wheel.LabGiveMeLucky = Scenes.Node("LabGiveMeLucky", luck);
-        GameObject update = Button("btnUpdate", luck, luckGo, "UpdateLuckyWheelItem");
+        GameObject update = Scenes.Button("btnUpdate", luck, luckGo, "UpdateLuckyWheelItem");
         Scenes.Node("Background", update.transform, typeof(UISprite));
         settlement.updateData = Label("updateData", update.transform);
         settlement.updateNeedIntegral = Label("updateNeedIntegral", update.transform);
         wheel.btnUpdate = update;
-        GameObject improve = Button("btnImproveLuck", luck, luckGo, "ImproveLuckyValue");
+        GameObject improve = Scenes.Button("btnImproveLuck", luck, luckGo, "ImproveLuckyValue");
         Texture("Tu_GetLuck", improve.transform).enabled = false;
         settlement.ImproveLuckStr1 = Label("ImproveLuckStr1", improve.transform);
         settlement.ImproveLuckStr2 = Label("ImproveLuckStr2", improve.transform);
         settlement.ImproveLuckStr3 = Label("ImproveLuckStr3", improve.transform);
         settlement.ImproveLuckDFINumStr = Label("ImproveLuckDFINumStr", improve.transform);
-        GameObject back = Button("btnBack", luck, luckGo, "GoBack");
+        GameObject back = Scenes.Button("btnBack", luck, luckGo, "GoBack");
         wheel.otherButtons = new GameObject[] { update, improve, back };
 
         // The points task: points so far and the prize they buy.
@@ -92,8 +92,8 @@ public static class LuckyWheelScene
         warn.transform.localPosition = new Vector3(0, 1500, -300);
         settlement.WarnBorad = warn;
         settlement.tishiWord = Label("tishiWord", warn.transform);
-        settlement.BtnQueDing = Label("Label", Button("BtnQueDing", warn.transform, luckGo, "BuyDFIClick").transform);
-        settlement.BtnGuanBi = Label("Label", Button("BtnGuanBi", warn.transform, luckGo, "CloseSettingPanel").transform);
+        settlement.BtnQueDing = Label("Label", Scenes.Button("BtnQueDing", warn.transform, luckGo, "BuyDFIClick").transform);
+        settlement.BtnGuanBi = Label("Label", Scenes.Button("BtnGuanBi", warn.transform, luckGo, "CloseSettingPanel").transform);
 
         settlement.FunctionPanelParent = Scenes.Node("FunctionPanelParent", camera);
 
@@ -110,12 +110,5 @@ public static class LuckyWheelScene
     static UITexture Texture(string name, Transform parent)
     {
         return Scenes.Node(name, parent, typeof(UITexture)).GetComponent<UITexture>();
-    }
-
-    static GameObject Button(string name, Transform parent, GameObject target, string functionName)
-    {
-        GameObject button = Scenes.Node(name, parent, typeof(UIButton), typeof(BoxCollider));
-        SelectHeroScene.Message(button, target, functionName);
-        return button;
     }
 }

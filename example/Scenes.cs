@@ -78,14 +78,20 @@ public static class Scenes
         Node("IThreeSixZeroAgent", null, typeof(ThreeSixZeroAgent));
     }
 
-    /// <summary>A button that calls function on target when clicked (NGUI's UIButtonMessage).</summary>
-    public static GameObject Button(string name, Transform parent, GameObject target, string function)
+    /// <summary>A button that calls functionName on target when clicked.</summary>
+    public static GameObject Button(string name, Transform parent, GameObject target, string functionName)
     {
-        GameObject go = Node(name, parent, typeof(UIButton), typeof(BoxCollider));
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        GameObject button = Node(name, parent, typeof(UIButton), typeof(BoxCollider));
+        Message(button, target, functionName);
+        return button;
+    }
+
+    /// <summary>Makes a click on button call functionName on target (NGUI's UIButtonMessage).</summary>
+    public static void Message(GameObject button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
         message.target = target;
-        message.functionName = function;
-        return go;
+        message.functionName = functionName;
     }
 
     /// <summary>The start screen: the start button, its panels and the global data.</summary>

@@ -29,17 +29,17 @@ public static class SelectHeroScene
         Message(view, "btnEgameAbout", handle, "EgameAbout");
 
         // The menu buttons around the hero stand.
-        GameObject gift = Button("GiftBack", camera, handle, "GiftBagClick");
+        GameObject gift = Scenes.Button("GiftBack", camera, handle, "GiftBagClick");
         Scenes.Node("Texture", gift.transform, typeof(UITexture));
-        Button("btnAchievement", camera, handle, "AchieveClick");
-        Button("btnDailyTask", camera, handle, "dailyTaskClick");
-        Button("btnGiftTask", camera, handle, "giftTaskClick");
-        Button("btnSetting", camera, handle, "SettingPanelClick");
-        Button("btnRank", camera, handle, "RankClick");
-        Button("btnLuckyWheel", camera, handle, "SelectHeroWheelClick");
-        Button("btnBuyGold", camera, handle, "BuyMoneyClick");
-        Button("btnBuyDiamond", camera, handle, "BuyDFIClick");
-        Button("btnBack", camera, handle, "SelectHeroGoBack");
+        Scenes.Button("btnAchievement", camera, handle, "AchieveClick");
+        Scenes.Button("btnDailyTask", camera, handle, "dailyTaskClick");
+        Scenes.Button("btnGiftTask", camera, handle, "giftTaskClick");
+        Scenes.Button("btnSetting", camera, handle, "SettingPanelClick");
+        Scenes.Button("btnRank", camera, handle, "RankClick");
+        Scenes.Button("btnLuckyWheel", camera, handle, "SelectHeroWheelClick");
+        Scenes.Button("btnBuyGold", camera, handle, "BuyMoneyClick");
+        Scenes.Button("btnBuyDiamond", camera, handle, "BuyDFIClick");
+        Scenes.Button("btnBack", camera, handle, "SelectHeroGoBack");
 
         // The unlock warning, hidden until a script shows it.
         GameObject warn = Scenes.Node("WarnPanel", camera, typeof(UIPanel), typeof(BoxCollider), typeof(WarnPanleCenter));
@@ -52,23 +52,8 @@ public static class SelectHeroScene
         stage.transform.position = new Vector3(0, -100, 0);
     }
 
-    /// <summary>A button that calls functionName on target when clicked.</summary>
-    public static GameObject Button(string name, Transform parent, GameObject target, string functionName)
-    {
-        GameObject button = Scenes.Node(name, parent, typeof(UIButton), typeof(BoxCollider));
-        Message(button, target, functionName);
-        return button;
-    }
-
     static void Message(GameObject view, string child, GameObject target, string functionName)
     {
-        Message(view.transform.Find(child).gameObject, target, functionName);
-    }
-
-    public static void Message(GameObject button, GameObject target, string functionName)
-    {
-        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = functionName;
+        Scenes.Message(view.transform.Find(child).gameObject, target, functionName);
     }
 }

@@ -21,12 +21,12 @@ public static class SelectLevelScene
         top.Money_NUM = Scenes.Label("goldNum", top.transform).GetComponent<UILabel>();
         top.DFI_NUM = Scenes.Label("diamondNum", top.transform).GetComponent<UILabel>();
         top.lev_NUM = Scenes.Label("lev_NUM", top.transform).GetComponent<UILabel>();
-        SelectHeroScene.Button("btnBuyGold", top.transform, handle, "BuyMoneyClick");
-        SelectHeroScene.Button("btnBuyDiamond", top.transform, handle, "BuyDFIClick");
-        SelectHeroScene.Button("btnBack", camera, handle, "SelectLevelGoBack");
-        SelectHeroScene.Button("btnShop", camera, handle, "selectLevelShopClick");
-        SelectHeroScene.Button("btnLuckyWheel", camera, handle, "SelectLevelWheelClick");
-        GameObject gift = SelectHeroScene.Button("GiftBack", camera, handle, "GiftBagClick");
+        Scenes.Button("btnBuyGold", top.transform, handle, "BuyMoneyClick");
+        Scenes.Button("btnBuyDiamond", top.transform, handle, "BuyDFIClick");
+        Scenes.Button("btnBack", camera, handle, "SelectLevelGoBack");
+        Scenes.Button("btnShop", camera, handle, "selectLevelShopClick");
+        Scenes.Button("btnLuckyWheel", camera, handle, "SelectLevelWheelClick");
+        GameObject gift = Scenes.Button("GiftBack", camera, handle, "GiftBagClick");
         Scenes.Node("Texture", gift.transform, typeof(UITexture));
 
         // The level scroll: Scene_<scene id>/Box/Map_<index>, five maps in each of the two scenes.
@@ -35,7 +35,7 @@ public static class SelectLevelScene
         {
             Transform box = Scenes.Node("Box", Scenes.Node("Scene_" + scene, scroll.transform).transform).transform;
             for (int map = 1; map <= 5; map++)
-                SelectHeroScene.Button("Map_" + map, box, scroll, "ChlidLevelClick");
+                Scenes.Button("Map_" + map, box, scroll, "ChlidLevelClick");
         }
 
         // The old task panels, which the handlers still find by name.

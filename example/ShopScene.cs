@@ -90,7 +90,7 @@ public static class ShopScene
     {
         GameObject button = Scenes.Node(name, parent, typeof(UIButton), typeof(BoxCollider));
         if (target != null)
-            SelectHeroScene.Message(button, target, functionName);
+            Scenes.Message(button, target, functionName);
         return button.GetComponent<UIButton>();
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using VelteLix;
@@ -68,22 +67,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour
     /// </summary>
     public TempItem TaskBoutiqueByOdds()
     {
-        List<TempItem> items = GetComponent<ProductionBoutiques>().GetAssignLevelTempItem(PrizeLevel);
-        float total = 0;
-        foreach (TempItem item in items)
-        {
-            total += item.Odds;
-        }
-        float roll = Random.Range(0f, total);
-        foreach (TempItem item in items)
-        {
-            roll -= item.Odds;
-            if (roll < 0)
-            {
-                return item;
-            }
-        }
-        return items[items.Count - 1];
+        return LuckyWheelController.DrawByOdds(GetComponent<ProductionBoutiques>().GetAssignLevelTempItem(PrizeLevel));
     }
 
     public Texture LoadBoutiquePic(TempItem item)

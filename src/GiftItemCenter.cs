@@ -19,6 +19,13 @@ public class GiftItemCenter : MonoBehaviour
     public void BuyItem(GameObject btn)
     {
         Debug.Log("~~~~~~~~~~~buyItem~~~~~~~~");
+        // A row of the login gift panel buys through that panel's LoginGiftManager.
+        LoginGiftManager loginGift = GetComponentInParent<LoginGiftManager>();
+        if (loginGift != null)
+        {
+            loginGift.BuyItem(this.data, btn);
+            return;
+        }
         GiftTaskPanelCenter giftTaskPanelCenter = GameData.giftTaskPanelCenter;
         // GameData.giftTaskPanelCenter must already be set, or this call throws.
         giftTaskPanelCenter.BuyItem(this.data, btn);

@@ -225,7 +225,7 @@ public class LoginGiftManager : MonoBehaviour {
         for (int i = 0; i < itemIds.Length; i++)
         {
             GiftItem Item = new GiftItem();
-            Item.Id = i + 2;
+            Item.Id = int.Parse(itemIds[i]);
             Item.GiftPic = SceneTools.LoadResources("Texture/Item/bg_" + itemIds[i]) as Texture;
             Item.Count = int.Parse(itemnums[i]);
             BagItems.Add(Item);

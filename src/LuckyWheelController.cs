@@ -188,7 +188,10 @@ public class LuckyWheelController : MonoBehaviour
         return false;
     }
 
-    private static TempItem DrawByOdds(List<TempItem> items)
+    /// <summary>
+    /// Draws one of the items, each weighted by its Odds; null when there are none.
+    /// </summary>
+    public static TempItem DrawByOdds(List<TempItem> items)
     {
         if (items == null || items.Count == 0)
         {

@@ -1,4 +1,3 @@
-using UnityEngine;
 using VelteLix;
 
 /// <summary>
@@ -6,7 +5,7 @@ using VelteLix;
 /// window that bound it (NUIInterface). The fill flags tell the window how to stretch this
 /// element or the window itself to the screen.
 /// </summary>
-public class NGUIEvent : MonoBehaviour
+public class NGUIEvent : UIEventBase
 {
 	/// <summary>
 	/// Stretch the sprite over the whole screen.
@@ -21,29 +20,9 @@ public class NGUIEvent : MonoBehaviour
 	/// </summary>
 	public bool fillScreenWindow = false;
 
-	[System.NonSerialized]
-	public Events events = new Events();
-	[System.NonSerialized]
-	public EventDispatcher dispatcher = new EventDispatcher();
 	/// <summary>
 	/// Values the window keeps for this element, such as its first scale.
 	/// </summary>
 	[System.NonSerialized]
 	public HashMap data = new HashMap();
-
-	void OnClick()
-	{
-		events.type = Events.MOUSE_CLICK;
-		dispatcher.dispatch(events);
-	}
-
-	void OnPress(bool isDown)
-	{
-		if (!isDown)
-		{
-			return;
-		}
-		events.type = Events.MOUSE_DOWN;
-		dispatcher.dispatch(events);
-	}
 }

@@ -2,42 +2,154 @@ using System.Linq;
 using UnityEngine;
 using VelteLix;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// The battle jobs as a player runs them: the first battle from the start screen, a map of each
+/// mode loaded through the Loading scene, the finish window, the pause window and the shop.
+/// </summary>
 public class BattleTests
 {
-    readonly ITestOutputHelper _out;
-    public BattleTests(ITestOutputHelper output) { _out = output; }
-
-    [Fact]
-    public void Probe()
+    /// <summary>A new player's start button: Loading, then scene_3 (map 6601), through both stick guides.</summary>
+    internal static void StartFirstBattle()
     {
         Game.Start();
         SceneTalkManager.instance = new SceneTalkManager();
         RoleTalkManager.instance = new RoleTalkManager();
         Game.Click("UI Root/Camera/MainMenuView/ButtonGo");
         EngineHost.RunFrames(400);
-        _out.WriteLine(string.Join(", ", EngineHost.RootObjects.Select(r => r.name)));
-        foreach (var r in EngineHost.RootObjects.Where(r => r.name == "UI Root")) _out.WriteLine("uiroot: " + string.Join(", ", r.transform.Find("Camera").Cast<Transform>().Select(t => t.name)));
         EngineHost.Touch(200, 200);
         EngineHost.RunFrames(30);
         EngineHost.Touch(800, 200);
         EngineHost.RunFrames(60);
+    }
+
+    /// <summary>A returning player's map, as the level select leaves it: map, scene and mode set, then Loading.</summary>
+    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory)
+    {
+        Game.Start();
+        SceneTalkManager.instance = new SceneTalkManager();
+        RoleTalkManager.instance = new RoleTalkManager();
+        PlayerStoreData.Instance.firstPlayGame = false;
+        PlayerStoreData.Instance.maxFinishedMapID = 101;
+        PlayerStoreData.Instance.remainGuides.Clear();
+        GlobalPlayerInfo.instance.currentMapID = map;
+        GlobalPlayerInfo.instance.nextLevelName = scene;
+        GlobalPlayerInfo.instance.currentGameMode = mode;
+        EngineHost.LoadScene("Loading");
+        EngineHost.RunFrames(400);
+    }
+
+    /// <summary>Holds a finger on the fire half until the test holds or the seconds pass.</summary>
+    internal static void HoldFire(System.Func<bool> until, int seconds)
+    {
         int finger = Input.HostTouchDown(800, 200);
-        for (int i = 0; i < 60 && TaskModule.Instance.SceneKills < 10; i++)
+        for (int i = 0; i < seconds && !until(); i++)
             EngineHost.RunFrames(30);
         Input.HostTouchUp(finger);
-        _out.WriteLine("kills " + TaskModule.Instance.SceneKills + " t " + Time.time);
-        var old = EngineHost.Log;
-        for (int k = 0; k < 12; k++) { EngineHost.RunFrames(30); GameObject v = GameObject.Find("BattleFinishMonoView"); _out.WriteLine("  t " + Time.time + " ts " + Time.timeScale + " v " + (v != null) + (v != null ? " " + v.transform.Find("right_Label_5").GetComponent<UILabel>().text + " ok " + v.transform.Find("Btn_ok").gameObject.activeSelf : "")); }
-        foreach (Transform t in GameObject.Find("UI Root/Camera").transform) _out.WriteLine("win " + t.name + " " + t.gameObject.activeSelf);
-        _out.WriteLine("tryOut " + GameData.tryOutGunID);
-        GameObject view = GameObject.Find("BattleFinishMonoView");
-        _out.WriteLine("view " + view + " active " + (view != null && view.activeInHierarchy) + " timeScale " + Time.timeScale);
-        if (view != null) foreach (UILabel l in view.GetComponentsInChildren<UILabel>()) _out.WriteLine("  " + l.name + " = " + l.text);
-        if (view != null) { _out.WriteLine("ok " + view.transform.Find("Btn_ok").gameObject.activeInHierarchy); UICamera.Click(view.transform.Find("Btn_ok").gameObject); }
-        EngineHost.RunFrames(60);
-        _out.WriteLine("level " + Application.loadedLevelName + " gold " + PlayerStoreData.Instance.Gold + " exp " + PlayerStoreData.Instance.Exp + " maxFinished " + PlayerStoreData.Instance.maxFinishedMapID);
-        foreach (var e in EngineHost.Exceptions.GroupBy(x => x.StackTrace).Select(g => g.First()).Take(8)) _out.WriteLine(e.ToString());
+        EngineHost.RunFrames(1);
+    }
+
+    static GameObject Window(string name)
+    {
+        return Game.Find("UI Root/Camera/" + name);
+    }
+
+    [Fact]
+    public void FirstBattleIsWonByKillingItsZombiesAndTheFinishWindowGoesOn()
+    {
+        StartFirstBattle();
+        Assert.Equal("scene_3", Application.loadedLevelName);
+        Assert.True(GameData.battleSceneManager.battleStart);
+        int gold = PlayerStoreData.Instance.Gold;
+
+        HoldFire(() => TaskModule.Instance.SceneKills >= 10, 60);
+        Assert.Equal(10, TaskModule.Instance.SceneKills);
+        EngineHost.RunFrames(300);
+
+        GameObject finish = Window("BattleFinishMonoView");
+        Assert.True(finish.activeInHierarchy);
+        Assert.Equal("突围成功", finish.transform.Find("Task_Title1").GetComponent<UILabel>().text);
+        Assert.Equal("200", finish.transform.Find("right_Label_5").GetComponent<UILabel>().text);
+        Assert.True(PlayerStoreData.Instance.Gold >= gold + 200);
+        Assert.Equal(101, PlayerStoreData.Instance.maxFinishedMapID);
+        Assert.Equal(0, PlayerStoreData.Instance.FirstPlayTryGunID);
+
+        Game.Click("UI Root/Camera/BattleFinishMonoView/Btn_ok");
+        EngineHost.RunFrames(30);
+        Assert.Equal("SelectHero", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ZombiesSpawnChaseAndHurtAPlayerWhoDoesNotShoot()
+    {
+        StartFirstBattle();
+        EngineHost.RunFrames(600);
+        GameObject player = CommonFunction.getMainPlayer();
+        CharacterStatus status = player.GetComponent<CharacterStatus>();
+        Assert.True(status.CurrentHp < status.MaxHp, status.CurrentHp + "/" + status.MaxHp + " t " + Time.time + " alive " + GameData.battleSceneManager.spawnManager.CurrentAliveZombieNum);
+        Assert.Contains(GameData.battleSceneManager.spawnManager.aliveZombies,
+            z => Vector3.Distance(z.transform.position, player.transform.position) < 2.5f);
+        Assert.Equal(0, TaskModule.Instance.SceneKills);
+    }
+
+    [Fact]
+    public void DeathOffersResurrectionAndGivingUpLeavesTheBattle()
+    {
+        StartMap(101, "scene_1");
+        EngineHost.RunFrames(1500);
+        Assert.True(CommonFunction.isPlayerDead(CommonFunction.getMainPlayer()));
+        GameObject resurrection = Window("ResurrectionView");
+        Assert.True(resurrection.activeInHierarchy);
+
+        Game.Click("UI Root/Camera/ResurrectionView/btn_Close");
+        EngineHost.RunFrames(10);
+        Assert.Equal("SelectLevel", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void PauseButtonStopsTheBattleAndContinueGoesOn()
+    {
+        StartMap(101, "scene_1");
+        Game.Click("UI Root/Camera/Anchor/MainPanel/btnPause");
+        EngineHost.RunFrames(5);
+        Assert.True(Window("BattlePauseMonoView").activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+        float time = Time.time;
+        EngineHost.RunFrames(30);
+        Assert.Equal(time, Time.time);
+
+        Game.Click("UI Root/Camera/BattlePauseMonoView/Btn_continue");
+        EngineHost.RunFrames(10);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Time.time > time);
+    }
+
+    [Fact]
+    public void ShopButtonOpensTheBattleShop()
+    {
+        StartMap(101, "scene_1");
+        Game.Click("UI Root/Camera/Anchor/MainPanel/btnShop");
+        EngineHost.RunFrames(5);
+        Assert.True(Window("BattleShopMonoView").activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void EscapeIsWonAtTheDestination()
+    {
+        StartMap(103, "scene_1");
+        GameObject player = CommonFunction.getMainPlayer();
+        player.transform.position = GameObject.Find("Destination").transform.position;
+        EngineHost.RunFrames(200);
+        Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
+        Assert.True(GlobalPlayerInfo.instance.lastMissionSuccess);
+    }
+
+    [Fact]
+    public void EndlessEndsWhenThePlayerDies()
+    {
+        StartMap(1101, "scene_11", GameMode.EndlessChallenge);
+        EngineHost.RunFrames(1500);
+        Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
     }
 }
