@@ -70,13 +70,17 @@ public static class BattleScene
         manager.AddComponent<KillZombieModeController>().iconInfoUIPrefab = info;
         if (!endless)
         {
-            manager.AddComponent<DefendModeController>().iconInfoUIPrefab = info;
+            DefendModeController defend = manager.AddComponent<DefendModeController>();
+            defend.iconInfoUIPrefab = info;
+            defend.defendTime = 60;
             EscapeModeController escape = manager.AddComponent<EscapeModeController>();
             escape.iconInfoUIPrefab = info;
             escape.timeInSec = 90;
             manager.AddComponent<CollectModeController>().infoUIPrefab = info;
             manager.AddComponent<GatherModeController>().infoUIPrefab = info;
-            manager.AddComponent<DestroyModeController>().infoUIPrefab = info;
+            DestroyModeController destroy = manager.AddComponent<DestroyModeController>();
+            destroy.infoUIPrefab = info;
+            destroy.totalDestroyTargetNum = 2;
             SurvivalModeController survival = manager.AddComponent<SurvivalModeController>();
             survival.iconInfoUIPrefab = info;
             survival.timeInSec = 60;

@@ -31,6 +31,7 @@ public static class SelectHeroScene
         // The menu buttons around the hero stand.
         GameObject gift = Scenes.Button("GiftBack", camera, handle, "GiftBagClick");
         Scenes.Node("Texture", gift.transform, typeof(UITexture));
+        Scenes.Button("btnDayGift", camera, handle, "DayGiftClick");
         Scenes.Button("btnAchievement", camera, handle, "AchieveClick");
         Scenes.Button("btnDailyTask", camera, handle, "dailyTaskClick");
         Scenes.Button("btnGiftTask", camera, handle, "giftTaskClick");
@@ -46,6 +47,9 @@ public static class SelectHeroScene
         warn.GetComponent<UIPanel>().enabled = false;
         warn.GetComponent<BoxCollider>().enabled = false;
         Scenes.Node("FunctionPanelParent", camera);
+        // The money labels the sign-in windows (DailySignModule, LoginGiftManager) refresh by name.
+        Scenes.Label("Money_NUM", camera);
+        Scenes.Label("DFI_NUM", camera);
 
         // The stage that draws a hero into the gift windows.
         GameObject stage = Scenes.Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture));

@@ -4,14 +4,8 @@ using System.Xml.Serialization;
 /// One day of the seven-day sign-in: gold, diamonds (GainMoney) and items, GainItemId and ItemNum
 /// being space-separated lists paired by position.
 /// </summary>
-public class DailyGainS
+public class DailyGainS : DailyGain
 {
-    [XmlAttribute]
-    public int Day;
-    [XmlAttribute]
-    public int GainGold;
-    [XmlAttribute]
-    public int GainMoney;
     [XmlAttribute]
     public string GainItemId = string.Empty;
     [XmlAttribute]

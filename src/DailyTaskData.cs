@@ -1,21 +1,11 @@
 using System.Xml.Serialization;
 
 /// <summary>
-/// The player's progress on one of today's daily tasks, kept in the save. receiveGift 1: reward
-/// waiting, 2: taken.
+/// The player's progress on one of today's daily tasks, kept in the save as an achievement's is,
+/// with the money its reward is paid in.
 /// </summary>
-public class DailyTaskData
+public class DailyTaskData : AchieveData
 {
-    [XmlAttribute]
-    public int AchieveId;
-    [XmlAttribute]
-    public TaskState State;
-    [XmlAttribute]
-    public int Arg;
-    [XmlAttribute]
-    public string FinishTime = string.Empty;
-    [XmlAttribute]
-    public int receiveGift;
     [XmlAttribute]
     public int moneyType;
 }

@@ -178,7 +178,7 @@ public class PlayerControllerImp : MonoBehaviour
 			{
 				//limit for run when shoot
 				Vector3 pos = transform.position;
-				pos.y = lookAtPosition.y;
+				pos.y = lookAtTransform.position.y;
 				playerMoter.FaceDir = (lookAtTransform.position - pos);
 			}
 			else

@@ -34,32 +34,28 @@ namespace VelteLix
 		public string Encrypt(string text)
 		{
 			byte[] input = Encoding.UTF8.GetBytes(text == null ? string.Empty : text);
-			using (DES des = DES.Create())
-			using (MemoryStream ms = new MemoryStream())
-			{
-				byte[] key = keyBytes();
-				using (CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(key, key), CryptoStreamMode.Write))
-				{
-					cs.Write(input, 0, input.Length);
-					cs.FlushFinalBlock();
-				}
-				return Convert.ToBase64String(ms.ToArray());
-			}
+			return Convert.ToBase64String(crypt(input, true));
 		}
 
 		public string Decrypt(string text)
 		{
 			byte[] input = Convert.FromBase64String(text == null ? string.Empty : text.Trim());
+			return Encoding.UTF8.GetString(crypt(input, false));
+		}
+
+		private byte[] crypt(byte[] input, bool encrypt)
+		{
 			using (DES des = DES.Create())
 			using (MemoryStream ms = new MemoryStream())
 			{
 				byte[] key = keyBytes();
-				using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(key, key), CryptoStreamMode.Write))
+				ICryptoTransform transform = encrypt ? des.CreateEncryptor(key, key) : des.CreateDecryptor(key, key);
+				using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write))
 				{
 					cs.Write(input, 0, input.Length);
 					cs.FlushFinalBlock();
 				}
-				return Encoding.UTF8.GetString(ms.ToArray());
+				return ms.ToArray();
 			}
 		}
 	}
