@@ -26,7 +26,7 @@ namespace VelteLix
             {
                 if ((UnityEngine.Object)_instance== (UnityEngine.Object)null)
                 {
-                    _instance = (SlayerGiftModule)ModuleManager.getModule("SlayerGiftView");
+                    _instance = (SlayerGiftModule)ModuleManager.getModule("SlayerGiftView", true);
                     _instance.init();
                 }
 

@@ -32,7 +32,7 @@ public static class GameServer
 	static HttpListener _web;
 	static UdpClient _time;
 
-	public static string WebRoot = Path.Combine(AppContext.BaseDirectory, "www");
+	static readonly string WebRoot = Path.Combine(AppContext.BaseDirectory, "www");
 
 	// Starts the three servers; one whose port is taken is left out (logged). Data kept in folder.
 	public static void Start(string folder, int gamePort, int webPort, int timePort)
@@ -45,9 +45,9 @@ public static class GameServer
 				_players = (List<Player>)new XmlSerializer(typeof(List<Player>)).Deserialize(file);
 		try
 		{
-			_game = new TcpListener(IPAddress.Loopback, gamePort);
-			_game.Start();
-			Run(() => AcceptLoop(_game));
+			TcpListener game = _game = new TcpListener(IPAddress.Loopback, gamePort);
+			game.Start();
+			Run(() => AcceptLoop(game));
 		}
 		catch (Exception e)
 		{
@@ -56,10 +56,10 @@ public static class GameServer
 		}
 		try
 		{
-			_web = new HttpListener();
-			_web.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
-			_web.Start();
-			Run(() => WebLoop(_web));
+			HttpListener web = _web = new HttpListener();
+			web.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
+			web.Start();
+			Run(() => WebLoop(web));
 		}
 		catch (Exception e)
 		{
@@ -68,8 +68,8 @@ public static class GameServer
 		}
 		try
 		{
-			_time = new UdpClient(new IPEndPoint(IPAddress.Loopback, timePort));
-			Run(() => TimeLoop(_time));
+			UdpClient time = _time = new UdpClient(new IPEndPoint(IPAddress.Loopback, timePort));
+			Run(() => TimeLoop(time));
 		}
 		catch (Exception e)
 		{

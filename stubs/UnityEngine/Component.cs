@@ -55,10 +55,8 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public Component GetComponentInParent(Type type) { return _gameObject.GetComponentInParent(type); }
 		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 

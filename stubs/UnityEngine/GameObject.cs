@@ -178,24 +178,14 @@ namespace UnityEngine
 			return (T)(object)GetComponentInChildren(typeof(T));
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			List<Component> found = new List<Component>();
 			Collect(this, type, includeInactive, found);
 			return found.ToArray();
 		}
 
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
 		}

@@ -1,0 +1,161 @@
+using System.Linq;
+using UnityEngine;
+using VelteLix;
+using Xunit;
+
+/// <summary>
+/// The rules a battle rests on, through the game's own code in a loaded battle: where zombies
+/// spawn, how bullet damage kills and counts, and how a mode is won or lost.
+/// </summary>
+public class BattleRulesTests
+{
+    [Fact]
+    public void ZombiesSpawnInsideTheScenesSpawnAreasAndFromTheMapsWaves()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        ZombieSpawnManager spawner = GameData.battleSceneManager.spawnManager;
+        for (int i = 0; i < 20; i++)
+        {
+            Vector3 pos = spawner.GlobalRandomPosition();
+            Assert.Contains(spawner.spawnAreas, area => area.InArea(pos));
+        }
+        EngineHost.RunFrames(90);
+        int[] waveIds = spawner.waveData.zombieWaves.SelectMany(w => w.zombieList).Select(z => z.zombieID).ToArray();
+        Assert.NotEmpty(spawner.aliveZombies);
+        Assert.All(spawner.aliveZombies, z => Assert.Contains(z.GetComponent<EnemyStatus>().data.MonsterID, waveIds));
+    }
+
+    [Fact]
+    public void BulletDamageBelowTheHealthWaitsForTheTickAndAKillingSumDiesAtOnceAndCounts()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        EnemyStatus status = zombie.GetComponent<EnemyStatus>();
+        float health = status.currentHealth;
+        GameObject player = CommonFunction.getMainPlayer();
+
+        DamageManager.instance.applyDamage(zombie, new BulletInfo { dmg = 0.001f, shooter = player });
+        Assert.Equal(health, status.currentHealth);
+        EngineHost.RunFrames(10);
+        Assert.True(status.currentHealth < health);
+
+        int kills = TaskModule.Instance.SceneKills;
+        DamageManager.instance.applyDamage(zombie, new BulletInfo { dmg = health * 2, shooter = player });
+        Assert.True(status.currentHealth <= 0);
+        EngineHost.RunFrames(5);
+        Assert.Equal(kills + 1, TaskModule.Instance.SceneKills);
+        Assert.Equal(ZombieState.Dying, zombie.GetComponent<ZombieAIStateController>().CurrentState);
+    }
+
+    [Fact]
+    public void EscapeIsLostWhenItsTimeRunsOut()
+    {
+        BattleTests.StartMap(103, "scene_1");
+        GameData.battleSceneManager.GetComponent<EscapeModeController>().timeInSec = 3;
+        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
+        EngineHost.RunFrames(200);
+        GameObject finish = Game.Find("UI Root/Camera/BattleFinishMonoView");
+        Assert.True(finish.activeInHierarchy);
+        Assert.Equal("突围失败", finish.transform.Find("Task_Title1").GetComponent<UILabel>().text);
+        Assert.False(GlobalPlayerInfo.instance.lastMissionSuccess);
+    }
+
+    [Fact]
+    public void DefendIsLostWhenTheTurretFallsAndWonWhenItsTimePasses()
+    {
+        BattleTests.StartMap(102, "scene_1");
+        GameObject turret = GameObject.Find("DefendTurret");
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        turret.GetComponent<DefendTurret>().OnDamageApplying(1000000, zombie);
+        EngineHost.RunFrames(90);
+        Assert.True(Game.Find("UI Root/Camera/BattleFinishMonoView").activeInHierarchy);
+        Assert.False(GlobalPlayerInfo.instance.lastMissionSuccess);
+
+        BattleTests.StartMap(102, "scene_1");
+        GameData.battleSceneManager.GetComponent<DefendModeController>().defendTime = 3;
+        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
+        EngineHost.RunFrames(240);
+        Assert.True(Game.Find("UI Root/Camera/BattleFinishMonoView").activeInHierarchy);
+        Assert.True(GlobalPlayerInfo.instance.lastMissionSuccess);
+    }
+
+    static void Strong()
+    {
+        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
+    }
+
+    static void WalkTo(Vector3 position)
+    {
+        CommonFunction.getMainPlayer().transform.position = position;
+        EngineHost.RunFrames(10);
+    }
+
+    static void AssertWon()
+    {
+        EngineHost.RunFrames(240);
+        Assert.True(Game.Find("UI Root/Camera/BattleFinishMonoView").activeInHierarchy);
+        Assert.True(GlobalPlayerInfo.instance.lastMissionSuccess);
+    }
+
+    [Fact]
+    public void CollectIsWonByCarryingTheBoxesBackToTheArea()
+    {
+        BattleTests.StartMap(104, "scene_1");
+        Strong();
+        CollectAreaTrigger area = GameObject.Find("GatherArea").GetComponent<CollectAreaTrigger>();
+        for (int i = 0; i < 2; i++)
+        {
+            WalkTo(area.CurrentCollectPoint.transform.position);
+            WalkTo(area.transform.position);
+            Assert.Equal(i + 1, area.CurrentCollectNum);
+            WalkTo(Vector3.zero);
+        }
+        AssertWon();
+    }
+
+    [Fact]
+    public void GatherIsWonByPickingUpTheBoxes()
+    {
+        BattleTests.StartMap(105, "scene_1");
+        Strong();
+        GatherAreaTrigger area = GameObject.Find("GatherArea").GetComponent<GatherAreaTrigger>();
+        for (int i = 0; i < 2; i++)
+        {
+            WalkTo(area.CurrentCollectPoint.transform.position);
+            WalkTo(Vector3.zero);
+        }
+        Assert.Equal(2, area.CurrentCollectNum);
+        AssertWon();
+    }
+
+    [Fact]
+    public void DestroyIsWonWhenEveryTargetIsBroken()
+    {
+        BattleTests.StartMap(201, "scene_2");
+        Strong();
+        GameObject player = CommonFunction.getMainPlayer();
+        foreach (DamagableItem target in GameObject.Find("DynamicSceneRoot").GetComponentsInChildren<DamagableItem>())
+            target.OnDamageApplying(100000, player);
+        AssertWon();
+    }
+
+    [Fact]
+    public void SurvivalIsWonByLivingThroughItsTime()
+    {
+        BattleTests.StartMap(202, "scene_2");
+        GameData.battleSceneManager.GetComponent<SurvivalModeController>().timeInSec = 3;
+        Strong();
+        AssertWon();
+    }
+
+    [Fact]
+    public void BossIsWonWhenTheBossDies()
+    {
+        BattleTests.StartMap(203, "scene_2");
+        Strong();
+        GameObject boss = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        DamageManager.instance.applyDamage(boss, new BulletInfo { dmg = 1000000, shooter = CommonFunction.getMainPlayer() });
+        AssertWon();
+    }
+}
