@@ -45,7 +45,7 @@ namespace VelteLix
 			get {
 				if(_instance == null)
 				{
-					_instance = ModuleManager.getModule("BattleFinishMonoView") as BattleFinishMonoModule;
+					_instance = ModuleManager.getModule("BattleFinishMonoView", true) as BattleFinishMonoModule;
 					_instance.init();
 				}
 				return _instance;

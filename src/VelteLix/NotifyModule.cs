@@ -166,9 +166,8 @@ namespace VelteLix
             }
 
             // Notices are suppressed while the battle result screen is open; queued finish notices
-            // stay queued. Outside the battle scene there is no result screen to ask.
-            MonoModuleInterface battleFinish = ModuleManager.getModule("BattleFinishMonoView");
-            if(battleFinish != null && battleFinish.isShow)
+            // stay queued.
+            if(BattleFinishMonoModule.instance.isShow)
             {//游戏结束界面不再提示完成任务信息
                 return;
             }

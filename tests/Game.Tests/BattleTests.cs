@@ -135,6 +135,23 @@ public class BattleTests
     }
 
     [Fact]
+    public void GunButtonListsTheOwnedGunsAndClosingResumes()
+    {
+        StartMap(101, "scene_1");
+        PlayerStoreData.Instance.BuyGun(71);
+        Game.Click("UI Root/Camera/Anchor/MainPanel/btnGunList");
+        EngineHost.RunFrames(5);
+        GameObject shop = Window("BattleGunShopMonoView");
+        Assert.True(shop.activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(PlayerStoreData.Instance.gunPack.Count, shop.transform.Find("UIGridShop").childCount);
+
+        Game.Click("UI Root/Camera/BattleGunShopMonoView/BG");
+        EngineHost.RunFrames(10);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void EscapeIsWonAtTheDestination()
     {
         StartMap(103, "scene_1");
