@@ -61,6 +61,7 @@ public class BattleTests
         Assert.Equal("scene_3", Application.loadedLevelName);
         Assert.True(GameData.battleSceneManager.battleStart);
         int gold = PlayerStoreData.Instance.Gold;
+        int level = PlayerStoreData.Instance.Level;
 
         HoldFire(() => TaskModule.Instance.SceneKills >= 10, 60);
         Assert.Equal(10, TaskModule.Instance.SceneKills);
@@ -71,6 +72,8 @@ public class BattleTests
         Assert.Equal("突围成功", finish.transform.Find("Task_Title1").GetComponent<UILabel>().text);
         Assert.Equal("200", finish.transform.Find("right_Label_5").GetComponent<UILabel>().text);
         Assert.True(PlayerStoreData.Instance.Gold >= gold + 200);
+        Assert.Equal("50", finish.transform.Find("right_Label_4").GetComponent<UILabel>().text);
+        Assert.True(PlayerStoreData.Instance.Level > level);
         Assert.Equal(101, PlayerStoreData.Instance.maxFinishedMapID);
         Assert.Equal(0, PlayerStoreData.Instance.FirstPlayTryGunID);
 
