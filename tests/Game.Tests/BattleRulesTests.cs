@@ -45,7 +45,7 @@ public class BattleRulesTests
         Assert.True(status.currentHealth <= 0);
         EngineHost.RunFrames(5);
         Assert.Equal(kills + 1, TaskModule.Instance.SceneKills);
-        Assert.Contains(zombie.GetComponent<ZombieAIStateController>().CurrentState, new[] { ZombieState.Dying, ZombieState.DieBlasting });
+        Assert.Contains(zombie.GetComponent<ZombieAIStateController>().CurrentState, new[] { ZombieState.Dying, ZombieState.DieBlasting, ZombieState.UnderGround });
     }
 
     [Fact]

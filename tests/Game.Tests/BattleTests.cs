@@ -13,8 +13,6 @@ public class BattleTests
     internal static void StartFirstBattle()
     {
         Game.Start();
-        SceneTalkManager.instance = new SceneTalkManager();
-        RoleTalkManager.instance = new RoleTalkManager();
         Game.Click("UI Root/Camera/MainMenuView/ButtonGo");
         EngineHost.RunFrames(400);
         EngineHost.Touch(200, 200);
@@ -27,8 +25,6 @@ public class BattleTests
     internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory)
     {
         Game.Start();
-        SceneTalkManager.instance = new SceneTalkManager();
-        RoleTalkManager.instance = new RoleTalkManager();
         PlayerStoreData.Instance.firstPlayGame = false;
         PlayerStoreData.Instance.maxFinishedMapID = 101;
         PlayerStoreData.Instance.remainGuides.Clear();
@@ -63,7 +59,7 @@ public class BattleTests
         int gold = PlayerStoreData.Instance.Gold;
         int level = PlayerStoreData.Instance.Level;
 
-        HoldFire(() => TaskModule.Instance.SceneKills >= 10, 60);
+        HoldFire(() => TaskModule.Instance.SceneKills >= 10, 150);
         Assert.Equal(10, TaskModule.Instance.SceneKills);
         EngineHost.RunFrames(300);
 

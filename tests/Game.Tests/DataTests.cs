@@ -5,6 +5,19 @@ using Xunit;
 public class DataTests
 {
     [Fact]
+    public void EveryTableLoadsFromTheShippedFiles()
+    {
+        Game.Start();
+        foreach (System.Reflection.PropertyInfo table in typeof(StaticGameData).GetProperties())
+        {
+            object rows = table.GetValue(null);
+            Assert.True(rows != null, table.Name);
+            if (rows is System.Collections.ICollection list)
+                Assert.True(list.Count > 0, table.Name);
+        }
+    }
+
+    [Fact]
     public void MapIdsLeadToTheirSceneAndMode()
     {
         Game.Start();
