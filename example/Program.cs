@@ -66,7 +66,15 @@ public static class Program
                 }
                 break;
             case "touch":
-                EngineHost.Touch(float.Parse(words[1]), float.Parse(words[2]));
+                if (words.Length > 3)
+                {
+                    // A finger held at X Y for N frames, as on the move and fire sticks.
+                    int finger = Input.HostTouchDown(float.Parse(words[1]), float.Parse(words[2]));
+                    EngineHost.RunFrames(int.Parse(words[3]));
+                    Input.HostTouchUp(finger);
+                }
+                else
+                    EngineHost.Touch(float.Parse(words[1]), float.Parse(words[2]));
                 EngineHost.RunFrames(1);
                 break;
             case "key":
