@@ -2,10 +2,10 @@ using UnityEngine;
 using VelteLix;
 
 /// <summary>
-/// Twin-stick touch input for the hero. A finger going down on the left half of the screen works
-/// the move stick, one on the right half the fire stick: holding it fires, and its direction is the
-/// aim the player prefers. Stick directions are turned by the battle camera's yaw, so pushing up
-/// moves away from the camera.
+/// Twin-stick touch input for the hero. A finger on the left half of the screen works the move
+/// stick (pushed from its fixed centre toward the finger), one on the right half the fire stick:
+/// holding it fires, and its direction is the aim the player prefers. Stick directions are turned
+/// by the battle camera's yaw, so pushing up moves away from the camera.
 /// </summary>
 public class PadInput : MonoBehaviour
 {
@@ -93,7 +93,7 @@ public class PadInput : MonoBehaviour
 				if (!_moveTouching || touch.phase == TouchPhase.Began)
 				{
 					_moveTouching = true;
-					_moveStart = pos;
+					_moveStart = MoveStickCentre();
 					CompleteGuide(GuideIdentifier.BattlePlayOperation);
 				}
 				_moveDir = StickDir(_moveStart, pos);
@@ -201,7 +201,18 @@ public class PadInput : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Deflection from the touch-down point, at most 1 long; a few pixels count as none.
+	/// The move stick stays where the battle UI anchors it (the move control's place, one UI unit a
+	/// pixel from the screen centre), so a finger held still off it keeps the hero walking.
+	/// </summary>
+	private Vector2 MoveStickCentre()
+	{
+		Vector3 offset = moveContainer != null ? moveContainer.transform.localPosition : Vector3.zero;
+		return new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
+	}
+
+	/// <summary>
+	/// Deflection from the stick's centre (the touch-down point for the fire stick), at most 1
+	/// long; a few pixels count as none.
 	/// </summary>
 	private Vector2 StickDir(Vector2 start, Vector2 pos)
 	{

@@ -188,8 +188,8 @@ public class PlayerMovementMoter : MonoBehaviour {
             v1.y = v2.y = 0f;
             float xzAngle = MathUtil.angleXZ(v1, v2);
             // Over 90 degrees on the XZ plane between the player-to-muzzle and player-to-target
-            // directions counts as behind.
-            if (xzAngle > 90.0f) {
+            // directions counts as behind. Zero means no target (Update reads it so) and stays zero.
+            if (xzAngle > 90.0f && value != Vector3.zero) {
                 standardPos = targetPos - transform.position;
                 standardPos.y = 0;
                 Ray ray = new Ray(transform.position, standardPos);

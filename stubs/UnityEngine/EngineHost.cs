@@ -239,6 +239,7 @@ namespace UnityEngine
 			Exceptions.Clear();
 			Resources.ClearCache();
 			PlayerPrefs.Forget();
+			Random.InitState(0);
 			foreach (Action hook in ResetHooks.ToArray())
 				hook();
 		}
@@ -551,6 +552,10 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null)
 				return null;
+			// Of overloads taking one argument, the one that takes the value sent.
+			if (arg != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
+				m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(o => o.Name == name
+					&& o.GetParameters().Length == 1 && o.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) ?? m;
 			object[] args;
 			ParameterInfo[] ps = m.GetParameters();
 			if (ps.Length == 0)

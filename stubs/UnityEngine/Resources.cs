@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources: loads assets by path from the folder EngineHost.ResourcesPath.
 // Text files (.txt .xml .json .bytes .csv ...) become TextAssets; "path.prefab" (a JSON object tree,
 // see PrefabLoader) becomes a GameObject; art files (.png .wav .mat ...) or paths listed in the
-// folder's "art.txt" become blank placeholder objects named after the path; anything else is null.
+// folder's "art.txt" become blank placeholder objects named after the path (a .anim clip keeps its
+// m_WrapMode); anything else is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,7 +92,7 @@ namespace UnityEngine
 			{
 				file = FindFile(path, ext);
 				if (file != null)
-					return Placeholder(path, type, ext);
+					return ClipSettings(Placeholder(path, type, ext), file);
 			}
 			if (ArtIndex().Contains(path.ToLowerInvariant()))
 				return Placeholder(path, type, null);
@@ -137,6 +138,18 @@ namespace UnityEngine
 				obj._instanceId = Object.NewId();
 			obj.name = name;
 			return obj;
+		}
+
+		// A clip asset (.anim, Unity's text form) keeps the one setting the game reads off it: its wrap mode.
+		static Object ClipSettings(Object asset, string file)
+		{
+			AnimationClip clip = asset as AnimationClip;
+			if (clip == null || !file.EndsWith(".anim", StringComparison.OrdinalIgnoreCase))
+				return asset;
+			foreach (string line in File.ReadAllLines(file))
+				if (line.Trim().StartsWith("m_WrapMode:"))
+					clip.wrapMode = (WrapMode)int.Parse(line.Trim().Substring("m_WrapMode:".Length).Trim());
+			return clip;
 		}
 
 		static HashSet<string> ArtIndex()

@@ -5,7 +5,8 @@ using Xunit;
 
 /// <summary>
 /// The rules a battle rests on, through the game's own code in a loaded battle: where zombies
-/// spawn, how bullet damage kills and counts, and how a mode is won or lost.
+/// spawn, how bullet damage kills and counts, how the sticks fire and walk, how buffs run, and how
+/// a mode is won or lost.
 /// </summary>
 public class BattleRulesTests
 {
@@ -46,6 +47,72 @@ public class BattleRulesTests
         EngineHost.RunFrames(5);
         Assert.Equal(kills + 1, TaskModule.Instance.SceneKills);
         Assert.Contains(zombie.GetComponent<ZombieAIStateController>().CurrentState, new[] { ZombieState.Dying, ZombieState.DieBlasting, ZombieState.UnderGround });
+    }
+
+    [Fact]
+    public void APistolHeldOnTheFireHalfFiresShotAfterShotAndLettingGoKeepsTheHerosFacing()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        GameObject player = CommonFunction.getMainPlayer();
+        Weapon gun = player.GetComponent<Weapon>();
+        Assert.IsType<SingleHandGun>(gun);
+        int finger = Input.HostTouchDown(800, 200);
+        EngineHost.RunFrames(60);
+        Input.HostTouchUp(finger);
+        Assert.True(gun.CurrentLoaderSize <= gun.LoaderSize - 3, gun.CurrentLoaderSize + "/" + gun.LoaderSize);
+
+        EngineHost.RunFrames(30);
+        Vector3 facing = player.transform.forward;
+        Assert.Equal(Vector3.zero, player.GetComponent<PlayerMovementMoter>().shootTargetPosition);
+        EngineHost.RunFrames(30);
+        Assert.True(Vector3.Angle(facing, player.transform.forward) < 1f);
+    }
+
+    [Fact]
+    public void AFingerHeldStillAboveTheMoveStickWalksTheHeroAwayFromTheCameraUntilLifted()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        Transform hero = CommonFunction.getMainPlayer().transform;
+        Vector3 start = hero.position;
+        int finger = Input.HostTouchDown(170, 300);
+        EngineHost.RunFrames(60);
+        Input.HostTouchUp(finger);
+        EngineHost.RunFrames(5);
+        Vector3 stop = hero.position;
+        Assert.True(stop.z - start.z > 5f && Mathf.Abs(stop.x - start.x) < 1f, start + " -> " + stop);
+        EngineHost.RunFrames(30);
+        Assert.True(Vector3.Distance(stop, hero.position) < 0.3f);
+    }
+
+    [Fact]
+    public void ASpeedBuffIsRefreshedByOneOfItsKindAndEndsOnTimeAndAStunGivesAZombiesSpeedBack()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        GameObject player = CommonFunction.getMainPlayer();
+        PlayerMovementMoter moter = player.GetComponent<PlayerMovementMoter>();
+        PlayerBuffManager buffs = player.GetComponent<PlayerBuffManager>();
+        float walk = player.GetComponent<CharacterStatus>().MSpeed;
+
+        player.GetComponent<PlayerController>().OnTryAddBuff(PlayerBuff.SpeedUp, 2, 0.3f);
+        Assert.Equal(walk * 1.3f, moter.WalkSpeed, 3);
+        EngineHost.RunFrames(30);
+        player.GetComponent<PlayerController>().OnTryAddBuff(PlayerBuff.SpeedUp, 2, 0.5f);
+        Assert.Equal(walk * 1.5f, moter.WalkSpeed, 3);
+        EngineHost.RunFrames(45);
+        Assert.True(buffs.HasBuff(PlayerBuff.SpeedUp));
+        EngineHost.RunFrames(20);
+        Assert.False(buffs.HasBuff(PlayerBuff.SpeedUp));
+        Assert.Equal(walk, moter.WalkSpeed, 3);
+
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        EnemyStatus status = zombie.GetComponent<EnemyStatus>();
+        float speed = status.SpeedPer;
+        zombie.GetComponent<ZombieBuffManager>().AddBuff(ZombieBuff.Stun, 1);
+        Assert.Equal(0f, status.SpeedPer);
+        EngineHost.RunFrames(35);
+        Assert.Equal(speed, status.SpeedPer);
     }
 
     [Fact]

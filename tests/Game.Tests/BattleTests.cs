@@ -35,12 +35,27 @@ public class BattleTests
         EngineHost.RunFrames(400);
     }
 
-    /// <summary>Holds a finger on the fire half until the test holds or the seconds pass.</summary>
+    /// <summary>
+    /// Holds a finger on the fire half until the test holds or the seconds pass; while no zombie is
+    /// within reach, a second finger on the move stick (centre 80, 70) walks toward the nearest.
+    /// </summary>
     internal static void HoldFire(System.Func<bool> until, int seconds)
     {
         int finger = Input.HostTouchDown(800, 200);
         for (int i = 0; i < seconds && !until(); i++)
+        {
+            Vector3 hero = CommonFunction.getMainPlayer().transform.position;
+            GameObject near = GameData.battleSceneManager.spawnManager.aliveZombies.OrderBy(z => Vector3.Distance(z.transform.position, hero)).FirstOrDefault();
+            if (near == null || Vector3.Distance(near.transform.position, hero) < 10f)
+            {
+                EngineHost.RunFrames(30);
+                continue;
+            }
+            Vector3 dir = Quaternion.Euler(0, -GameData.cameraTarget.transform.eulerAngles.y, 0) * (near.transform.position - hero).normalized;
+            int walk = Input.HostTouchDown(80 + dir.x * 70, 70 + dir.z * 70);
             EngineHost.RunFrames(30);
+            Input.HostTouchUp(walk);
+        }
         Input.HostTouchUp(finger);
         EngineHost.RunFrames(1);
     }
