@@ -50,7 +50,7 @@ public class HeroRenderToTexture : MonoBehaviour
 		}
 		role.transform.parent = transform;
 		role.transform.localPosition = Vector3.zero;
-		GameObjectUtil.changeLayer(role, gameObject.layer);
+		// The hero keeps its own layer: the pool hands it out again as the battle's player.
 		_roleList.Add(role);
 		if (tryGun)
 		{
