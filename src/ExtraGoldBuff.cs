@@ -7,7 +7,12 @@ using VelteLix;
 public class ExtraGoldBuff : BuffBase
 {
 	public ExtraGoldBuff(CharacterStatus charState)
-		:base(PlayerBuff.ExtraGold, charState)
+		:this(PlayerBuff.ExtraGold, charState)
+	{
+	}
+
+	protected ExtraGoldBuff(PlayerBuff kind, CharacterStatus charState)
+		:base(kind, charState)
 	{
 		auto = true;
 	}

@@ -28,7 +28,7 @@ public class ZombieBomb : MonoBehaviour
 		_exploded = false;
 	}
 
-	void Update()
+	protected virtual void Update()
 	{
 		if (Time.time - _startTime > fuseTime)
 		{
@@ -45,7 +45,7 @@ public class ZombieBomb : MonoBehaviour
 		Explode();
 	}
 
-	private void Explode()
+	protected void Explode()
 	{
 		if (_exploded)
 		{

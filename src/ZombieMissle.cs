@@ -1,40 +1,24 @@
 using UnityEngine;
-using VelteLix;
 
 /// <summary>
 /// A missile a zombie fires at its target. It flies forward at speed, turning toward the target,
-/// and blows up when it touches something that is not a zombie, when it reaches the target or
-/// when its life runs out. The blast hurts the heroes in range.
+/// and blows up as the bomb does (on touch or when its fuse, here its life, runs out) or when it
+/// reaches the target.
 /// </summary>
-public class ZombieMissle : MonoBehaviour
+public class ZombieMissle : ZombieBomb
 {
 	public float speed = 8f;
 	/// <summary>
 	/// Share of the remaining turn toward the target made per second.
 	/// </summary>
 	public float turnSpeed = 3f;
-	public float lifeTime = 5f;
-	public float expRange = 1.5f;
-	public GameObject explosionPrefab;
-	public LayerMask dmgLayers;
 
-	[HideInInspector]
-	public GameObject target;
-	[HideInInspector]
-	public GameObject applier;
-	[HideInInspector]
-	public float dmg;
-
-	private float _startTime;
-	private bool _exploded;
-
-	void OnEnable()
+	public ZombieMissle()
 	{
-		_startTime = Time.time;
-		_exploded = false;
+		fuseTime = 5f;
 	}
 
-	void Update()
+	protected override void Update()
 	{
 		if (target != null && target.activeInHierarchy)
 		{
@@ -47,45 +31,6 @@ public class ZombieMissle : MonoBehaviour
 			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(toTarget), Mathf.Clamp01(turnSpeed * Time.deltaTime));
 		}
 		transform.position += transform.forward * speed * Time.deltaTime;
-		if (Time.time - _startTime > lifeTime)
-		{
-			Explode();
-		}
-	}
-
-	void OnTriggerEnter(Collider other)
-	{
-		if (other.tag == "Zombie" || other.gameObject == applier)
-		{
-			return;
-		}
-		Explode();
-	}
-
-	private void Explode()
-	{
-		if (_exploded)
-		{
-			return;
-		}
-		_exploded = true;
-		BuffDmgInfo info = new BuffDmgInfo(dmg, BuffTypes.HIT_BACK, applier, DamageType.Other);
-		if (explosionPrefab != null)
-		{
-			GameObject go = GamePool.spawn(explosionPrefab, transform.position, Quaternion.identity, true);
-			ExplosionDmg exp = go.GetComponent<ExplosionDmg>();
-			if (exp == null)
-			{
-				exp = go.AddComponent<ExplosionDmg>();
-			}
-			exp.dmgObjectLayer = dmgLayers;
-			exp.dmgInfo = info;
-			exp.playerDmgInfo = info;
-		}
-		else if (target != null && Vector3.Distance(target.transform.position, transform.position) <= expRange)
-		{
-			DamageManager.instance.applyDamage(target, info);
-		}
-		GamePool.despawn(gameObject);
+		base.Update();
 	}
 }
