@@ -21,12 +21,8 @@ public static class LuckyWheelScene
             typeof(BoutiqueChecker), typeof(BoutiqueStoreHouseManager), typeof(SceneButtonEvent));
         Transform luck = luckGo.transform;
         BoutiqueSettlement settlement = luckGo.AddComponent<BoutiqueSettlement>();
-        settlement.GoldNumStr = Label("GoldNumStr", head);
-        settlement.DFINuMStr = Label("DFINuMStr", head);
-        settlement.StarNumStr = Label("StarNumStr", head);
-        settlement.StarExpNumStr = Label("StarExpNumStr", head);
-        settlement.exp_body = Texture("exp_body", head);
-        settlement.exp_head = Texture("exp_head", head);
+        Fields<UILabel>(settlement, head, "GoldNumStr", "DFINuMStr", "StarNumStr", "StarExpNumStr");
+        Fields<UITexture>(settlement, head, "exp_body", "exp_head");
 
         // The wheel: eight cells, each with its prize picture, count and shield.
         GameObject wheelGo = Scenes.Node("Wheel", luck);
@@ -51,30 +47,19 @@ public static class LuckyWheelScene
         wheel.LabGiveMeLucky = Scenes.Node("LabGiveMeLucky", luck);
         GameObject update = Scenes.Button("btnUpdate", luck, luckGo, "UpdateLuckyWheelItem");
         Scenes.Node("Background", update.transform, typeof(UISprite));
-        settlement.updateData = Label("updateData", update.transform);
-        settlement.updateNeedIntegral = Label("updateNeedIntegral", update.transform);
+        Fields<UILabel>(settlement, update.transform, "updateData", "updateNeedIntegral");
         wheel.btnUpdate = update;
         GameObject improve = Scenes.Button("btnImproveLuck", luck, luckGo, "ImproveLuckyValue");
         Texture("Tu_GetLuck", improve.transform).enabled = false;
-        settlement.ImproveLuckStr1 = Label("ImproveLuckStr1", improve.transform);
-        settlement.ImproveLuckStr2 = Label("ImproveLuckStr2", improve.transform);
-        settlement.ImproveLuckStr3 = Label("ImproveLuckStr3", improve.transform);
-        settlement.ImproveLuckDFINumStr = Label("ImproveLuckDFINumStr", improve.transform);
+        Fields<UILabel>(settlement, improve.transform, "ImproveLuckStr1", "ImproveLuckStr2", "ImproveLuckStr3", "ImproveLuckDFINumStr");
         GameObject back = Scenes.Button("btnBack", luck, luckGo, "GoBack");
         wheel.otherButtons = new GameObject[] { update, improve, back };
 
         // The points task: points so far and the prize they buy.
         Transform task = Scenes.Node("JiFen", luck).transform;
-        settlement.HasBoutiqueStr = Label("HasBoutiqueStr", task);
-        settlement.jifenStart = Label("jifenStart", task);
-        settlement.jifenNum = Label("jifenNum", task);
-        settlement.jifenLast = Label("jifenLast", task);
-        settlement.hasBeenIntegral = Label("hasBeenIntegral", task);
-        settlement.jifenShow = Texture("jifenShow", task);
-        settlement.mysteriousGiftBag = Texture("mysteriousGiftBag", task);
-        settlement.BoutiqueByJiFen = Texture("BoutiqueByJiFen", task);
-        settlement.BoutiqueByJiFenCount = Label("BoutiqueByJiFenCount", task);
-        settlement.additionaStr = Label("additionaStr", task);
+        Fields<UILabel>(settlement, task, "HasBoutiqueStr", "jifenStart", "jifenNum", "jifenLast", "hasBeenIntegral",
+            "BoutiqueByJiFenCount", "additionaStr");
+        Fields<UITexture>(settlement, task, "jifenShow", "mysteriousGiftBag", "BoutiqueByJiFen");
 
         // The box showing the prize just won.
         Transform won = Scenes.Node("GetItem", luck).transform;
@@ -100,6 +85,13 @@ public static class LuckyWheelScene
         // The slot machine window, open over the wheel when the scene starts; its close button
         // uncovers the wheel.
         Scenes.Prefab("SlotMachineMonoView", camera).GetComponent<SlotMachineMonoModule>().startShow = true;
+    }
+
+    /// <summary>For each name, a child of parent of that name with a T, put in the settlement's field of that name.</summary>
+    static void Fields<T>(BoutiqueSettlement settlement, Transform parent, params string[] names) where T : Component
+    {
+        foreach (string name in names)
+            typeof(BoutiqueSettlement).GetField(name).SetValue(settlement, Scenes.Node(name, parent, typeof(T)).GetComponent<T>());
     }
 
     static UILabel Label(string name, Transform parent)

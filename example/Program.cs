@@ -98,7 +98,7 @@ public static class Program
     }
 
     /// <summary>Finds an object by its path from a root ("A/B/C"), active or not.</summary>
-    static GameObject Find(string path)
+    public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
         foreach (GameObject root in EngineHost.RootObjects)

@@ -19,7 +19,8 @@ public static class Scenes
         BattleScene.Register();
         EngineHost.RegisterScene("SelectHero", SelectHeroScene.Build);
         EngineHost.RegisterScene("SelectLevel", SelectLevelScene.Build);
-        EngineHost.RegisterScene("Shop", ShopScene.Build); EngineHost.RegisterScene("ShopNew", ShopScene.Build);
+        EngineHost.RegisterScene("Shop", ShopScene.Build);
+        EngineHost.RegisterScene("ShopNew", ShopScene.Build);
         EngineHost.RegisterScene("LuckyWheel", LuckyWheelScene.Build);
     }
 
@@ -55,6 +56,12 @@ public static class Scenes
     public static GameObject Label(string name, Transform parent)
     {
         return Node(name, parent, typeof(UILabel));
+    }
+
+    /// <summary>The camera that draws a hero into a window's texture, below the scene.</summary>
+    public static void HeroStage()
+    {
+        Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture)).transform.position = new Vector3(0, -100, 0);
     }
 
     /// <summary>The object that keeps the player's session across scenes.</summary>

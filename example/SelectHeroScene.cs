@@ -52,8 +52,7 @@ public static class SelectHeroScene
         Scenes.Label("DFI_NUM", camera);
 
         // The stage that draws a hero into the gift windows.
-        GameObject stage = Scenes.Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture));
-        stage.transform.position = new Vector3(0, -100, 0);
+        Scenes.HeroStage();
     }
 
     static void Message(GameObject view, string child, GameObject target, string functionName)

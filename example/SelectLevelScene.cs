@@ -47,7 +47,6 @@ public static class SelectLevelScene
         Scenes.Node("FunctionPanelParent", camera);
 
         // The stage that draws the hero with a recommended gun.
-        GameObject stage = Scenes.Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture));
-        stage.transform.position = new Vector3(0, -100, 0);
+        Scenes.HeroStage();
     }
 }

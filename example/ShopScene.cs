@@ -76,8 +76,7 @@ public static class ShopScene
         shop.shoptask = center;
 
         // The stage that draws the hero holding the described gun.
-        GameObject stage = Scenes.Node("HeroRenderToTexture", null, typeof(Camera), typeof(HeroRenderToTexture));
-        stage.transform.position = new Vector3(0, -100, 0);
+        Scenes.HeroStage();
     }
 
     static UISprite Sprite(string name, Transform parent)

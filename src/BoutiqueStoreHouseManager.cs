@@ -1,10 +1,11 @@
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using VelteLix;
 
 /// <summary>
 /// The lucky wheel's prize store: the points prizes (TurnTable level 5), their pictures, and the
-/// shield state of the wheel list saved by ProductionBoutiques.
+/// wheel list saved by ProductionBoutiques and its shield state.
 /// </summary>
 public class BoutiqueStoreHouseManager : MonoBehaviour
 {
@@ -17,37 +18,52 @@ public class BoutiqueStoreHouseManager : MonoBehaviour
     /// </summary>
     public bool IsShiedState
     {
-        get
+        get { return LoadSavedList().Exists(item => item.IsShield); }
+    }
+
+    /// <summary>
+    /// The list saved by ProductionBoutiques.SaveTempItemToXml; empty when there is none or it
+    /// does not decrypt.
+    /// </summary>
+    public List<TempItem> LoadSavedList()
+    {
+        List<TempItem> list = new List<TempItem>();
+        if (!GetComponent<BoutiqueChecker>().IsHasSaveList())
         {
-            if (!GetComponent<BoutiqueChecker>().IsHasSaveList())
-            {
-                return false;
-            }
-            string content = CommonFunction.ReadFile(GetComponent<ProductionBoutiques>().FliePath);
-            if (content == string.Empty)
-            {
-                return false;
-            }
-            XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.XmlResolver = null;
-            try
-            {
-                xmlDoc.LoadXml(content);
-            }
-            catch (XmlException)
-            {
-                return false;
-            }
+            return list;
+        }
+        string content = CommonFunction.ReadFile(GetComponent<ProductionBoutiques>().FliePath);
+        if (content == string.Empty)
+        {
+            return list;
+        }
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        try
+        {
+            xmlDoc.LoadXml(content);
             foreach (XmlNode node in xmlDoc.SelectNodes("//TempDatas/TempItem"))
             {
-                XmlAttribute shield = node.Attributes["IsShield"];
-                if (shield != null && shield.Value == bool.TrueString)
-                {
-                    return true;
-                }
+                TempItem item = new TempItem();
+                item.Id = int.Parse(node.Attributes["Id"].Value);
+                item.Level = int.Parse(node.Attributes["Level"].Value);
+                item.MainType = int.Parse(node.Attributes["MainType"].Value);
+                item.Type = int.Parse(node.Attributes["Type"].Value);
+                item.Odds = float.Parse(node.Attributes["Odds"].Value);
+                // The image is saved without its "bg_" prefix.
+                item.Image = "bg_" + node.Attributes["Image"].Value;
+                item.IsShield = node.Attributes["IsShield"].Value == bool.TrueString;
+                item.PositionNumber = int.Parse(node.Attributes["PositionNumber"].Value);
+                item.ValueNumber = int.Parse(node.InnerText);
+                list.Add(item);
             }
-            return false;
         }
+        catch (System.Exception e)
+        {
+            Debug.Log("LuckWheelData is bad: " + e.Message);
+            list.Clear();
+        }
+        return list;
     }
 
     public TempItem GetPrizeByfiveLevelId(int id)

@@ -13,23 +13,15 @@ public class HealthBar : MonoBehaviour
 	public Transform bar;
 	public Vector3 offset = new Vector3(0, 0.3f, 0);
 
-	private float _health = 1f;
-
-	public float Health
-	{
-		get { return _health; }
-	}
-
 	/// <summary>
 	/// Takes the health share from 0 to 1; values outside are clamped.
 	/// </summary>
 	public void SetHealth(float percent)
 	{
-		_health = Mathf.Clamp01(percent);
 		if (bar != null)
 		{
 			Vector3 scale = bar.localScale;
-			scale.x = _health;
+			scale.x = Mathf.Clamp01(percent);
 			bar.localScale = scale;
 		}
 	}

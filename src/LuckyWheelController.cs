@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Xml;
 using UnityEngine;
 using VelteLix;
 
@@ -50,7 +49,7 @@ public class LuckyWheelController : MonoBehaviour
         _houseManager = luckGo.GetComponent<BoutiqueStoreHouseManager>();
 
         // The saved list is kept until the player pays for a new one; the first visit draws one.
-        _items = LoadSavedList();
+        _items = _houseManager.LoadSavedList();
         if (_items.Count != cellCount)
         {
             _items = DrawList();
@@ -68,11 +67,6 @@ public class LuckyWheelController : MonoBehaviour
     private int cellCount
     {
         get { return cellLevels.Length; }
-    }
-
-    public bool IsRotating
-    {
-        get { return _rotating; }
     }
 
     #region list
@@ -228,51 +222,6 @@ public class LuckyWheelController : MonoBehaviour
         item.IsShield = source.IsShield;
         item.PositionNumber = source.PositionNumber;
         return item;
-    }
-
-    /// <summary>
-    /// The list saved by ProductionBoutiques.SaveTempItemToXml; empty when there is none or it
-    /// does not decrypt.
-    /// </summary>
-    private List<TempItem> LoadSavedList()
-    {
-        List<TempItem> list = new List<TempItem>();
-        if (!_checker.IsHasSaveList())
-        {
-            return list;
-        }
-        string content = CommonFunction.ReadFile(_production.FliePath);
-        if (content == string.Empty)
-        {
-            return list;
-        }
-        XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.XmlResolver = null;
-        try
-        {
-            xmlDoc.LoadXml(content);
-            foreach (XmlNode node in xmlDoc.SelectNodes("//TempDatas/TempItem"))
-            {
-                TempItem item = new TempItem();
-                item.Id = int.Parse(node.Attributes["Id"].Value);
-                item.Level = int.Parse(node.Attributes["Level"].Value);
-                item.MainType = int.Parse(node.Attributes["MainType"].Value);
-                item.Type = int.Parse(node.Attributes["Type"].Value);
-                item.Odds = float.Parse(node.Attributes["Odds"].Value);
-                // The image is saved without its "bg_" prefix.
-                item.Image = "bg_" + node.Attributes["Image"].Value;
-                item.IsShield = node.Attributes["IsShield"].Value == bool.TrueString;
-                item.PositionNumber = int.Parse(node.Attributes["PositionNumber"].Value);
-                item.ValueNumber = int.Parse(node.InnerText);
-                list.Add(item);
-            }
-        }
-        catch (System.Exception e)
-        {
-            Debug.Log("LuckWheelData is bad: " + e.Message);
-            list.Clear();
-        }
-        return list;
     }
 
     private void ShowList()

@@ -10,21 +10,6 @@ public class PlayerBattleStatistics : MonoBehaviour
 	private int _killedZombies;
 	private int _deathCount;
 
-	public int CollectedGold
-	{
-		get { return _collectedGold; }
-	}
-
-	public int KilledZombies
-	{
-		get { return _killedZombies; }
-	}
-
-	public int DeathCount
-	{
-		get { return _deathCount; }
-	}
-
 	/// <summary>
 	/// 3 diamonds after the first death, 6 after the second, and so on.
 	/// </summary>

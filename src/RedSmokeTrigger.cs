@@ -17,7 +17,6 @@ public class RedSmokeTrigger : MonoBehaviour
 	[HideInInspector]
 	public float speedPer = -0.5f;
 
-	private List<EnemyStatus> _affected = new List<EnemyStatus>();
 	private Dictionary<EnemyStatus, float> _applied = new Dictionary<EnemyStatus, float>();
 	private float _startTime;
 
@@ -34,6 +33,9 @@ public class RedSmokeTrigger : MonoBehaviour
 
 	IEnumerator SmokeTick()
 	{
+		// The skill sets duration, range and speedPer just after the spawn, so the first tick
+		// waits one frame for them.
+		yield return null;
 		while (Time.time - _startTime < duration)
 		{
 			GameObject[] zombies = FindTag.instance.finds("Zombie", false);
@@ -56,14 +58,13 @@ public class RedSmokeTrigger : MonoBehaviour
 			}
 			foreach (EnemyStatus status in inside)
 			{
-				if (!_affected.Contains(status))
+				if (!_applied.ContainsKey(status))
 				{
-					_affected.Add(status);
 					_applied[status] = speedPer;
 					status.SpeedPer += speedPer;
 				}
 			}
-			foreach (EnemyStatus status in _affected.ToArray())
+			foreach (EnemyStatus status in new List<EnemyStatus>(_applied.Keys))
 			{
 				if (!inside.Contains(status))
 				{
@@ -78,7 +79,6 @@ public class RedSmokeTrigger : MonoBehaviour
 
 	private void Release(EnemyStatus status)
 	{
-		_affected.Remove(status);
 		if (status != null)
 		{
 			status.SpeedPer -= _applied[status];
@@ -88,7 +88,7 @@ public class RedSmokeTrigger : MonoBehaviour
 
 	private void ReleaseAll()
 	{
-		foreach (EnemyStatus status in _affected.ToArray())
+		foreach (EnemyStatus status in new List<EnemyStatus>(_applied.Keys))
 		{
 			Release(status);
 		}

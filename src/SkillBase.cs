@@ -27,7 +27,6 @@ public abstract class SkillBase
 		this.skillData = skillData;
 		this.controller = controller;
 		this.param = skillData.GetParams(level);
-		this.cdTime = skillData.GetCdTime(level);
 		this.duration = skillData.GetDuration(level);
 		InitialParameters();
 	}

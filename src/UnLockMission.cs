@@ -3,18 +3,6 @@
 /// </summary>
 public class UnLockMission
 {
-    private string _tmpTextTwo;
-    private string _unLockMoney;
-
-    public string tmpTextTwo
-    {
-        get { return _tmpTextTwo; }
-        set { _tmpTextTwo = value; }
-    }
-
-    public string UnLockMoney
-    {
-        get { return _unLockMoney; }
-        set { _unLockMoney = value; }
-    }
+    public string tmpTextTwo { get; set; }
+    public string UnLockMoney { get; set; }
 }

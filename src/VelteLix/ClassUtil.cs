@@ -42,7 +42,7 @@ namespace VelteLix
 		}
 
 		/// <summary>
-		/// The value of the field or property of that name, or null when target has none.
+		/// The value of the field of that name, or null when target has none.
 		/// </summary>
 		public static object getFieldValue(object target, string name)
 		{
@@ -56,11 +56,6 @@ namespace VelteLix
 				if (field != null)
 				{
 					return field.GetValue(target);
-				}
-				PropertyInfo property = type.GetProperty(name, FieldFlags | BindingFlags.DeclaredOnly);
-				if (property != null && property.CanRead && property.GetIndexParameters().Length == 0)
-				{
-					return property.GetValue(target, null);
 				}
 			}
 			return null;

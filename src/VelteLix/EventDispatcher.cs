@@ -83,11 +83,6 @@ namespace VelteLix
 			}
 		}
 
-		public void dispatchEvent(Events evt)
-		{
-			dispatch(evt);
-		}
-
 		/// <summary>
 		/// Sends ENTER_FRAME to this dispatcher's listeners; BatchManager calls it once a frame.
 		/// </summary>

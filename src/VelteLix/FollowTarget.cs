@@ -13,11 +13,6 @@ namespace VelteLix
 
 		private bool _following;
 
-		public bool isFollowing
-		{
-			get { return _following; }
-		}
-
 		public void startFollow()
 		{
 			_following = true;

@@ -79,7 +79,6 @@ namespace VelteLix
 				}
 				return _cameraShakeRoot;
 			}
-			set { _cameraShakeRoot = value; }
 		}
 		public static GameObject terrainGo;
 		private static GameObject _ngui2DCamera;
@@ -96,7 +95,6 @@ namespace VelteLix
 				}
 				return _ngui2DCamera;
 			}
-			set { _ngui2DCamera = value; }
 		}
 		public static Camera camera;
 		private static GameObject _cameraTarget;
@@ -113,7 +111,6 @@ namespace VelteLix
 				}
 				return _cameraTarget;
 			}
-			set { _cameraTarget = value; }
 		}
 		public static FollowTarget followTarget;
 		public static UIPanel ThreeDTalkPanel;

@@ -12,19 +12,14 @@ namespace VelteLix
 		//每个英雄的介绍，按HeroId
 		public List<HeroMan> heroList = new List<HeroMan>();
 
-		private int _heroId = 1;
-		public int HeroId
-		{
-			get { return _heroId; }
-			set { _heroId = value; }
-		}
+		public int HeroId = 1;
 
 		/// <summary>
 		/// The hero chosen by HeroId.
 		/// </summary>
 		public HeroMan AllHero
 		{
-			get { return getAllHero(_heroId); }
+			get { return getAllHero(HeroId); }
 		}
 
 		/// <summary>

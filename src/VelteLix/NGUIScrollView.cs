@@ -53,11 +53,6 @@ namespace VelteLix
 			_grid.Reposition();
 		}
 
-		public List<GameObject> elementList
-		{
-			get { return _elementList; }
-		}
-
 		/// <summary>
 		/// Returns every row to the pool.
 		/// </summary>

@@ -24,11 +24,6 @@ namespace VelteLix
 
 		private List<GameObject> _goList = new List<GameObject>();
 
-		public List<GameObject> goList
-		{
-			get { return _goList; }
-		}
-
 		public void addGo(GameObject go)
 		{
 			if (go != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Xml;
 using UnityEngine;
 
 namespace VelteLix
@@ -76,7 +75,7 @@ namespace VelteLix
 
 			if (_allTalks == null)
 			{
-				_allTalks = loadTalks();
+				_allTalks = XMLBeanLoader.loadSceneTalks();
 			}
 			_sceneTalks.Clear();
 			foreach (SceneTalkXMLBean talk in _allTalks)
@@ -430,32 +429,6 @@ namespace VelteLix
 			{
 				battleSceneNGUI.showHelpDeadUI();
 			}
-		}
-
-		// Each SceneTalk row holds its columns as attributes; a missing column reads as empty.
-		private static List<SceneTalkXMLBean> loadTalks()
-		{
-			List<SceneTalkXMLBean> talks = new List<SceneTalkXMLBean>();
-			TextAsset asset = SceneTools.LoadResources("SceneTalk") as TextAsset;
-			if (asset == null)
-			{
-				Debug.Log("SceneTalk table is missing");
-				return talks;
-			}
-			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(asset.text);
-			foreach (XmlNode node in doc.DocumentElement.ChildNodes)
-			{
-				if (node.NodeType != XmlNodeType.Element)
-				{
-					continue;
-				}
-				Func<string, string> col = name => node.Attributes[name] == null ? string.Empty : node.Attributes[name].Value;
-				SceneTalkXMLBean bean = new SceneTalkXMLBean();
-				bean.init(col("Index"), col("sceneID"), col("talkStep"), col("touchOffCondition"), col("operationKind"), col("roleID"), col("waitTime"), col("followID"), col("followNearID"), col("followSkill"), col("followSkillCDTime"), col("followSkillLevel"), col("FindZombieNewID"), col("FindZombieTargetID"), col("changeTag"), col("setPosTargetID"), col("moveTargetID"), col("createRoleID"), col("createRoleXMLCharID"), col("createRoleHP"), col("createRoleLibPath"), col("createRolePosTargetID"), col("turnToRoleID"), col("aniName"), col("aniLoop"), col("effectLibPath"), col("effectPlayTime"), col("soundLibPath"), col("chatMessage"), col("chatAniName"));
-				talks.Add(bean);
-			}
-			return talks;
 		}
 	}
 }

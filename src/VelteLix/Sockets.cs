@@ -45,7 +45,7 @@ namespace VelteLix
 		/// </summary>
 		private volatile bool _reading;
 
-		public bool connected
+		private bool connected
 		{
 			get { return _client != null && _client.Connected && _reading; }
 		}
@@ -54,7 +54,7 @@ namespace VelteLix
 		/// Connects when not connected yet; false when the server cannot be reached within
 		/// CsConst.CHECK_TIMEOUT seconds.
 		/// </summary>
-		public bool connect()
+		private bool connect()
 		{
 			if (connected)
 			{

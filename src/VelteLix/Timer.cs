@@ -26,11 +26,6 @@ namespace VelteLix
 			get { return _running; }
 		}
 
-		public int currentCount
-		{
-			get { return _currentCount; }
-		}
-
 		public void start()
 		{
 			if (_running)

@@ -69,9 +69,10 @@ namespace VelteLix
 		/// <summary>
 		/// The panel the effects are put on: the battle HUD in battle, else the UI camera.
 		/// </summary>
-		public static Transform UIParent
+		private static Transform UIParent
 		{
-			get {
+			get
+			{
 				if (GameData.battleSceneNGUI != null && GameData.battleSceneNGUI.mainPanel != null)
 				{
 					return GameData.battleSceneNGUI.mainPanel.transform;

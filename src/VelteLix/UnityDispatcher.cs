@@ -50,11 +50,6 @@ namespace VelteLix
 			_dispatcher.dispatch(evt);
 		}
 
-		public void dispatchEvent(Events evt)
-		{
-			dispatch(evt);
-		}
-
 		/// <summary>
 		/// Seconds since the game started, not slowed by Time.timeScale.
 		/// </summary>

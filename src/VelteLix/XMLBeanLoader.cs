@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -27,6 +28,21 @@ namespace VelteLix
 				bean.init(column(node, "KillCount"), column(node, "GoldCount"), column(node, "Wordtips"), column(node, "Gaingold"));
 				GameData.killZombieXMLLMap.put(bean.KillCount + "", bean);
 			}
+		}
+
+		/// <summary>
+		/// The scripted talk steps of every battle map; SceneTalkManager keeps those of its map.
+		/// </summary>
+		public static List<SceneTalkXMLBean> loadSceneTalks()
+		{
+			List<SceneTalkXMLBean> talks = new List<SceneTalkXMLBean>();
+			foreach (XmlNode node in loadRows("SceneTalk"))
+			{
+				SceneTalkXMLBean bean = new SceneTalkXMLBean();
+				bean.init(column(node, "Index"), column(node, "sceneID"), column(node, "talkStep"), column(node, "touchOffCondition"), column(node, "operationKind"), column(node, "roleID"), column(node, "waitTime"), column(node, "followID"), column(node, "followNearID"), column(node, "followSkill"), column(node, "followSkillCDTime"), column(node, "followSkillLevel"), column(node, "FindZombieNewID"), column(node, "FindZombieTargetID"), column(node, "changeTag"), column(node, "setPosTargetID"), column(node, "moveTargetID"), column(node, "createRoleID"), column(node, "createRoleXMLCharID"), column(node, "createRoleHP"), column(node, "createRoleLibPath"), column(node, "createRolePosTargetID"), column(node, "turnToRoleID"), column(node, "aniName"), column(node, "aniLoop"), column(node, "effectLibPath"), column(node, "effectPlayTime"), column(node, "soundLibPath"), column(node, "chatMessage"), column(node, "chatAniName"));
+				talks.Add(bean);
+			}
+			return talks;
 		}
 
 		private static XmlNodeList loadRows(string tableName)

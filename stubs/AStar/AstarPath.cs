@@ -60,7 +60,7 @@ public class AstarPath : MonoBehaviour
 		{
 			Path p = _pathQueue.Dequeue();
 			p.Calculate(astarData.gridGraph);
-			if (logPathResults != PathLog.None && (p.error || logPathResults != PathLog.OnlyErrors))
+			if (logPathResults != PathLog.None)
 				Debug.Log("Path " + p.pathID + (p.error ? " failed" : " completed: " + p.vectorPath.Count + " nodes"));
 			if (p.callback != null)
 				p.callback(p);

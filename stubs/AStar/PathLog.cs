@@ -4,9 +4,6 @@ namespace Pathfinding
 	public enum PathLog
 	{
 		None,
-		Normal,
-		Heavy,
-		InGame,
-		OnlyErrors
+		Normal
 	}
 }

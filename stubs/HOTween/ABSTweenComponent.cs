@@ -1,10 +1,9 @@
 // Stand-in for HOTween's ABSTweenComponent: what tweens and sequences share (play state, elapsed
-// time, completion callback).
+// time, completion).
 namespace Holoville.HOTween
 {
 	public abstract class ABSTweenComponent
 	{
-		internal TweenDelegate.TweenCallback onComplete;
 		internal bool isPaused;
 		internal bool isComplete;
 		// Time run so far, delay included.
@@ -29,8 +28,6 @@ namespace Holoville.HOTween
 		protected void Complete()
 		{
 			isComplete = true;
-			if (onComplete != null)
-				onComplete();
 		}
 	}
 }

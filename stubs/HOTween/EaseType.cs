@@ -3,7 +3,6 @@ namespace Holoville.HOTween
 {
 	public enum EaseType
 	{
-		Linear,
 		EaseOutQuad,
 		EaseOutCubic,
 		EaseOutBounce

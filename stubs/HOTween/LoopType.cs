@@ -3,10 +3,6 @@ namespace Holoville.HOTween
 {
 	public enum LoopType
 	{
-		// Starts again from the beginning.
-		Restart,
-		// Goes back and forth, the way back on the same ease played backwards.
-		Yoyo,
 		// Goes back and forth, the way back on the ease itself.
 		YoyoInverse
 	}

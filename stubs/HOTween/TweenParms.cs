@@ -1,5 +1,5 @@
 // Stand-in for HOTween's TweenParms: what a tween changes (properties by name and their end
-// values) and how (ease, loops, delay, speed-based, completion callback). Chained calls.
+// values) and how (ease, loops, delay, speed-based). Chained calls.
 using System.Collections.Generic;
 
 namespace Holoville.HOTween
@@ -9,10 +9,8 @@ namespace Holoville.HOTween
 		internal readonly List<KeyValuePair<string, object>> props = new List<KeyValuePair<string, object>>();
 		internal EaseType easeType = EaseType.EaseOutQuad;
 		internal int loops = 1;
-		internal LoopType loopType = LoopType.Restart;
 		internal float delay;
 		internal bool speedBased;
-		internal TweenDelegate.TweenCallback onComplete;
 
 		public TweenParms Prop(string p_propName, object p_endVal)
 		{
@@ -27,12 +25,12 @@ namespace Holoville.HOTween
 		}
 
 		/// <summary>
-		/// How many times the tween plays; -1 for ever.
+		/// How many times the tween plays; every second time it goes back (YoyoInverse, the one loop
+		/// type there is).
 		/// </summary>
 		public TweenParms Loops(int p_loops, LoopType p_loopType)
 		{
 			loops = p_loops;
-			loopType = p_loopType;
 			return this;
 		}
 
@@ -48,12 +46,6 @@ namespace Holoville.HOTween
 		public TweenParms SpeedBased(bool p_speedBased)
 		{
 			speedBased = p_speedBased;
-			return this;
-		}
-
-		public TweenParms OnComplete(TweenDelegate.TweenCallback p_function)
-		{
-			onComplete = p_function;
 			return this;
 		}
 	}

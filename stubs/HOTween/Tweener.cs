@@ -1,6 +1,6 @@
-// Stand-in for HOTween's Tweener: moves named fields or properties of one target (Transform's
-// position, localScale... included) from their values at its start to the end values, frame by
-// frame, with the ease, loops and delay of its TweenParms.
+// Stand-in for HOTween's Tweener: moves named Vector3 properties of one target (a Transform's
+// position, localScale...) from their values at its start to the end values, frame by frame, with
+// the ease, loops and delay of its TweenParms.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -11,8 +11,8 @@ namespace Holoville.HOTween
 	{
 		private readonly object _target;
 		private readonly TweenParms _parms;
-		private readonly MemberInfo[] _members;
-		private readonly object[] _startValues;
+		private readonly PropertyInfo[] _members;
+		private readonly Vector3[] _startValues;
 		private float _duration;
 		private bool _started;
 
@@ -21,25 +21,22 @@ namespace Holoville.HOTween
 			_target = target;
 			_duration = duration;
 			_parms = parms;
-			onComplete = parms.onComplete;
-			_members = new MemberInfo[parms.props.Count];
-			_startValues = new object[parms.props.Count];
+			_members = new PropertyInfo[parms.props.Count];
+			_startValues = new Vector3[parms.props.Count];
 			Type type = target.GetType();
 			for (int i = 0; i < parms.props.Count; i++)
 			{
 				string name = parms.props[i].Key;
-				MemberInfo member = type.GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				PropertyInfo member = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
 				if (member == null)
-					member = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-				if (member == null)
-					throw new ArgumentException("HOTween: " + type.Name + " has no field or property named " + name);
+					throw new ArgumentException("HOTween: " + type.Name + " has no property named " + name);
 				_members[i] = member;
 			}
 		}
 
 		internal override float fullDuration
 		{
-			get { return _parms.delay + (_parms.loops < 0 ? 0 : _duration * _parms.loops); }
+			get { return _parms.delay + _duration * _parms.loops; }
 		}
 
 		internal override bool Advance(float deltaTime)
@@ -59,17 +56,17 @@ namespace Holoville.HOTween
 				_started = true;
 				for (int i = 0; i < _members.Length; i++)
 				{
-					_startValues[i] = GetValue(_members[i]);
+					_startValues[i] = (Vector3)_members[i].GetValue(_target, null);
 				}
 				if (_parms.speedBased)
 				{
 					// The duration given was a speed: units per second along the first property.
-					float distance = Distance(_startValues[0], _parms.props[0].Value);
+					float distance = Vector3.Distance(_startValues[0], (Vector3)_parms.props[0].Value);
 					_duration = _duration > 0 ? distance / _duration : 0;
 				}
 			}
 			float time = elapsed - _parms.delay;
-			bool completed = _duration <= 0 || (_parms.loops >= 0 && time >= _duration * _parms.loops);
+			bool completed = _duration <= 0 || time >= _duration * _parms.loops;
 			int loop;
 			float factor;
 			if (completed)
@@ -82,16 +79,13 @@ namespace Holoville.HOTween
 				loop = (int)(time / _duration);
 				factor = (time - loop * _duration) / _duration;
 			}
-			float eased;
-			if (_parms.loopType == LoopType.Restart || loop % 2 == 0)
-				eased = Ease(_parms.easeType, factor);
-			else if (_parms.loopType == LoopType.Yoyo)
-				eased = Ease(_parms.easeType, 1 - factor);
-			else
-				eased = 1 - Ease(_parms.easeType, factor);
+			float eased = Ease(_parms.easeType, factor);
+			if (loop % 2 == 1)
+				eased = 1 - eased;
 			for (int i = 0; i < _members.Length; i++)
 			{
-				SetValue(_members[i], Lerp(_startValues[i], _parms.props[i].Value, eased));
+				Vector3 end = (Vector3)_parms.props[i].Value;
+				_members[i].SetValue(_target, _startValues[i] + (end - _startValues[i]) * eased, null);
 			}
 			if (!completed)
 				return false;
@@ -99,62 +93,10 @@ namespace Holoville.HOTween
 			return true;
 		}
 
-		private object GetValue(MemberInfo member)
-		{
-			PropertyInfo property = member as PropertyInfo;
-			if (property != null)
-				return property.GetValue(_target, null);
-			return ((FieldInfo)member).GetValue(_target);
-		}
-
-		private void SetValue(MemberInfo member, object value)
-		{
-			PropertyInfo property = member as PropertyInfo;
-			if (property != null)
-				property.SetValue(_target, value, null);
-			else
-				((FieldInfo)member).SetValue(_target, value);
-		}
-
-		private static object Lerp(object from, object to, float t)
-		{
-			if (to is Vector3)
-			{
-				Vector3 a = (Vector3)from, b = (Vector3)to;
-				return a + (b - a) * t;
-			}
-			if (to is Vector2)
-			{
-				Vector2 a = (Vector2)from, b = (Vector2)to;
-				return a + (b - a) * t;
-			}
-			if (to is Color)
-			{
-				Color a = (Color)from, b = (Color)to;
-				return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-			}
-			float fa = Convert.ToSingle(from), fb = Convert.ToSingle(to);
-			float value = fa + (fb - fa) * t;
-			if (from is int)
-				return (int)Math.Round(value);
-			return value;
-		}
-
-		private static float Distance(object from, object to)
-		{
-			if (to is Vector3)
-				return Vector3.Distance((Vector3)from, (Vector3)to);
-			if (to is Vector2)
-				return Vector2.Distance((Vector2)from, (Vector2)to);
-			return Math.Abs(Convert.ToSingle(to) - Convert.ToSingle(from));
-		}
-
 		private static float Ease(EaseType easeType, float t)
 		{
 			switch (easeType)
 			{
-				case EaseType.EaseOutQuad:
-					return 1 - (1 - t) * (1 - t);
 				case EaseType.EaseOutCubic:
 					return 1 - (1 - t) * (1 - t) * (1 - t);
 				case EaseType.EaseOutBounce:
@@ -173,7 +115,8 @@ namespace Holoville.HOTween
 					t -= 2.625f / 2.75f;
 					return 7.5625f * t * t + 0.984375f;
 				default:
-					return t;
+					// EaseOutQuad.
+					return 1 - (1 - t) * (1 - t);
 			}
 		}
 	}

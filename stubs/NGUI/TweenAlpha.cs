@@ -51,7 +51,7 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = Mathf.Lerp(from, to, factor);
 	}
@@ -64,11 +64,7 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant();
 		return comp;
 	}
 }

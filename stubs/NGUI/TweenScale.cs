@@ -12,7 +12,7 @@ public class TweenScale : UITweener
 		set { transform.localScale = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = from * (1f - factor) + to * factor;
 	}
@@ -25,11 +25,7 @@ public class TweenScale : UITweener
 		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
 		comp.from = comp.value;
 		comp.to = scale;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndIfInstant();
 		return comp;
 	}
 }

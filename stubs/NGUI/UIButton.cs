@@ -1,12 +1,9 @@
-// Stand-in for NGUI's UIButton: a clickable object whose target sprite shows the button's state
+// Stand-in for NGUI's UIButton: a clickable object whose sprite shows the button's state
 // (normal, pressed or selected, disabled while its collider is off).
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	// The object whose sprite shows the state; the button's own object when not set.
-	public GameObject tweenTarget;
-
 	[SerializeField] private string mNormalSprite;
 	[SerializeField] private string mHoverSprite;
 	[SerializeField] private string mPressedSprite;
@@ -78,8 +75,7 @@ public class UIButton : MonoBehaviour
 
 	private void UpdateSprite()
 	{
-		GameObject target = tweenTarget != null ? tweenTarget : gameObject;
-		UISprite sprite = target.GetComponent<UISprite>();
+		UISprite sprite = GetComponent<UISprite>();
 		if (sprite == null)
 			return;
 		string name;

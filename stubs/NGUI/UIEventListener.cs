@@ -5,21 +5,13 @@ using UnityEngine;
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
 
 	private void OnClick()
 	{
 		if (onClick != null)
 			onClick(gameObject);
-	}
-
-	private void OnPress(bool isPressed)
-	{
-		if (onPress != null)
-			onPress(gameObject, isPressed);
 	}
 
 	/// <summary>

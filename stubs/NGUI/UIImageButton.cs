@@ -1,19 +1,7 @@
-// Stand-in for NGUI's UIImageButton: a button that swaps its target sprite to pressedSprite while
-// pressed and back to normalSprite.
+// Stand-in for NGUI's UIImageButton: a button that swaps its sprite while pressed. The game only
+// looks it up on objects (its clicks come through UICamera) and sets nothing on it.
 using UnityEngine;
 
 public class UIImageButton : MonoBehaviour
 {
-	public UISprite target;
-	public string normalSprite;
-	public string pressedSprite;
-
-	private void OnPress(bool isPressed)
-	{
-		if (target == null)
-			return;
-		string name = isPressed ? pressedSprite : normalSprite;
-		if (!string.IsNullOrEmpty(name))
-			target.spriteName = name;
-	}
 }

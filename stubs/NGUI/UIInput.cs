@@ -9,7 +9,7 @@ public class UIInput : MonoBehaviour
 
 	[SerializeField] private string mValue = "";
 
-	static UIInput _selected;
+	private static UIInput _selected;
 
 	public string text
 	{

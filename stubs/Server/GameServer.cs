@@ -369,7 +369,6 @@ public static class GameServer
 	public class CmdRequest
 	{
 		[ProtoMember(1)] public string cmd;
-		[ProtoMember(2)] public string msgid;
 	}
 
 	// getUserNickName (id), qureyRankNew and getRankGift (deviceID): field 3.
@@ -377,7 +376,6 @@ public static class GameServer
 	public class DeviceRequest
 	{
 		[ProtoMember(1)] public string cmd;
-		[ProtoMember(2)] public string msgid;
 		[ProtoMember(3)] public string deviceID;
 	}
 
@@ -385,7 +383,6 @@ public static class GameServer
 	public class NickNameRequest
 	{
 		[ProtoMember(1)] public string cmd;
-		[ProtoMember(2)] public string msgid;
 		[ProtoMember(3)] public string id;
 		[ProtoMember(4)] public string name;
 	}
@@ -394,7 +391,6 @@ public static class GameServer
 	public class ScoreRequest
 	{
 		[ProtoMember(1)] public string cmd;
-		[ProtoMember(2)] public string msgid;
 		[ProtoMember(3)] public int score;
 		[ProtoMember(4)] public string name;
 		[ProtoMember(5)] public string deviceId;
@@ -424,7 +420,6 @@ public static class GameServer
 	{
 		[ProtoMember(1)] public string cmd;
 		[ProtoMember(2)] public string success;
-		[ProtoMember(3)] public string error;
 		[ProtoMember(4)] public int highScore;
 		[ProtoMember(5)] public int currentScore;
 		[ProtoMember(6)] public string isRecord;
@@ -443,7 +438,6 @@ public static class GameServer
 	{
 		[ProtoMember(1)] public string cmd;
 		[ProtoMember(2)] public string success;
-		[ProtoMember(3)] public string error;
 		[ProtoMember(4)] public List<RankRow> scoreRankList;
 		[ProtoMember(5)] public string nickName;
 		[ProtoMember(6)] public int score;
@@ -466,7 +460,6 @@ public static class GameServer
 	{
 		[ProtoMember(1)] public string cmd;
 		[ProtoMember(2)] public string success;
-		[ProtoMember(3)] public string msg;
 		[ProtoMember(4)] public List<FightRow> fightRankList;
 	}
 

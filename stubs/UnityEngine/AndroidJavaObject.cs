@@ -133,7 +133,7 @@ namespace UnityEngine
 			});
 		}
 
-		// Sends the replies that are due to the active objects whose scripts listen with that method.
+		// Sends the replies that are due to the active scripts that listen with that method.
 		static void Deliver()
 		{
 			foreach (Reply r in _replies.ToArray())
@@ -141,28 +141,8 @@ namespace UnityEngine
 				if (r.Frame > Time.frameCount)
 					continue;
 				_replies.Remove(r);
-				foreach (GameObject go in Listeners(r.Method))
-					go.SendMessage(r.Method, r.Message, SendMessageOptions.DontRequireReceiver);
+				EngineHost.SendToAll(r.Method, r.Message);
 			}
-		}
-
-		static List<GameObject> Listeners(string method)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.SceneObjects())
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-				{
-					if (EngineHost.HasMethod(mb, method))
-					{
-						found.Add(go);
-						break;
-					}
-				}
-			}
-			return found;
 		}
 	}
 }

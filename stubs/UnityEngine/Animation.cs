@@ -137,11 +137,6 @@ namespace UnityEngine
 			target.FadeTo(1f, fadeLength, false);
 		}
 
-		public void Blend(string animation)
-		{
-			Blend(animation, 1f, 0.3f);
-		}
-
 		public void Blend(string animation, float targetWeight)
 		{
 			Blend(animation, targetWeight, 0.3f);

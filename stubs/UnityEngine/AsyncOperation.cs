@@ -4,19 +4,10 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool _isDone;
-		internal float _progress;
-
-		public bool allowSceneActivation = true;
-		public int priority;
 
 		public bool isDone
 		{
 			get { return _isDone; }
-		}
-
-		public float progress
-		{
-			get { return _progress; }
 		}
 	}
 }

@@ -40,15 +40,10 @@ namespace UnityEngine
 			_playing = false;
 		}
 
-		public void PlayOneShot(AudioClip clip)
+		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip != null)
 				oneShots.Add(clip);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			PlayOneShot(clip);
 		}
 
 		float Elapsed()

@@ -37,11 +37,6 @@ namespace UnityEngine
 			Encapsulate(bounds.max);
 		}
 
-		public void Expand(float amount)
-		{
-			_extents += new Vector3(amount, amount, amount) * 0.5f;
-		}
-
 		public bool Contains(Vector3 point)
 		{
 			Vector3 lo = min, hi = max;
@@ -96,12 +91,6 @@ namespace UnityEngine
 				return false;
 			distance = Math.Max(tMin, 0f);
 			return true;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		public override string ToString()

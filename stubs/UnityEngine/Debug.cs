@@ -10,19 +10,9 @@ namespace UnityEngine
 			EngineHost.Log(Text(message));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			EngineHost.Log("Warning: " + Text(message));
-		}
-
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
 		}
 
 		public static void LogError(object message)
@@ -30,19 +20,9 @@ namespace UnityEngine
 			EngineHost.Log("Error: " + Text(message));
 		}
 
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
-		}
-
 		public static void LogException(Exception exception)
 		{
 			EngineHost.Log("Exception: " + exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
 		}
 
 		static string Text(object message)

@@ -49,9 +49,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
 
-		// Exceptions thrown by scripts (Unity logs them and goes on; so does this).
-		public static readonly List<Exception> Exceptions = new List<Exception>();
-
 		// ---- state ----
 
 		static string _dataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
@@ -67,7 +64,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Type> _typeCache = new Dictionary<string, Type>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> _methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static string _pendingLevel;
-		static bool _pendingAdditive;
 		static readonly List<KeyValuePair<string, AsyncOperation>> _pendingAsync = new List<KeyValuePair<string, AsyncOperation>>();
 		static bool _inStep;
 		static int _loadingDepth;
@@ -77,7 +73,6 @@ namespace UnityEngine
 		internal static int _endOfFrameCount;
 
 		internal static string _loadedLevelName = "";
-		internal static int _loadedLevel = -1;
 
 		sealed class InvokeEntry
 		{
@@ -105,7 +100,7 @@ namespace UnityEngine
 		// Loads a scene now: destroys what DontDestroyOnLoad did not keep and builds the new one.
 		public static void LoadScene(string name)
 		{
-			LoadSceneNow(name, false);
+			LoadSceneNow(name);
 		}
 
 		// Runs one frame.
@@ -171,7 +166,7 @@ namespace UnityEngine
 			{
 				string level = _pendingLevel;
 				_pendingLevel = null;
-				LoadSceneNow(level, _pendingAdditive);
+				LoadSceneNow(level);
 			}
 		}
 
@@ -191,12 +186,6 @@ namespace UnityEngine
 		public static void Key(string name)
 		{
 			Input.HostKey(name);
-		}
-
-		// The phone app goes to the background (true) or comes back (false): OnApplicationPause.
-		public static void ApplicationPause(bool paused)
-		{
-			SendToAll("OnApplicationPause", paused);
 		}
 
 		// The live root objects of the scene, in the order they were made.
@@ -229,14 +218,12 @@ namespace UnityEngine
 			_fixedStepCount = 0;
 			_endOfFrameCount = 0;
 			_loadedLevelName = "";
-			_loadedLevel = -1;
-			Time._time = Time._deltaTime = Time._unscaledTime = Time._unscaledDeltaTime = Time._fixedTime = Time._levelLoadTime = 0f;
+			Time._time = Time._deltaTime = Time._unscaledTime = Time._unscaledDeltaTime = Time._fixedTime = 0f;
 			Time._frameCount = 0;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
 			QuitRequested = false;
 			OpenedUrls.Clear();
-			Exceptions.Clear();
 			Resources.ClearCache();
 			PlayerPrefs.Forget();
 			Random.InitState(0);
@@ -357,7 +344,7 @@ namespace UnityEngine
 				Call(mb, "OnDisable", null, false);
 			}
 			if (stopCoroutines)
-				StopCoroutines(mb, null, null);
+				StopCoroutines(mb, null);
 		}
 
 		internal static void OnEnabledChanged(Behaviour b)
@@ -601,7 +588,6 @@ namespace UnityEngine
 		{
 			while (e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
-			Exceptions.Add(e);
 			Debug.LogException(e);
 		}
 
@@ -679,14 +665,6 @@ namespace UnityEngine
 					e.Cancelled = true;
 		}
 
-		internal static bool HasInvoke(MonoBehaviour mb, string method)
-		{
-			foreach (InvokeEntry e in _invokes)
-				if (!e.Cancelled && e.Target == (object)mb && (method == null || e.Method == method))
-					return true;
-			return false;
-		}
-
 		static void RunInvokes()
 		{
 			float now = Time.time;
@@ -725,15 +703,13 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string methodName, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour mb, string methodName)
 		{
 			foreach (Coroutine c in _coroutines)
 			{
 				if (c._owner != (object)mb)
 					continue;
 				if (methodName != null && c._methodName != methodName)
-					continue;
-				if (routine != null && c._routine != routine)
 					continue;
 				c.Stop();
 			}
@@ -765,28 +741,19 @@ namespace UnityEngine
 
 		// ---- levels ----
 
-		internal static void RequestLoadLevel(string name, bool additive)
+		internal static void RequestLoadLevel(string name)
 		{
 			if (_inStep || _loadingDepth > 0)
-			{
 				_pendingLevel = name;
-				_pendingAdditive = additive;
-			}
 			else
-				LoadSceneNow(name, additive);
+				LoadSceneNow(name);
 		}
 
 		internal static AsyncOperation RequestLoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
-			op._progress = 0.9f;
 			_pendingAsync.Add(new KeyValuePair<string, AsyncOperation>(name, op));
 			return op;
-		}
-
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < _sceneNames.Count ? _sceneNames[index] : "#" + index;
 		}
 
 		static void RunAsyncLoads()
@@ -797,13 +764,12 @@ namespace UnityEngine
 			_pendingAsync.Clear();
 			foreach (KeyValuePair<string, AsyncOperation> load in loads)
 			{
-				LoadSceneNow(load.Key, false);
-				load.Value._progress = 1f;
+				LoadSceneNow(load.Key);
 				load.Value._isDone = true;
 			}
 		}
 
-		static void LoadSceneNow(string name, bool additive)
+		static void LoadSceneNow(string name)
 		{
 			Action build;
 			if (name == null || !_scenes.TryGetValue(name, out build))
@@ -811,16 +777,11 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
-			if (!additive)
-			{
-				foreach (GameObject root in RootObjects)
-					if (!root._dontDestroyOnLoad)
-						DestroyGameObject(root);
-				Purge();
-				_loadedLevelName = name;
-				_loadedLevel = _sceneNames.IndexOf(name);
-				Time._levelLoadTime = Time._time;
-			}
+			foreach (GameObject root in RootObjects)
+				if (!root._dontDestroyOnLoad)
+					DestroyGameObject(root);
+			Purge();
+			_loadedLevelName = name;
 			_loadingDepth++;
 			try
 			{

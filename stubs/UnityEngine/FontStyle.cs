@@ -4,8 +4,6 @@ namespace UnityEngine
 	public enum FontStyle
 	{
 		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
+		Bold = 1
 	}
 }

@@ -34,11 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Label(position, text, skin.label);
-		}
-
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			Show(text);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GUISkin: a set of named GUIStyles (the built-in ones and the skin's own).
+// Stand-in for Unity's GUISkin: a set of named GUIStyles (the built-in ones).
 namespace UnityEngine
 {
 	public class GUISkin : Object
@@ -7,7 +7,6 @@ namespace UnityEngine
 		public GUIStyle label = new GUIStyle { name = "label" };
 		public GUIStyle button = new GUIStyle { name = "button" };
 		public GUIStyle box = new GUIStyle { name = "box" };
-		public GUIStyle[] customStyles = new GUIStyle[0];
 
 		// The style of that name (case ignored); a missing one is reported and an empty style given, as in Unity.
 		public GUIStyle GetStyle(string styleName)
@@ -23,9 +22,6 @@ namespace UnityEngine
 		{
 			foreach (GUIStyle s in new GUIStyle[] { label, button, box })
 				if (string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
-					return s;
-			foreach (GUIStyle s in customStyles)
-				if (s != null && string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
 					return s;
 			return null;
 		}

@@ -62,17 +62,6 @@ namespace UnityEngine
 			return _props.TryGetValue(propertyName, out v) && v is Color ? (Color)v : Color.clear;
 		}
 
-		public void SetFloat(string propertyName, float value)
-		{
-			_props[propertyName] = value;
-		}
-
-		public float GetFloat(string propertyName)
-		{
-			object v;
-			return _props.TryGetValue(propertyName, out v) && v is float ? (float)v : 0f;
-		}
-
 		public void SetTexture(string propertyName, Texture texture)
 		{
 			_props[propertyName] = texture;

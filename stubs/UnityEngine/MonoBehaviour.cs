@@ -12,13 +12,6 @@ namespace UnityEngine
 		internal bool _startQueued;
 		internal bool _deferred;
 
-		public bool useGUILayout = true;
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			EngineHost.AddInvoke(this, methodName, time, -1f);
@@ -29,24 +22,9 @@ namespace UnityEngine
 			EngineHost.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke()
-		{
-			EngineHost.CancelInvokes(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			EngineHost.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return EngineHost.HasInvoke(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.HasInvoke(this, methodName);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -70,30 +48,14 @@ namespace UnityEngine
 			return EngineHost.StartCoroutine(this, routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
-			EngineHost.StopCoroutines(this, methodName, null);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			EngineHost.StopCoroutines(this, null, routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.Stop();
+			EngineHost.StopCoroutines(this, methodName);
 		}
 
 		public void StopAllCoroutines()
 		{
-			EngineHost.StopCoroutines(this, null, null);
+			EngineHost.StopCoroutines(this, null);
 		}
 	}
 }

@@ -107,17 +107,6 @@ namespace UnityEngine
 			return (T)EngineHost.Clone(original, null, null);
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		// Objects of the type on active GameObjects of the scene.
 		public static Object[] FindObjectsOfType(Type type)
 		{

@@ -10,22 +10,15 @@ namespace UnityEngine
 
 		bool _started;
 		bool _playing;
-		bool _paused;
 		float _startTime;
-		int _emitted;
 
 		public bool isPlaying
 		{
 			get
 			{
 				StartOnAwake();
-				return _playing && !_paused && (loop || time < duration);
+				return _playing && (loop || time < duration);
 			}
-		}
-
-		public bool isPaused
-		{
-			get { return _paused; }
 		}
 
 		public float time
@@ -40,12 +33,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Particles given out by Emit since the last Clear.
-		public int particleCount
-		{
-			get { return _emitted; }
-		}
-
 		public void Play()
 		{
 			Play(true);
@@ -54,10 +41,9 @@ namespace UnityEngine
 		public void Play(bool withChildren)
 		{
 			_started = true;
-			if (!_playing || _paused || !isPlaying)
+			if (!isPlaying)
 				_startTime = Time.time;
 			_playing = true;
-			_paused = false;
 			if (withChildren)
 				foreach (ParticleSystem child in Children())
 					child.Play(false);
@@ -72,26 +58,9 @@ namespace UnityEngine
 		{
 			_started = true;
 			_playing = false;
-			_paused = false;
 			if (withChildren)
 				foreach (ParticleSystem child in Children())
 					child.Stop(false);
-		}
-
-		public void Pause()
-		{
-			_started = true;
-			_paused = true;
-		}
-
-		public void Clear()
-		{
-			_emitted = 0;
-		}
-
-		public void Emit(int count)
-		{
-			_emitted += count;
 		}
 
 		// A system that plays on awake is playing from when it is first looked at, as if the scene had just woken it.

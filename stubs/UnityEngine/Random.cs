@@ -5,18 +5,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int _seed;
 		static System.Random _rng = new System.Random(0);
-
-		public static int seed
-		{
-			get { return _seed; }
-			set { InitState(value); }
-		}
 
 		public static void InitState(int newSeed)
 		{
-			_seed = newSeed;
 			_rng = new System.Random(newSeed);
 		}
 
@@ -48,27 +40,6 @@ namespace UnityEngine
 				double r = Math.Sqrt(_rng.NextDouble());
 				return new Vector2((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r));
 			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				double z = _rng.NextDouble() * 2.0 - 1.0;
-				double angle = _rng.NextDouble() * Math.PI * 2.0;
-				double r = Math.Sqrt(1.0 - z * z);
-				return new Vector3((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r), (float)z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get { return onUnitSphere * (float)Math.Pow(_rng.NextDouble(), 1.0 / 3.0); }
-		}
-
-		public static Quaternion rotation
-		{
-			get { return Quaternion.AngleAxis(Range(0f, 360f), onUnitSphere); }
 		}
 	}
 }

@@ -194,59 +194,11 @@ namespace UnityEngine
 			return current;
 		}
 
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return LoadAll(path, typeof(T)).Cast<T>().ToArray();
-		}
-
-		// Everything in the folder and its subfolders that loads as the type.
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			path = (path ?? "").Replace('\\', '/').Trim('/');
-			string root = Path.Combine(EngineHost.ResourcesPath, path);
-			List<string> names = new List<string>();
-			if (Directory.Exists(root))
-			{
-				foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
-				{
-					string rel = Path.GetRelativePath(EngineHost.ResourcesPath, file).Replace('\\', '/');
-					string dir = Path.GetDirectoryName(rel).Replace('\\', '/');
-					string name = (dir.Length > 0 ? dir + "/" : "") + Path.GetFileNameWithoutExtension(rel);
-					if (name != "art" && !names.Contains(name))
-						names.Add(name);
-				}
-			}
-			string prefix = path.Length > 0 ? path.ToLowerInvariant() + "/" : "";
-			foreach (string entry in ArtIndex().OrderBy(e => e, StringComparer.Ordinal))
-				if (entry.StartsWith(prefix) && !names.Contains(entry, StringComparer.OrdinalIgnoreCase))
-					names.Add(entry);
-			List<Object> found = new List<Object>();
-			foreach (string name in names)
-			{
-				Object obj = Load(name, systemTypeInstance);
-				if (obj != null && systemTypeInstance.IsInstanceOfType(obj))
-					found.Add(obj);
-			}
-			return found.ToArray();
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			AsyncOperation op = new AsyncOperation();
 			op._isDone = true;
-			op._progress = 1f;
 			return op;
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-			foreach (List<Object> assets in _cache.Values)
-				assets.RemoveAll(a => ReferenceEquals(a, assetToUnload));
 		}
 
 		internal static void ClearCache()

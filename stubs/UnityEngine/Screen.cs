@@ -23,11 +23,5 @@ namespace UnityEngine
 		public static bool autorotateToLandscapeLeft = true;
 		public static bool autorotateToLandscapeRight = true;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			_width = width;
-			_height = height;
-		}
 	}
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		Chinese = 6,
 		English = 10,
-		Japanese = 22,
-		Korean = 23,
 		Unknown = 42
 	}
 }

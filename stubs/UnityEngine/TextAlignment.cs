@@ -4,7 +4,6 @@ namespace UnityEngine
 	public enum TextAlignment
 	{
 		Left = 0,
-		Center = 1,
-		Right = 2
+		Center = 1
 	}
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
 
 		public void Apply()
 		{
-			Apply(true);
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
 			// Pixels are used straight from memory; there is no graphics card to upload to.
 			if (_pixels.Length != _width * _height)
 				_pixels = new Color[_width * _height];

@@ -8,7 +8,6 @@ namespace UnityEngine
 		internal static float _unscaledTime;
 		internal static float _unscaledDeltaTime;
 		internal static float _fixedTime;
-		internal static float _levelLoadTime;
 		internal static int _frameCount;
 		internal static bool _inFixedStep;
 		static float _timeScale = 1f;
@@ -25,29 +24,14 @@ namespace UnityEngine
 			get { return _inFixedStep ? fixedDeltaTime : _deltaTime; }
 		}
 
-		public static float unscaledTime
-		{
-			get { return _unscaledTime; }
-		}
-
 		public static float unscaledDeltaTime
 		{
 			get { return _unscaledDeltaTime; }
 		}
 
-		public static float fixedTime
-		{
-			get { return _fixedTime; }
-		}
-
 		public static float realtimeSinceStartup
 		{
 			get { return _unscaledTime; }
-		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return _time - _levelLoadTime; }
 		}
 
 		public static int frameCount

@@ -19,11 +19,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (newParent == _parent)
@@ -76,11 +71,6 @@ namespace UnityEngine
 			return _children[index];
 		}
 
-		public int GetSiblingIndex()
-		{
-			return _parent != null ? _parent._children.FindIndex(x => ReferenceEquals(x, this)) : 0;
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return _children.ToArray().GetEnumerator();
@@ -111,20 +101,6 @@ namespace UnityEngine
 		public Transform FindChild(string name)
 		{
 			return Find(name);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t._parent)
-				if (t == parent)
-					return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in _children.ToArray())
-				child.parent = null;
 		}
 
 		public Vector3 localPosition
@@ -234,42 +210,6 @@ namespace UnityEngine
 			return Quaternion.Inverse(rotation) * direction;
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			if (relativeTo == Space.World)
-				position += translation;
-			else
-				position += TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			if (relativeTo != null)
-				position += relativeTo.TransformDirection(translation);
-			else
-				position += translation;
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion turn = Quaternion.Euler(eulerAngles);
@@ -277,11 +217,6 @@ namespace UnityEngine
 				_localRotation = _localRotation * turn;
 			else
 				rotation = turn * rotation;
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
@@ -319,11 +254,6 @@ namespace UnityEngine
 		public void LookAt(Transform target)
 		{
 			LookAt(target.position, Vector3.up);
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			LookAt(target.position, worldUp);
 		}
 
 		public void LookAt(Vector3 worldPosition)

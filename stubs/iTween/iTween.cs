@@ -1,6 +1,6 @@
 // Stand-in for iTween: tweens added to a GameObject as iTween components (move, scale, colour,
 // fade, shake). Each waits its delay, runs on the frame loop, and when done sends its oncomplete
-// message to its oncompletetarget (the object itself by default) and removes itself.
+// message to its object and removes itself.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -9,7 +9,6 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		linear,
 		easeInQuad,
 		easeOutExpo
 	}
@@ -62,17 +61,14 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tweens the colour of the object's renderer material to "color" or to the "r", "g", "b",
-	/// "a" parts given (the others stay); children too unless "includechildren" is false.
+	/// Tweens the colour of the object's and its children's renderer material to the "r", "g",
+	/// "b", "a" parts given (the others stay).
 	/// </summary>
 	public static void ColorTo(GameObject target, Hashtable args)
 	{
-		if (!args.Contains("includechildren") || (bool)args["includechildren"])
+		foreach (Transform child in target.transform)
 		{
-			foreach (Transform child in target.transform)
-			{
-				ColorTo(child.gameObject, args);
-			}
+			ColorTo(child.gameObject, args);
 		}
 		Launch(target, "color", args);
 	}
@@ -139,7 +135,7 @@ public class iTween : MonoBehaviour
 				break;
 			case "color":
 				_fromColor = renderer != null ? renderer.material.color : Color.white;
-				_toColor = _args.Contains("color") ? (Color)_args["color"] : _fromColor;
+				_toColor = _fromColor;
 				if (_args.Contains("r"))
 					_toColor.r = Convert.ToSingle(_args["r"]);
 				if (_args.Contains("g"))
@@ -166,15 +162,14 @@ public class iTween : MonoBehaviour
 		if (percentage < 1f)
 			return;
 		string oncomplete = _args["oncomplete"] as string;
-		GameObject completeTarget = _args.Contains("oncompletetarget") ? (GameObject)_args["oncompletetarget"] : gameObject;
 		object completeParams = _args["oncompleteparams"];
 		Dispose();
-		if (!string.IsNullOrEmpty(oncomplete) && completeTarget != null)
+		if (!string.IsNullOrEmpty(oncomplete))
 		{
 			if (completeParams != null)
-				completeTarget.SendMessage(oncomplete, completeParams, SendMessageOptions.DontRequireReceiver);
+				SendMessage(oncomplete, completeParams, SendMessageOptions.DontRequireReceiver);
 			else
-				completeTarget.SendMessage(oncomplete, SendMessageOptions.DontRequireReceiver);
+				SendMessage(oncomplete, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -211,14 +206,8 @@ public class iTween : MonoBehaviour
 
 	private float Ease(float t)
 	{
-		switch (_easeType)
-		{
-			case EaseType.easeInQuad:
-				return t * t;
-			case EaseType.easeOutExpo:
-				return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
-			default:
-				return t;
-		}
+		if (_easeType == EaseType.easeInQuad)
+			return t * t;
+		return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
 	}
 }

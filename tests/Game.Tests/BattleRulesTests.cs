@@ -120,7 +120,7 @@ public class BattleRulesTests
     {
         BattleTests.StartMap(103, "scene_1");
         GameData.battleSceneManager.GetComponent<EscapeModeController>().timeInSec = 3;
-        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
+        Strong();
         EngineHost.RunFrames(200);
         GameObject finish = Game.Find("UI Root/Camera/BattleFinishMonoView");
         Assert.True(finish.activeInHierarchy);
@@ -141,10 +141,8 @@ public class BattleRulesTests
 
         BattleTests.StartMap(102, "scene_1");
         GameData.battleSceneManager.GetComponent<DefendModeController>().defendTime = 3;
-        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
-        EngineHost.RunFrames(240);
-        Assert.True(Game.Find("UI Root/Camera/BattleFinishMonoView").activeInHierarchy);
-        Assert.True(GlobalPlayerInfo.instance.lastMissionSuccess);
+        Strong();
+        AssertWon();
     }
 
     static void Strong()

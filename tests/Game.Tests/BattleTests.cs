@@ -21,10 +21,18 @@ public class BattleTests
         EngineHost.RunFrames(60);
     }
 
-    /// <summary>A returning player's map, as the level select leaves it: map, scene and mode set, then Loading.</summary>
-    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory)
+    /// <summary>
+    /// A returning player's map, as the level select (or the menu scene from) leaves it: map, scene
+    /// and mode set, then Loading.
+    /// </summary>
+    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory, string from = null)
     {
         Game.Start();
+        if (from != null)
+        {
+            EngineHost.LoadScene(from);
+            EngineHost.RunFrames(40);
+        }
         PlayerStoreData.Instance.firstPlayGame = false;
         PlayerStoreData.Instance.maxFinishedMapID = 101;
         PlayerStoreData.Instance.remainGuides.Clear();
@@ -100,7 +108,7 @@ public class BattleTests
         EngineHost.RunFrames(600);
         GameObject player = CommonFunction.getMainPlayer();
         CharacterStatus status = player.GetComponent<CharacterStatus>();
-        Assert.True(status.CurrentHp < status.MaxHp, status.CurrentHp + "/" + status.MaxHp + " t " + Time.time + " alive " + GameData.battleSceneManager.spawnManager.CurrentAliveZombieNum);
+        Assert.True(status.CurrentHp < status.MaxHp);
         Assert.Contains(GameData.battleSceneManager.spawnManager.aliveZombies,
             z => Vector3.Distance(z.transform.position, player.transform.position) < 2.5f);
         Assert.Equal(0, TaskModule.Instance.SceneKills);
@@ -174,6 +182,17 @@ public class BattleTests
         EngineHost.RunFrames(200);
         Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
         Assert.True(GlobalPlayerInfo.instance.lastMissionSuccess);
+    }
+
+    /// <summary>Entered straight from hero select, as the endless button does.</summary>
+    [Fact]
+    public void TheHeroShownOnHeroSelectComesBackFromThePoolAsTheBattlesPlayerOnItsOwnLayer()
+    {
+        StartMap(101, "scene_1", from: "SelectHero");
+        GameObject player = CommonFunction.getMainPlayer();
+        Assert.Equal(LayerMask.NameToLayer("myPlayer"), player.layer);
+        RaycastHit hit = CommonFunction.GetBulletHit(player.transform.position + Vector3.up, Vector3.forward);
+        Assert.NotEqual(player.transform, hit.transform);
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class FrameworkTests
         EngineHost.RunFrames(15);
         GameObject top = Game.Find("UI Root/Camera/PushMessageView/TopContainer");
         Assert.True(top.activeInHierarchy);
-        Assert.Equal("hello", Game.Find("UI Root/Camera/PushMessageView/MessageLabel").GetComponent<UILabel>().text);
+        Assert.Equal("hello", Game.Label("UI Root/Camera/PushMessageView/MessageLabel"));
         Assert.Equal(CommonFunction.ScreenH / 2, top.transform.localPosition.y, 3);
         EngineHost.RunFrames(90);
         Assert.True(top.activeSelf);

@@ -27,6 +27,15 @@ public static class Game
         return data;
     }
 
+    /// <summary>Starts the game (on data when given) and loads a scene.</summary>
+    public static string Open(string scene, string data = null)
+    {
+        data = Start(data);
+        EngineHost.LoadScene(scene);
+        EngineHost.RunFrames(3);
+        return data;
+    }
+
     static List<(FieldInfo field, object value)> _firstStatics;
 
     /// <summary>
@@ -50,19 +59,16 @@ public static class Game
         }
     }
 
-    /// <summary>The object at a path from a root ("A/B/C"), active or not.</summary>
+    /// <summary>The object at a path from a root ("A/B/C"), active or not, as the example's commands find it.</summary>
     public static GameObject Find(string path)
     {
-        string[] names = path.Split('/');
-        foreach (GameObject root in EngineHost.RootObjects.Where(r => r.name == names[0]))
-        {
-            Transform t = root.transform;
-            for (int i = 1; i < names.Length && t != null; i++)
-                t = t.Find(names[i]);
-            if (t != null)
-                return t.gameObject;
-        }
-        return null;
+        return Program.Find(path);
+    }
+
+    /// <summary>The text of the label at a path.</summary>
+    public static string Label(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
     }
 
     public static void Click(string path)

@@ -20,14 +20,14 @@ public class GuideTests
         GuideManager guides = GuideManager.Instance;
         Assert.NotNull(guides.GetGuide(GuideIdentifier.BattlePlayOperation));
         Assert.True(Game.Find("UI Root/Camera/NewGuideView").activeSelf);
-        Assert.Equal(Tip("GuideFingerTip0"), Game.Find(Guide + "descLabel").GetComponent<UILabel>().text);
+        Assert.Equal(Tip("GuideFingerTip0"), Game.Label(Guide + "descLabel"));
 
         // A finger on the left stick ends the move step; the fire step follows.
         EngineHost.Touch(200, 200);
         EngineHost.RunFrames(30);
         Assert.Null(guides.GetGuide(GuideIdentifier.BattlePlayOperation));
         Assert.NotNull(guides.GetGuide(GuideIdentifier.BattlePlayOperationFire));
-        Assert.Equal(Tip("GuideFingerTip0-1"), Game.Find(Guide + "descLabel").GetComponent<UILabel>().text);
+        Assert.Equal(Tip("GuideFingerTip0-1"), Game.Label(Guide + "descLabel"));
 
         EngineHost.Touch(800, 200);
         EngineHost.RunFrames(60);

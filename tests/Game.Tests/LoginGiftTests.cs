@@ -11,13 +11,6 @@ public class LoginGiftTests
     const string Panel = "UI Root/Camera/MasterSignPanel";
     const string Days = Panel + "/EveryDayGain_old/EveryDay";
 
-    static void StartOnSelectHero(string data = null)
-    {
-        Game.Start(data);
-        EngineHost.LoadScene("SelectHero");
-        EngineHost.RunFrames(3);
-    }
-
     /// <summary>Opens the panel as DayGiftClick does, but on its daily view.</summary>
     static void OpenDays()
     {
@@ -34,14 +27,14 @@ public class LoginGiftTests
 
     static string DayLabel(int day)
     {
-        return Game.Find(Days + "/Day" + day + "/Label").GetComponent<UILabel>().text;
+        return Game.Label(Days + "/Day" + day + "/Label");
     }
 
     [Fact]
     public void GiftPackIsBoughtWithDiamondsOrAskedForWhenShortAndThePanelCloses()
     {
         string data = Path();
-        StartOnSelectHero(data);
+        Game.Open("SelectHero", data);
         Game.Click("UI Root/Camera/btnDayGift");
         Assert.False(Game.Find(Panel + "/Tabs/btn_Login").activeSelf);
         Assert.Contains("火力礼包", Game.Texts());
@@ -62,7 +55,7 @@ public class LoginGiftTests
         Game.Click(Panel + "/btn_Close");
         Assert.Null(Game.Find(Panel));
         EngineHost.RunFrames(90);
-        StartOnSelectHero(data);
+        Game.Open("SelectHero", data);
         Assert.Equal(bottles + 5, Count(2001));
     }
 
@@ -70,7 +63,7 @@ public class LoginGiftTests
     public void TodaysLoginGiftIsGrantedOnceAndShownTakenAfterARestart()
     {
         string data = Path();
-        StartOnSelectHero(data);
+        Game.Open("SelectHero", data);
         OpenDays();
         int gold = PlayerStoreData.Instance.Gold;
         int diamond = PlayerStoreData.Instance.Diamond;
@@ -86,7 +79,7 @@ public class LoginGiftTests
         Game.Click(Panel + "/btn_Close");
         EngineHost.RunFrames(90);
 
-        StartOnSelectHero(data);
+        Game.Open("SelectHero", data);
         OpenDays();
         Assert.False(Game.Find(Days + "/btnGet").activeSelf);
         Assert.Equal("已领取", DayLabel(1));
@@ -98,7 +91,7 @@ public class LoginGiftTests
     [Fact]
     public void DaysFollowTheSignCountUntilADayIsMissed()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData.Instance.specSignCount = 3;
         PlayerStoreData.Instance.lastSignTime = DateTime.Now.ToString();
         OpenDays();
@@ -106,7 +99,7 @@ public class LoginGiftTests
         Assert.False(Game.Find(Days + "/Day3").GetComponent<BoxCollider>().enabled);
         Game.Click(Panel + "/btn_Close");
 
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData.Instance.specSignCount = 3;
         PlayerStoreData.Instance.lastSignTime = DateTime.Now.AddDays(-3).ToString();
         OpenDays();

@@ -8,14 +8,6 @@ public class LuckyWheelTests
     const string Wheel = "UI Root/Camera/LuckWheel/";
     const string Slot = "UI Root/Camera/SlotMachineMonoView/";
 
-    static string OpenWheel(string data = null)
-    {
-        data = Game.Start(data);
-        EngineHost.LoadScene("LuckyWheel");
-        EngineHost.RunFrames(2);
-        return data;
-    }
-
     /// <summary>
     /// Saves a wheel list holding the TurnTable prize ids cell by cell (one id: in every cell), and
     /// enters the scene again.
@@ -43,15 +35,10 @@ public class LuckyWheelTests
         EngineHost.RunFrames(120);
     }
 
-    static string Label(string path)
-    {
-        return Game.Find(path).GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void PlayerSpinsTheWheelGetsItsPrizeAndTheSaveKeepsIt()
     {
-        string data = OpenWheel();
+        string data = Game.Open("LuckyWheel");
         TempItem gold = FillWheel(101);
         PlayerStoreData player = PlayerStoreData.Instance;
         int startGold = player.Gold;
@@ -61,24 +48,24 @@ public class LuckyWheelTests
         Spin();
         Assert.Equal(startGold + gold.ValueNumber, player.Gold);
         Assert.Equal(diamonds, player.Diamond);
-        Assert.Equal("X" + gold.ValueNumber, Label(Wheel + "GetItem/NumLabel"));
+        Assert.Equal("X" + gold.ValueNumber, Game.Label(Wheel + "GetItem/NumLabel"));
         Spin();
         Assert.Equal(startGold + 2 * gold.ValueNumber, player.Gold);
         Assert.Equal(diamonds - 5, player.Diamond);
-        Assert.Equal((diamonds - 5).ToString(), Label("UI Root/Camera/HeadInfoPanel/DFINuMStr"));
+        Assert.Equal((diamonds - 5).ToString(), Game.Label("UI Root/Camera/HeadInfoPanel/DFINuMStr"));
 
         EngineHost.RunFrames(90);
-        OpenWheel(data);
+        Game.Open("LuckyWheel", data);
         Assert.Equal(startGold + 2 * gold.ValueNumber, PlayerStoreData.Instance.Gold);
         Assert.Equal(diamonds - 5, PlayerStoreData.Instance.Diamond);
         Assert.Equal(2, PlayerStoreData.Instance.LastDayLuckyWheelCount);
-        Assert.Equal("X" + gold.ValueNumber, Label(Wheel + "Wheel/Cell1/Label"));
+        Assert.Equal("X" + gold.ValueNumber, Game.Label(Wheel + "Wheel/Cell1/Label"));
     }
 
     [Fact]
     public void AWonWeaponIsGivenOnceThenPaidBackAtHalfItsPrice()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         TempItem gun = FillWheel(401);
         PlayerStoreData player = PlayerStoreData.Instance;
         int gold = player.Gold;
@@ -88,13 +75,13 @@ public class LuckyWheelTests
         Spin();
         int refund = StaticGameData.GetWeaponData(gun.Type).Price / 2;
         Assert.Equal(gold + refund, player.Gold);
-        Assert.Equal("X" + refund, Label(Wheel + "GetItem/NumLabel"));
+        Assert.Equal("X" + refund, Game.Label(Wheel + "GetItem/NumLabel"));
     }
 
     [Fact]
     public void FiftyPointsWinThePointsPrizeAHeroToUnlock()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         FillWheel(101);
         BoutiqueSettlement settlement = Game.Find(Wheel).GetComponent<BoutiqueSettlement>();
         TempItem hero = Game.Find(Wheel).GetComponent<BoutiqueStoreHouseManager>().GetPrizeByfiveLevelId(502);
@@ -116,7 +103,7 @@ public class LuckyWheelTests
     [Fact]
     public void TheDailyCapStopsTheFourthDrawUntilANewDay()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         PlayerStoreData player = PlayerStoreData.Instance;
         player.LastDayLuckyWheelCount = GameConstants.DailyLuckyWheelMaxCount;
         int gold = player.Gold;
@@ -135,7 +122,7 @@ public class LuckyWheelTests
     [Fact]
     public void APaidDrawShortOfDiamondsOpensTheBillingWhichAnswersUnpaid()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         FillWheel(101);
         Spin();
         PlayerStoreData player = PlayerStoreData.Instance;
@@ -152,7 +139,7 @@ public class LuckyWheelTests
     [Fact]
     public void TheLuckBoostShieldsTheLevelOnePrizesAndCostsFiveMore()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         FillWheel(101, 101, 101, 101, 101, 101, 101, 201);
         TempItem big = Game.Find(Wheel).GetComponent<ProductionBoutiques>().GetAssignLevelTempItem("2").Find(item => item.Id == 201);
         Spin();
@@ -171,7 +158,7 @@ public class LuckyWheelTests
     [Fact]
     public void TheSlotMachinesFirstPullIsFreeAndTheNextCostFiveForTheirPrizes()
     {
-        OpenWheel();
+        Game.Open("LuckyWheel");
         PlayerStoreData player = PlayerStoreData.Instance;
         SlotMachineDataManager manager = Game.Find(Slot).GetComponent<SlotMachineDataManager>();
         // One row of each table wins for sure: gold on the free pull, diamonds on the paid one.
@@ -192,6 +179,6 @@ public class LuckyWheelTests
         Game.Click(Slot + "MachinePanel/PullRod");
         EngineHost.RunFrames(150);
         Assert.Equal(startDiamonds - 5 + diamonds.ValueNumber, player.Diamond);
-        Assert.Equal(diamonds.ValueNumber + "钻石", Label(Slot + "GetRewardPanel/RewardDes"));
+        Assert.Equal(diamonds.ValueNumber + "钻石", Game.Label(Slot + "GetRewardPanel/RewardDes"));
     }
 }

@@ -19,7 +19,7 @@ public class MenuTests
         OpenSettings();
         Assert.True(Game.Find("UI Root/Camera/SettingMonoView").activeInHierarchy);
         Assert.Equal(StaticGameScripts.GetSceneScript("Setting").GetScript("Music"),
-            Game.Find(Setting + "Label_mousic").GetComponent<UILabel>().text);
+            Game.Label(Setting + "Label_mousic"));
         Assert.Equal("ON", Game.Find(Setting + "btnMusic").GetComponent<UIButton>().normalSprite);
 
         Game.Click(Setting + "btnMusic");
@@ -43,7 +43,7 @@ public class MenuTests
         Game.Start();
         OpenSettings();
         Game.Click(Setting + "btnAbout");
-        Assert.Equal("V" + GameData.Version, Game.Find(Setting + "VersionLabel").GetComponent<UILabel>().text);
+        Assert.Equal("V" + GameData.Version, Game.Label(Setting + "VersionLabel"));
         Assert.True(Game.Find(Setting + "VersionLabel").activeInHierarchy);
         Assert.False(Game.Find(Setting + "btnMusic").activeInHierarchy);
         Game.Click(Setting + "btnAbout");
@@ -61,11 +61,11 @@ public class MenuTests
         Game.Click("UI Root/Camera/StartSence/btnMutiGame");
         Assert.True(hint.GetComponent<UIPanel>().enabled);
         Assert.Equal(StaticGameScripts.GetSceneScript("Global").GetScript("NotOpenPro"),
-            Game.Find("UI Root/Camera/StartSence/ChellgeMode/Tishi").GetComponent<UILabel>().text);
+            Game.Label("UI Root/Camera/StartSence/ChellgeMode/Tishi"));
 
         Game.Click("UI Root/Camera/StartSence/btnEndless");
         Assert.Equal(StaticGameScripts.GetSceneScript("MainMenu").GetScript("UnlockEndlessModeCondition"),
-            Game.Find("UI Root/Camera/StartSence/ChellgeMode/Tishi").GetComponent<UILabel>().text);
+            Game.Label("UI Root/Camera/StartSence/ChellgeMode/Tishi"));
 
         Game.Click("UI Root/Camera/StartSence/ChellgeMode/Close");
         Assert.False(hint.GetComponent<UIPanel>().enabled);

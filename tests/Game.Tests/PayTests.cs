@@ -9,14 +9,6 @@ public class PayTests
 {
     const string Shop = "UI Root/Camera/BattleConversionMonoView/UIGridMoney/ConversionItem(Clone)/buyMoney";
 
-    /// <summary>The hero select screen, where a player behind the start screen's check buys.</summary>
-    static void StartOnSelectHero()
-    {
-        Game.Start();
-        EngineHost.LoadScene("SelectHero");
-        EngineHost.RunFrames(3);
-    }
-
     /// <summary>
     /// The hero select screen of a build for another channel: that channel's agent, as the build's
     /// start scene holds it, starts on it instead of the default channel's.
@@ -54,35 +46,23 @@ public class PayTests
     }
 
     /// <summary>The payments the game asked the phone for.</summary>
-    static AndroidJavaCall[] Payments(string method = "payment")
+    internal static AndroidJavaCall[] Payments(string method = "payment")
     {
         return AndroidJavaObject.Calls.Where(c => c.Method == method).ToArray();
     }
 
     [Fact]
-    public void DiamondPackAsksThePhoneAndUnpaidGrantsNothing()
+    public void DiamondPackAsksThePhoneAndOnlyAPaidAnswerAddsItsDiamondsAndTheDaysCharge()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         int diamonds = PlayerStoreData.Instance.Diamond;
-        Game.Click("UI Root/Camera/btnBuyDiamond");
-        Game.Click(Shop);
-        EngineHost.RunFrames(3);
-
-        Assert.Equal("3000082801", Payments().Single().Args[0]);
-        Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
-        Assert.Equal(0, PlayerStoreData.Instance.dailyChargeMoney);
-        Assert.False(BattleConversionModule.instance.isZhiFu);
-    }
-
-    [Fact]
-    public void PaidDiamondPackAddsItsDiamondsAndTheDaysCharge()
-    {
-        StartOnSelectHero();
-        int diamonds = PlayerStoreData.Instance.Diamond;
-        AndroidJavaClass.AnswerPaid = true;
-        Game.Click("UI Root/Camera/btnBuyDiamond");
-        Game.Click(Shop);
-        EngineHost.RunFrames(3);
+        BuyFirstDiamondPackTwice(() =>
+        {
+            Assert.Equal("3000082801", Payments().Single().Args[0]);
+            Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
+            Assert.Equal(0, PlayerStoreData.Instance.dailyChargeMoney);
+            Assert.False(BattleConversionModule.instance.isZhiFu);
+        });
 
         Assert.Equal(diamonds + CsConst.CommodityDiamondNum[0], PlayerStoreData.Instance.Diamond);
         Assert.Equal(CsConst.CommodityMoneyCh[0], PlayerStoreData.Instance.dailyChargeMoney);
@@ -91,7 +71,7 @@ public class PayTests
     [Fact]
     public void FirstRechargeGiftIsGivenOnlyWhenTheRechargeIsPaid()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         int diamonds = PlayerStoreData.Instance.Diamond;
         Game.Click("UI Root/Camera/btnGiftTask");
         Game.Click("UI Root/Camera/FirstChongZhiView/btn_Award");
@@ -111,7 +91,7 @@ public class PayTests
     [Fact]
     public void HeroGiftShortOfDiamondsIsBoughtAfterThePaidRecharge()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData.Instance.Diamond = 100;
         Game.Click("UI Root/Camera/btnGiftTask");
         Game.Click("UI Root/Camera/FirstChongZhiView/WenNiGift");
@@ -132,7 +112,7 @@ public class PayTests
     [Fact]
     public void GiftPackShortOfDiamondsIsGivenAfterThePaidRecharge()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData.Instance.Diamond = 10;
         int bottles = Count(2001);
         Game.Click("UI Root/Camera/btnGiftTask");

@@ -31,11 +31,6 @@ public class RewardTests
         return clicked;
     }
 
-    static string Label(string path)
-    {
-        return Game.Find(path).GetComponent<UILabel>().text;
-    }
-
     /// <summary>The row of a list whose label child has the text.</summary>
     static Transform Row(string grid, string child, string text)
     {
@@ -51,11 +46,11 @@ public class RewardTests
         Game.Click(Camera + "GiftBack");
         Assert.True(Game.Find(Camera + "DailySignView").activeInHierarchy);
         DailyGainS day1 = StaticGameData.SignRewardS.DailyGainS[0], day3 = StaticGameData.SignRewardS.DailyGainS[2];
-        Assert.Equal(day1.GainGold.ToString(), Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(day1.GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
 
         // Another day shows its gifts and cannot be taken today.
         Assert.True(Click(Camera + "DailySignView/Btn_ThreeDay"));
-        Assert.Equal(day3.GainGold.ToString(), Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(day3.GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
         Assert.False(Game.Find(Camera + "DailySignView/btnGotBoutique").GetComponent<BoxCollider>().enabled);
 
         Assert.True(Click(Camera + "DailySignView/Btn_OneDay"));
@@ -101,7 +96,7 @@ public class RewardTests
         bool open = DateTime.Now.Hour > 3;
         Assert.Equal(open, PlayerStoreData.Instance.checkGetGift());
         Assert.Equal(open, Game.Find(Camera + "DailySignView/btnGotBoutique").GetComponent<BoxCollider>().enabled);
-        Assert.Equal(StaticGameData.SignRewardS.DailyGainS[6].GainGold.ToString(), Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(StaticGameData.SignRewardS.DailyGainS[6].GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
         if (open)
         {
             Assert.True(Click(Camera + "DailySignView/btnGotBoutique"));

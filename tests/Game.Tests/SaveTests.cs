@@ -32,25 +32,15 @@ public class SaveTests
         PlayerStoreData.Instance.settings.music = 0f;
         PlayerStoreData.Instance.BuyGun(71);
         PlayerStoreData.Instance.selectedCharID = 2;
-        PlayerStoreData.Instance.Gold = 1234;
+        // Money past Int16 is kept in the save and in its backup.
+        PlayerStoreData.Instance.Gold = 40000;
+        PlayerStoreData.Instance.Diamond = 70000;
         Save();
         string saved = Xml(PlayerStoreData.Instance);
 
         Game.Start(data);
         Assert.Equal(saved, Xml(PlayerStoreData.Instance));
-        Assert.Equal(1234, PlayerStoreData.Instance.Gold);
         Assert.Equal(0f, GlobalPlayerInfo.instance.MusicVol);
-    }
-
-    [Fact]
-    public void MoneyPastInt16IsKeptInTheSaveAndItsBackup()
-    {
-        string data = Game.Start();
-        PlayerStoreData.Instance.Gold = 40000;
-        PlayerStoreData.Instance.Diamond = 70000;
-        Save();
-
-        Game.Start(data);
         Assert.Equal(40000, PlayerStoreData.Instance.Gold);
         Assert.Equal(70000, PlayerStoreData.Instance.Diamond);
         Assert.Equal(40000, PlayerStoreData.backUpMoneyData.Glod);

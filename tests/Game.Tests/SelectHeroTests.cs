@@ -40,7 +40,7 @@ public class SelectHeroTests
 
         Game.Click(View + "Roy2");
         Assert.Equal(2, player.selectedCharID);
-        Assert.Contains("露丝", Game.Find(View + "HeroName").GetComponent<UILabel>().text);
+        Assert.Contains("露丝", Game.Label(View + "HeroName"));
         Assert.True(Game.Find(View + "btnUnlock").activeSelf);
 
         // A locked hero's start button takes no clicks.
@@ -50,7 +50,7 @@ public class SelectHeroTests
         Assert.False(player.charData[1].isLocked);
         Assert.Equal(gold - player.charData[1].unlockMoney, player.Gold);
         Assert.False(Game.Find(View + "btnUnlock").activeSelf);
-        Assert.Equal((gold - player.charData[1].unlockMoney).ToString(), Game.Find(View + "goldNum").GetComponent<UILabel>().text);
+        Assert.Equal((gold - player.charData[1].unlockMoney).ToString(), Game.Label(View + "goldNum"));
 
         Game.Click(View + "btnStart");
         Assert.Equal("SelectLevel", Application.loadedLevelName);

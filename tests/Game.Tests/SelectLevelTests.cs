@@ -8,32 +8,20 @@ public class SelectLevelTests
     const string Start = "UI Root/Camera/LevelTaskStartView/";
     const string Unlock = "UI Root/Camera/UnLockMapView/";
 
-    static void OpenSelectLevel()
-    {
-        Game.Start();
-        EngineHost.LoadScene("SelectLevel");
-        EngineHost.RunFrames(2);
-    }
-
-    static string Label(string path)
-    {
-        return Game.Find(path).GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void AnOpenMapShowsItsTasksAndStartAsksForTheBattle()
     {
-        OpenSelectLevel();
+        Game.Open("SelectLevel");
 
         Game.Click(Maps + "Scene_1/Box/Map_1");
         Assert.True(Game.Find(Start).activeInHierarchy);
         MapTaskData tasks = StaticGameData.GetMapTask(101);
-        Assert.Equal(tasks.MissionTitle, Label(Start + "LevelTaskTitle"));
+        Assert.Equal(tasks.MissionTitle, Game.Label(Start + "LevelTaskTitle"));
         for (int i = 0; i < 3; i++)
         {
             MissionData mission = StaticGameData.GetMission(tasks.m_MissionList[i]);
-            Assert.Equal(mission.Des, Label(Start + "TaskContent" + (i + 1) + "/MissionStr"));
-            Assert.Equal("0/" + mission.ObjValue2, Label(Start + "TaskContent" + (i + 1) + "/TaskNumber"));
+            Assert.Equal(mission.Des, Game.Label(Start + "TaskContent" + (i + 1) + "/MissionStr"));
+            Assert.Equal("0/" + mission.ObjValue2, Game.Label(Start + "TaskContent" + (i + 1) + "/TaskNumber"));
         }
 
         bool autoFire = PlayerStoreData.Instance.AutoFire;
@@ -50,27 +38,27 @@ public class SelectLevelTests
     [Fact]
     public void ALockedMapIsUnlockedForDiamondsAndThenOpens()
     {
-        OpenSelectLevel();
+        Game.Open("SelectLevel");
         PlayerStoreData player = PlayerStoreData.Instance;
         int diamonds = player.Diamond;
         Assert.False(player.IsMapAccessable(201));
 
         Game.Click(Maps + "Scene_2/Box/Map_1");
         int price = CommonFunction.GetUnlockMapDiamond(0, 2);
-        Assert.Equal(price.ToString(), Label(Unlock + "DiamondCountLabel"));
+        Assert.Equal(price.ToString(), Game.Label(Unlock + "DiamondCountLabel"));
         Game.Click(Unlock + "YesButton");
         EngineHost.RunFrames(5);
 
         Assert.Equal(diamonds - price, player.Diamond);
         Assert.Contains(201, player.UnLockMapIDs);
-        Assert.Equal((diamonds - price).ToString("N0"), Label("UI Root/Camera/LevelTop/diamondNum"));
-        Assert.Equal(StaticGameData.GetMapTask(201).MissionTitle, Label(Start + "LevelTaskTitle"));
+        Assert.Equal((diamonds - price).ToString("N0"), Game.Label("UI Root/Camera/LevelTop/diamondNum"));
+        Assert.Equal(StaticGameData.GetMapTask(201).MissionTitle, Game.Label(Start + "LevelTaskTitle"));
     }
 
     [Fact]
     public void TooFewDiamondsUnlockNothingAndOpenThePurchase()
     {
-        OpenSelectLevel();
+        Game.Open("SelectLevel");
         PlayerStoreData player = PlayerStoreData.Instance;
         player.Diamond = CommonFunction.GetUnlockMapDiamond(0, 2) - 1;
         AndroidJavaObject.Calls.Clear();
@@ -88,7 +76,7 @@ public class SelectLevelTests
     [Fact]
     public void AfterABattleTheSecondMapOffersAGunWhoseBuyOpensTheMap()
     {
-        OpenSelectLevel();
+        Game.Open("SelectLevel");
         PlayerStoreData player = PlayerStoreData.Instance;
         // What winning map 101 leaves: map 102 open and the battle's flag for a gun offer.
         player.UnlockMap(102);
@@ -99,7 +87,7 @@ public class SelectLevelTests
         Game.Click(Maps + "Scene_1/Box/Map_2");
         int gun = GameData.tuijianGunId;
         Assert.True(Game.Find("UI Root/Camera/LevelTaskMission1View").activeInHierarchy);
-        Assert.Equal(StaticGameData.GetWeaponData(gun).WeaponName, Label("UI Root/Camera/LevelTaskMission1View/ItemDseName"));
+        Assert.Equal(StaticGameData.GetWeaponData(gun).WeaponName, Game.Label("UI Root/Camera/LevelTaskMission1View/ItemDseName"));
         Assert.Null(Game.Find(Start));
 
         Game.Click("UI Root/Camera/LevelTaskMission1View/btnBuyItem");
@@ -108,13 +96,13 @@ public class SelectLevelTests
         Assert.True(player.Gold < gold || player.Diamond < diamonds);
         Assert.False(GameData.enterGuanQia);
         Assert.False(Game.Find("UI Root/Camera/LevelTaskMission1View").activeInHierarchy);
-        Assert.Equal(StaticGameData.GetMapTask(102).MissionTitle, Label(Start + "LevelTaskTitle"));
+        Assert.Equal(StaticGameData.GetMapTask(102).MissionTitle, Game.Label(Start + "LevelTaskTitle"));
     }
 
     [Fact]
     public void ChangingToTheRecommendedGunBuysItOnceAndStarts()
     {
-        OpenSelectLevel();
+        Game.Open("SelectLevel");
         PlayerStoreData player = PlayerStoreData.Instance;
         Game.Click(Maps + "Scene_1/Box/Map_1");
         int gold = player.Gold;

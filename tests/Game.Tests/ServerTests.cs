@@ -54,7 +54,7 @@ public class ServerTests : IDisposable
 
     static string Text(string path)
     {
-        return Game.Find(Camera + path).GetComponent<UILabel>().text;
+        return Game.Label(Camera + path);
     }
 
     static void Upload(string device, string name, int score)
@@ -125,7 +125,7 @@ public class ServerTests : IDisposable
         GameData.DeviceID = "dev-b";
         RankListManager.instance.playerName = "ZED";
         RankListManager.instance.setNickNameToServer();
-        FramesUntil(() => Game.Find(Camera + "PlayerNameView/LabError").GetComponent<UILabel>().text.Length > 0);
+        FramesUntil(() => Game.Label(Camera + "PlayerNameView/LabError").Length > 0);
         Assert.Equal(string.Empty, PlayerStoreData.Instance.nickName);
 
         // The first phone gets its name back from the server.

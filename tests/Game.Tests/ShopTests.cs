@@ -5,14 +5,6 @@ public class ShopTests
 {
     const string Shop = "UI Root/Camera/OutPanel/";
 
-    static string OpenShop(string data = null)
-    {
-        data = Game.Start(data);
-        EngineHost.LoadScene("ShopNew");
-        EngineHost.RunFrames(2);
-        return data;
-    }
-
     /// <summary>Clicks a button of the index-th card of the list (from 0).</summary>
     static void ClickCard(int index, string button)
     {
@@ -21,15 +13,10 @@ public class ShopTests
         EngineHost.RunFrames(2);
     }
 
-    static string Label(string path)
-    {
-        return Game.Find(path).GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void PlayerBuysUpgradesAndLearnsAndTheSaveKeepsIt()
     {
-        string data = OpenShop();
+        string data = Game.Open("ShopNew");
         PlayerStoreData player = PlayerStoreData.Instance;
         int gold = player.Gold;
         int diamonds = player.Diamond;
@@ -67,10 +54,10 @@ public class ShopTests
         Assert.Equal(StaticGameData.GetInnate(innate, 1).AddNumber, player.GetAddAttr(innate - CsConst.INNATE_BASEID));
 
         Assert.Equal(gold, player.Gold);
-        Assert.Equal(gold.ToString("N0"), Label(Shop + "Money_NUM"));
+        Assert.Equal(gold.ToString("N0"), Game.Label(Shop + "Money_NUM"));
 
         EngineHost.RunFrames(90);
-        OpenShop(data);
+        Game.Open("ShopNew", data);
         PlayerStoreData saved = PlayerStoreData.Instance;
         Assert.Equal(gold, saved.Gold);
         Assert.Equal(player.Diamond, saved.Diamond);
@@ -82,14 +69,14 @@ public class ShopTests
     [Fact]
     public void PricesFollowTheLevelBeingBought()
     {
-        OpenShop();
+        Game.Open("ShopNew");
         PlayerStoreData player = PlayerStoreData.Instance;
         WeaponData glock = StaticGameData.GetWeaponData(11);
         int gold = player.Gold;
         // Each upgrade costs the price of the grade it starts from.
         ClickCard(0, "Buttonweapon5");
         Assert.Equal(gold - glock.GetUpgradeGold(0), player.Gold);
-        Assert.Equal(glock.GetUpgradeGold(1).ToString(), Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/LeftDown"));
+        Assert.Equal(glock.GetUpgradeGold(1).ToString(), Game.Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/LeftDown"));
         ClickCard(0, "Buttonweapon5");
         Assert.Equal(gold - glock.GetUpgradeGold(0) - glock.GetUpgradeGold(1), player.Gold);
 
@@ -107,7 +94,7 @@ public class ShopTests
     [Fact]
     public void NotEnoughGoldUpgradesNothingAndTheBillingItOpensAnswersUnpaid()
     {
-        OpenShop();
+        Game.Open("ShopNew");
         PlayerStoreData player = PlayerStoreData.Instance;
         player.Gold = StaticGameData.GetWeaponData(11).GetUpgradeGold(0) - 1;
         int diamonds = player.Diamond;
@@ -125,12 +112,12 @@ public class ShopTests
     [Fact]
     public void AtMaxLevelTheCardsOfferNoMoreUpgrades()
     {
-        OpenShop();
+        Game.Open("ShopNew");
         PlayerStoreData player = PlayerStoreData.Instance;
         WeaponData glock = StaticGameData.GetWeaponData(11);
         player.GetGun(11).grade = glock.power.Length - 1;
         Game.Click(Shop + "ButtonWeapon");
-        Assert.Equal("已满级", Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/Buttonweapon5/weapon_item_but_5_lab"));
+        Assert.Equal("已满级", Game.Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/Buttonweapon5/weapon_item_but_5_lab"));
         int gold = player.Gold;
         Assert.False(UICamera.Click(Game.Find("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/Buttonweapon5")));
         Assert.Equal(gold, player.Gold);
@@ -140,7 +127,7 @@ public class ShopTests
         while (!player.GetInnate(innate).IsMaxLevel())
             player.UpgradeInnate(innate);
         Game.Click(Shop + "ButtonInnate");
-        Assert.Equal("最大等级", Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/ButtonInnate1/innate_item_but_1_lab"));
+        Assert.Equal("最大等级", Game.Label("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/ButtonInnate1/innate_item_but_1_lab"));
         Assert.False(UICamera.Click(Game.Find("UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/ButtonInnate1")));
     }
 }

@@ -10,7 +10,7 @@ public class StartTests
         Game.Start();
         Assert.Equal("BeginScene", Application.loadedLevelName);
         Assert.Equal(StaticGameScripts.GetSceneScript("SelectCharacter").GetScript("Yes"),
-            Game.Find("UI Root/Camera/StartSence/Btn_SureM/Label").GetComponent<UILabel>().text);
+            Game.Label("UI Root/Camera/StartSence/Btn_SureM/Label"));
         Assert.True(Game.Find("UI Root/Camera/MainMenuView/ButtonGo").activeInHierarchy);
         Assert.False(PlayerStoreData.Instance.charData[0].isLocked);
         Assert.True(PlayerStoreData.Instance.charData[1].isLocked);

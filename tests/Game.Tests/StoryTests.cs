@@ -9,7 +9,7 @@ public class StoryTests
     {
         Game.Start();
         string story = "UI Root/Camera/StoryView/StoryContainer/";
-        Assert.Equal(StaticGameScripts.GetSceneScript("Story").GetScript("Begin11"), Game.Find(story + "Line1").GetComponent<UILabel>().text);
+        Assert.Equal(StaticGameScripts.GetSceneScript("Story").GetScript("Begin11"), Game.Label(story + "Line1"));
         EngineHost.RunFrames(90);
         Assert.True(Game.Find(story + "Line1").GetComponent<UILabel>().alpha > 0.99f);
         Assert.True(Game.Find(story + "Line3").GetComponent<UILabel>().alpha < 0.01f);

@@ -9,13 +9,6 @@ public class WindowTests
 {
     const string Camera = "UI Root/Camera/";
 
-    static void StartOnSelectHero()
-    {
-        Game.Start();
-        EngineHost.LoadScene("SelectHero");
-        EngineHost.RunFrames(3);
-    }
-
     /// <summary>The gift task button opens the first recharge window; its tab opens the pack.</summary>
     static void OpenPack(string tab)
     {
@@ -23,15 +16,10 @@ public class WindowTests
         Game.Click(Camera + "FirstChongZhiView/" + tab);
     }
 
-    static AndroidJavaCall[] Payments()
-    {
-        return AndroidJavaObject.Calls.Where(c => c.Method == "payment").ToArray();
-    }
-
     [Fact]
     public void HeroGiftPacksUnlockTheirHeroWithItsGunAndDropTheirTab()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData player = PlayerStoreData.Instance;
         int gold = player.Gold;
         int diamonds = player.Diamond;
@@ -45,7 +33,7 @@ public class WindowTests
         Assert.Equal(41, player.SelectedChar.outfit.currentGunID);
         Assert.Equal(bottles + 5, player.GetItemNum(2007));
         Assert.False(Game.Find(Camera + "LolitaGiftView").activeSelf);
-        Assert.Contains("露丝", Game.Find(Camera + "SelectHeroView/HeroName").GetComponent<UILabel>().text);
+        Assert.Contains("露丝", Game.Label(Camera + "SelectHeroView/HeroName"));
 
         OpenPack("SlayerGift");
         Assert.False(Game.Find(Camera + "SlayerGiftView/LolitaGift").activeSelf);
@@ -60,13 +48,13 @@ public class WindowTests
     [Fact]
     public void LolitaPackShortOfGoldIsGivenAfterThePaidGoldPack()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData player = PlayerStoreData.Instance;
         player.Gold = 1000;
         OpenPack("LolitaGift");
         Game.Click(Camera + "LolitaGiftView/btn_BuyLolita");
         EngineHost.RunFrames(3);
-        Assert.Single(Payments());
+        Assert.Single(PayTests.Payments());
         Assert.Equal(1000, player.Gold);
         Assert.True(player.charData[1].isLocked);
 
@@ -80,14 +68,14 @@ public class WindowTests
     [Fact]
     public void EndlessLimitPanelUnlocksEndlessForItsDiamondsAndAsksThePhoneWhenShort()
     {
-        StartOnSelectHero();
+        Game.Open("SelectHero");
         PlayerStoreData player = PlayerStoreData.Instance;
         player.Diamond = 10;
         Game.Click(Camera + "SelectHeroView/btnEndLess");
         Assert.True(Game.Find(Camera + "EndlessLimitPanel").activeSelf);
         Game.Click(Camera + "EndlessLimitPanel/btnSure");
         EngineHost.RunFrames(3);
-        Assert.Single(Payments());
+        Assert.Single(PayTests.Payments());
         Assert.False(player.EndlessHasUnlock);
         Assert.Equal(10, player.Diamond);
 
@@ -113,17 +101,12 @@ public class WindowTests
 
         string notice = Camera + "NotifyView/";
         Assert.True(Game.Find(Camera + "NotifyView").activeSelf);
-        Assert.Equal(StaticGameScripts.GetSceneScript("AchievePanel").GetScript("AchieveNotify"), Text(notice + "Title"));
-        Assert.Equal("拥有3把武器", Text(notice + "FinishInfo"));
-        Assert.Equal("10", Text(notice + "MoneyCount"));
+        Assert.Equal(StaticGameScripts.GetSceneScript("AchievePanel").GetScript("AchieveNotify"), Game.Label(notice + "Title"));
+        Assert.Equal("拥有3把武器", Game.Label(notice + "FinishInfo"));
+        Assert.Equal("10", Game.Label(notice + "MoneyCount"));
         Assert.Equal(1, PlayerStoreData.Instance.isNewAchieveNum);
 
         EngineHost.RunFrames(100);
         Assert.False(Game.Find(Camera + "NotifyView").activeSelf);
-    }
-
-    static string Text(string path)
-    {
-        return Game.Find(path).GetComponent<UILabel>().text;
     }
 }

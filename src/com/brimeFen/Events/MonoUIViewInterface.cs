@@ -10,6 +10,5 @@ namespace com.brimeFen.Events
 	{
 		public static readonly int BottomLayer = MonoUIInterface.BottomLayer;
 		public static readonly int MiddleLayer = MonoUIInterface.MiddleLayer;
-		public static readonly int TopLayer = MonoUIInterface.TopLayer;
 	}
 }
