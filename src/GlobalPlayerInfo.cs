@@ -200,6 +200,7 @@ public class GlobalPlayerInfo : MonoBehaviour
 
         // Script text is loaded in the resolved language before modules are initialised.
         StaticGameScripts.LoadScriptResource(instance.Language);
+        XMLBeanLoader.loadAll();
 
         StartCoroutine(CheckNetwork.Instance.Check());
         DontDestroyOnLoad(this.gameObject);
