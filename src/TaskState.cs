@@ -5,7 +5,6 @@ public enum TaskState
 {
     Init = 0,
     Acceptable,
-    Start,
     Active,
     Finished,
 }

@@ -50,6 +50,29 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void TenKillsInAStreakShowTheTablesRewardAndAPauseOfMoreThanTwoSecondsStartsAgain()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        EnemyStatus zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First().GetComponent<EnemyStatus>();
+        UILabel tip = EngineHost.RootObjects.Select(go => go.GetComponent<BattleSceneNGUI>()).First(ui => ui != null).killZombieTipLabel;
+        for (int i = 0; i < 9; i++)
+        {
+            GameData.battleSceneManager.ZombieDie(zombie);
+        }
+        EngineHost.RunFrames(150);
+        GameData.battleSceneManager.ZombieDie(zombie);
+        Assert.NotEqual("10连杀！奖励30金币", tip.text);
+
+        for (int i = 0; i < 10; i++)
+        {
+            GameData.battleSceneManager.ZombieDie(zombie);
+        }
+        EngineHost.RunFrames(2);
+        Assert.Equal("10连杀！奖励30金币", tip.text);
+    }
+
+    [Fact]
     public void APistolHeldOnTheFireHalfFiresShotAfterShotAndLettingGoKeepsTheHerosFacing()
     {
         BattleTests.StartMap(101, "scene_1");
