@@ -50,7 +50,7 @@ public class BattleRulesTests
     }
 
     [Fact]
-    public void TenKillsInAStreakShowTheTablesRewardAndAPauseOfMoreThanTwoSecondsStartsAgain()
+    public void TenKillsInAStreakShowAndDropTheTablesRewardAndAPauseOfMoreThanTwoSecondsStartsAgain()
     {
         BattleTests.StartMap(101, "scene_1");
         EngineHost.RunFrames(90);
@@ -64,12 +64,15 @@ public class BattleRulesTests
         GameData.battleSceneManager.ZombieDie(zombie);
         Assert.NotEqual("10连杀！奖励30金币", tip.text);
 
+        int gold = PlayerStoreData.Instance.Gold;
         for (int i = 0; i < 10; i++)
         {
             GameData.battleSceneManager.ZombieDie(zombie);
         }
-        EngineHost.RunFrames(2);
+        EngineHost.RunFrames(20);
         Assert.Equal("10连杀！奖励30金币", tip.text);
+        int lying = GameObject.FindGameObjectsWithTag("Gold").Sum(coin => coin.GetComponent<Gold>().gold);
+        Assert.Equal(30, PlayerStoreData.Instance.Gold - gold + lying);
     }
 
     [Fact]
