@@ -55,7 +55,7 @@ public class BattleRulesTests
         BattleTests.StartMap(101, "scene_1");
         EngineHost.RunFrames(90);
         EnemyStatus zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First().GetComponent<EnemyStatus>();
-        UILabel tip = EngineHost.RootObjects.Select(go => go.GetComponent<BattleSceneNGUI>()).First(ui => ui != null).killZombieTipLabel;
+        UILabel tip = GameData.battleSceneNGUI.killZombieTipLabel;
         for (int i = 0; i < 9; i++)
         {
             GameData.battleSceneManager.ZombieDie(zombie);
