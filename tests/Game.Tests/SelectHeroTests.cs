@@ -129,4 +129,22 @@ public class SelectHeroTests
         Drag(200);
         Assert.Equal(turned, Stand.eulerAngles.y);
     }
+
+    [Fact]
+    public void SettingsButtonOpensTheSettingsWindowAndClosingItFreesTheStand()
+    {
+        OpenSelectHero();
+        const string Setting = "UI Root/Camera/SettingMonoView/";
+        Game.Click("UI Root/Camera/btnSetting");
+        EngineHost.RunFrames(5);
+        Assert.True(Game.Find("UI Root/Camera/SettingMonoView").activeInHierarchy);
+        Assert.False(Camera.main.GetComponent<RotateHero>().enabled);
+
+        Game.Click(Setting + "btnMusic");
+        Assert.Equal(0f, PlayerStoreData.Instance.settings.music);
+        Game.Click(Setting + "btnClose");
+        EngineHost.RunFrames(30);
+        Assert.False(Game.Find("UI Root/Camera/SettingMonoView").activeInHierarchy);
+        Assert.True(Camera.main.GetComponent<RotateHero>().enabled);
+    }
 }
