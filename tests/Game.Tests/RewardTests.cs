@@ -136,6 +136,7 @@ public class RewardTests
         Assert.False(Game.Find(Camera + "SelectHeroView/btnDuiHuanMa").activeSelf);
         GameData.eventHandleFunction.SendMessage("DuiHuanMaClick");
         Assert.Null(Game.Find(Camera + "DuiHuanMaView"));
+        Assert.Contains("您已经领取过兑换码奖励", Game.Texts());
         Assert.Equal(gold + 3000, PlayerStoreData.Instance.Gold);
     }
 

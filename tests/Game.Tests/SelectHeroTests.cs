@@ -147,4 +147,22 @@ public class SelectHeroTests
         Assert.False(Game.Find("UI Root/Camera/SettingMonoView").activeInHierarchy);
         Assert.True(Camera.main.GetComponent<RotateHero>().enabled);
     }
+
+    [Fact]
+    public void NicknameWindowTellsAnEmptyNameFromATooLongOne()
+    {
+        OpenSelectHero();
+        const string Name = "UI Root/Camera/PlayerNameView/";
+        GameData.eventHandleFunction.ShowPlayerName();
+        EngineHost.RunFrames(2);
+        UIInput input = Game.Find(Name + "InPlayerName").GetComponent<UIInput>();
+
+        input.text = "";
+        Game.Click(Name + "ImgSure");
+        Assert.Equal("名字不能为空", Game.Label(Name + "LabError"));
+        input.text = "ZOMBIEHUNTER";
+        Game.Click(Name + "ImgSure");
+        Assert.Equal("名字太长或含有非法字符", Game.Label(Name + "LabError"));
+        Assert.Equal(string.Empty, PlayerStoreData.Instance.nickName);
+    }
 }
