@@ -46,11 +46,11 @@ public class RewardTests
         Game.Click(Camera + "GiftBack");
         Assert.True(Game.Find(Camera + "DailySignView").activeInHierarchy);
         DailyGainS day1 = StaticGameData.SignRewardS.DailyGainS[0], day3 = StaticGameData.SignRewardS.DailyGainS[2];
-        Assert.Equal(day1.GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(day1.GainGold.ToString(), Game.Label(Camera + "DailySignView/GiftInfo1/Lab_BouNum1"));
 
         // Another day shows its gifts and cannot be taken today.
         Assert.True(Click(Camera + "DailySignView/Btn_ThreeDay"));
-        Assert.Equal(day3.GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(day3.GainGold.ToString(), Game.Label(Camera + "DailySignView/GiftInfo1/Lab_BouNum1"));
         Assert.False(Game.Find(Camera + "DailySignView/btnGotBoutique").GetComponent<BoxCollider>().enabled);
 
         Assert.True(Click(Camera + "DailySignView/Btn_OneDay"));
@@ -96,12 +96,28 @@ public class RewardTests
         bool open = DateTime.Now.Hour > 3;
         Assert.Equal(open, PlayerStoreData.Instance.checkGetGift());
         Assert.Equal(open, Game.Find(Camera + "DailySignView/btnGotBoutique").GetComponent<BoxCollider>().enabled);
-        Assert.Equal(StaticGameData.SignRewardS.DailyGainS[6].GainGold.ToString(), Game.Label(Camera + "DailySignView/Lab_BouNum1"));
+        Assert.Equal(StaticGameData.SignRewardS.DailyGainS[6].GainGold.ToString(), Game.Label(Camera + "DailySignView/GiftInfo1/Lab_BouNum1"));
         if (open)
         {
             Assert.True(Click(Camera + "DailySignView/btnGotBoutique"));
             Assert.Equal(0, PlayerStoreData.Instance.specSignCount);
         }
+    }
+
+    [Fact]
+    public void SignInShowsOnlyTheRewardSlotsOfTheDayViewed()
+    {
+        SelectHero();
+        Func<string, bool> shown = name => Game.Find(Camera + "DailySignView").GetComponentsInChildren<Transform>(true)
+            .First(t => t.name == name).gameObject.activeInHierarchy;
+        // Day seven gives four rewards (gold, diamonds, two items), day two three.
+        Assert.True(Click(Camera + "DailySignView/Btn_SevenDay"));
+        Assert.True(shown("Lab_BouNum4"));
+        Assert.True(Click(Camera + "DailySignView/Btn_TwoDay"));
+        Assert.True(shown("Lab_BouNum3"));
+        Assert.False(shown("Lab_BouNum4"));
+        Assert.False(shown("Tu_Boutique4"));
+        Assert.True(shown("DayGift4"));
     }
 
     [Fact]
