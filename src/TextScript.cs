@@ -5,23 +5,15 @@ using System.Xml.Serialization;
 
 /// <summary>
 /// The texts of one scene, looked up by key. A language file holds every scene:
-/// &lt;TextScripts&gt;&lt;TextScript name="MainMenu"&gt;&lt;Line key="Yes"&gt;...&lt;/Line&gt;&lt;/TextScript&gt;&lt;/TextScripts&gt;
+/// &lt;TextScripts&gt;&lt;TextScript name="MainMenu"&gt;&lt;Text index="Yes"&gt;&lt;str&gt;...&lt;/str&gt;&lt;/Text&gt;&lt;/TextScript&gt;&lt;/TextScripts&gt;
 /// </summary>
 public class TextScript
 {
-	public class Line
-	{
-		[XmlAttribute("key")]
-		public string key;
-		[XmlText]
-		public string text;
-	}
-
 	[XmlAttribute("name")]
 	public string name;
 
-	[XmlElement("Line")]
-	public List<Line> lines = new List<Line>();
+	[XmlElement("Text")]
+	public List<Text> lines = new List<Text>();
 
 	private Dictionary<string, string> _scriptMap;
 
@@ -35,7 +27,7 @@ public class TextScript
 			_scriptMap = new Dictionary<string, string>();
 			for (int i = 0; i < lines.Count; ++i)
 			{
-				_scriptMap[lines[i].key] = lines[i].text == null ? string.Empty : lines[i].text;
+				_scriptMap[lines[i].index] = lines[i].str == null ? string.Empty : lines[i].str;
 			}
 		}
 		string text;

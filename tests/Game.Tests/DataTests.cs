@@ -36,5 +36,7 @@ public class DataTests
         Assert.Equal("Yes", StaticGameScripts.GetSceneScript("SelectCharacter").GetScript("Yes"));
         Game.Start();
         Assert.Equal("确定", StaticGameScripts.GetSceneScript("SelectCharacter").GetScript("Yes"));
+        // The rows are the first commit's Text: the key in index, the text in str.
+        Assert.Equal("确定", StaticGameScripts.GetSceneScript("SelectCharacter").lines.Find(t => t.index == "Yes").str);
     }
 }
