@@ -2,7 +2,7 @@
 // every call (Calls) and answers as its SDKs do, on the next frame, to the game's own listener:
 // a payment comes back unpaid (the game's failure code) unless a test has set
 // AndroidJavaClass.AnswerPaid, and a login comes back not logged in where the game listens for that.
-// Getters answer from Answers (method or field name -> value), else with Java's null/zero.
+// Getters answer with Java's null/zero.
 using System;
 using System.Collections.Generic;
 
@@ -12,9 +12,6 @@ namespace UnityEngine
 	{
 		// Every call made, in order.
 		public static readonly List<AndroidJavaCall> Calls = new List<AndroidJavaCall>();
-
-		// What the phone's getters return, by method or field name (set by the host or a test).
-		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 
 		// The SDKs' payment result codes the game's agents check.
 		const string PaySuccess = "2000";
@@ -55,7 +52,7 @@ namespace UnityEngine
 		{
 			Record(methodName, args);
 			Answer(methodName, args ?? new object[0]);
-			return Value<T>(methodName);
+			return default(T);
 		}
 
 		// A static field; one holding a Java object (UnityPlayer.currentActivity) is a new handle on it.
@@ -63,14 +60,6 @@ namespace UnityEngine
 		{
 			if (typeof(T) == typeof(AndroidJavaObject))
 				return (T)(object)new AndroidJavaObject(_className + "." + fieldName);
-			return Value<T>(fieldName);
-		}
-
-		static T Value<T>(string name)
-		{
-			object v;
-			if (Answers.TryGetValue(name, out v) && v is T)
-				return (T)v;
 			return default(T);
 		}
 

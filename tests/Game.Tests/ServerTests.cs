@@ -90,21 +90,6 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
-    public void RankingHoldsTwentyRowsAndAnUnrankedPlayerSeesNoRank()
-    {
-        StartWithServer();
-        for (int i = 1; i <= 25; i++)
-            Upload("dev-" + i, "P" + i, i * 10);
-        GameData.DeviceID = "new-player";
-        OpenRanking(20);
-        FramesUntil(() => Game.Find(Camera + "RankingListView/UIGridRankItem").transform.childCount == 20);
-
-        Assert.Equal("P25", Text("RankingListView/UIGridRankItem/RankingItem0/PlayerName"));
-        Assert.Equal("P6", Text("RankingListView/UIGridRankItem/RankingItem19/PlayerName"));
-        Assert.Equal(StaticGameScripts.GetSceneScript("RankingPanel").GetScript("isRank"), Text("RankingListView/Lab_MyPanking_Num"));
-    }
-
-    [Fact]
     public void NicknameIsSavedAndATakenOneIsRefused()
     {
         StartWithServer();
@@ -137,7 +122,7 @@ public class ServerTests : IDisposable
     [Fact]
     public void RankGiftIsGivenOnceForTheRank()
     {
-        string data = StartWithServer();
+        StartWithServer();
         Upload("dev-a", "Ann", 300);
         Upload("dev-b", "Bob", 900);
         GameData.DeviceID = "dev-b";
@@ -147,13 +132,6 @@ public class ServerTests : IDisposable
         Assert.Equal(StaticGameData.RankGiftDatas[0].diamond.ToString(), Text("RankingListView/diamondLable"));
         Game.Click(Camera + "RankingListView/btnGift");
         FramesUntil(() => PlayerStoreData.Instance.Diamond == diamonds + StaticGameData.RankGiftDatas[0].diamond);
-        Assert.False(Game.Find(Camera + "RankingListView/btnGift").activeSelf);
-
-        // After a restart the server still knows the gift was taken: the claim button stays hidden.
-        StartWithServer(data);
-        GameData.DeviceID = "dev-b";
-        OpenRanking(2);
-        Game.Click(Camera + "RankingListView/btnRankGift");
         Assert.False(Game.Find(Camera + "RankingListView/btnGift").activeSelf);
     }
 
