@@ -114,8 +114,9 @@ public class LuckyWheelController : MonoBehaviour
     }
 
     /// <summary>
-    /// One prize per slot, drawn by odds from the slot's level. Prizes the player has finished
-    /// (IsFinished) and prizes already on the wheel are left out while others remain.
+    /// One prize per slot, drawn by odds from the slot's level. Prizes the settlement cannot give
+    /// (CanGive) are never put on; prizes the player has finished (IsFinished) and prizes already on
+    /// the wheel are left out while others remain.
     /// </summary>
     private List<TempItem> DrawList()
     {
@@ -126,7 +127,7 @@ public class LuckyWheelController : MonoBehaviour
             int level = cellLevels[i];
             if (!levelItems.ContainsKey(level))
             {
-                levelItems.Add(level, _production.GetAssignLevelTempItem(level.ToString()));
+                levelItems.Add(level, _production.GetAssignLevelTempItem(level.ToString()).FindAll(CanGive));
             }
             List<TempItem> candidates = new List<TempItem>();
             foreach (TempItem item in levelItems[level])
@@ -168,6 +169,27 @@ public class LuckyWheelController : MonoBehaviour
             return false;
         }
         return _checker.CheckEndBoutique(item);
+    }
+
+    /// <summary>
+    /// Whether BoutiqueSettlement.ReturnPackage can hand the prize over: it raises a skill only for
+    /// one of the first four heroes that has learned it, so a skill none of them has gives nothing.
+    /// </summary>
+    private static bool CanGive(TempItem item)
+    {
+        if (item.MainType != (int)BuyMainType.Skill)
+        {
+            return true;
+        }
+        CharacterStoreData[] heroes = PlayerStoreData.Instance.charData;
+        for (int i = 0; i < 4 && i < heroes.Length; i++)
+        {
+            if (heroes[i].HasSkill(item.Type))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     private static bool ContainsId(List<TempItem> list, int id)

@@ -79,6 +79,31 @@ public class LuckyWheelTests
     }
 
     [Fact]
+    public void ASkillIsOnTheWheelOnlyOnceAHeroHasLearnedItAndItsDrawRaisesIt()
+    {
+        Game.Open("LuckyWheel");
+        BoutiqueStoreHouseManager house = Game.Find(Wheel).GetComponent<BoutiqueStoreHouseManager>();
+        TempItem skill = Game.Find(Wheel).GetComponent<ProductionBoutiques>().GetAssignLevelTempItem("4").Find(item => item.MainType == (int)BuyMainType.Skill);
+        // A new player's heroes have learned no skill: no new list puts one on.
+        Spin();
+        for (int i = 0; i < 15; i++)
+        {
+            Game.Click(Wheel + "btnUpdate");
+            Assert.DoesNotContain(house.LoadSavedList(), item => item.MainType == skill.MainType);
+        }
+
+        // Once the first hero has learned it, new lists offer it and its draw raises it.
+        CharacterStoreData hero = PlayerStoreData.Instance.charData[0];
+        hero.UpgradeSkill(skill.Type, 1);
+        for (int i = 0; i < 15 && !house.LoadSavedList().Exists(item => item.Id == skill.Id); i++)
+            Game.Click(Wheel + "btnUpdate");
+        Assert.Contains(house.LoadSavedList(), item => item.Id == skill.Id);
+        FillWheel(skill.Id);
+        Spin();
+        Assert.Equal(1 + skill.ValueNumber, hero.GetSkill(skill.Type).skillLevel);
+    }
+
+    [Fact]
     public void FiftyPointsWinThePointsPrizeAHeroToUnlock()
     {
         Game.Open("LuckyWheel");
