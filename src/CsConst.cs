@@ -18,7 +18,7 @@ public class CsConst
 	public static readonly string INTERNET_SERVER_IP = ServerSetting.Host;
 	
 	public const int  REFRESH_COUNT = 10;
-	public static readonly string CHECK_URL = "127.0.0.1";
+	public static readonly string CHECK_URL = ServerSetting.CheckURL;
 	public static readonly float CHECK_TIMEOUT = 3.0f;
 	public static readonly string TIME_HOST = ServerSetting.Host;
 	public static readonly string[] NTP_HOST_LIST = {ServerSetting.Host};

@@ -4,7 +4,7 @@
 //   order table row; a reply carries its request's id) and a protobuf body in the fields of the
 //   game's beans; what it is sent it keeps in server.xml in the folder given to Start;
 // - the web server of the scene packages: HTTP GET of the files under the www folder beside this
-//   assembly (/apk/<Version>/scene_N.unity);
+//   assembly (/apk/<Version>/scene_N.unity), a folder answering with the names in it;
 // - the time server: NTP over UDP, answering with this machine's clock.
 using System;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -319,11 +320,19 @@ public static class GameServer
 				// "/apk//1.0.0/x" and "/apk/1.0.0/x" name the same file.
 				string[] parts = context.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
 				string path = Path.Combine(WebRoot, Path.Combine(parts));
-				if (parts.Contains("..") || !File.Exists(path))
+				byte[] bytes = null;
+				if (!parts.Contains(".."))
+				{
+					if (File.Exists(path))
+						bytes = File.ReadAllBytes(path);
+					// A folder (the root that the network check asks) answers with the names in it, one a line.
+					else if (Directory.Exists(path))
+						bytes = Encoding.UTF8.GetBytes(string.Join("\n", Directory.GetFileSystemEntries(path).Select(Path.GetFileName)));
+				}
+				if (bytes == null)
 					context.Response.StatusCode = 404;
 				else
 				{
-					byte[] bytes = File.ReadAllBytes(path);
 					context.Response.ContentLength64 = bytes.Length;
 					context.Response.OutputStream.Write(bytes);
 				}

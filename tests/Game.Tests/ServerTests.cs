@@ -151,6 +151,25 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
+    public void TheNetworkCheckReachesTheWebServerSoTheWheelIsOnlineAndGivesTheFreeDrawBackNextDay()
+    {
+        StartWithServer();
+        FramesUntil(() => CheckNetwork.Instance.Available);
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.Equal(StaticGameScripts.GetSceneScript("LuckWheel").GetScript("WarningWords_01"), Text("HeadInfoPanel/BoutiqueWarn(Clone)/str_head"));
+
+        // The free draw is used; the player last signed in yesterday evening, so it is back today.
+        Game.Click(Camera + "LuckWheel/btnPlay");
+        EngineHost.RunFrames(120);
+        Assert.Equal(0, Game.Find(Camera + "LuckWheel").GetComponent<BoutiqueSettlement>().settlement.FreeLotteryNumber);
+        PlayerStoreData.Instance.lastSignTime = DateTime.Now.Date.AddDays(-1).AddHours(21).ToString();
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.Equal(1, Game.Find(Camera + "LuckWheel").GetComponent<BoutiqueSettlement>().settlement.FreeLotteryNumber);
+    }
+
+    [Fact]
     public void WithTheServersStoppedTheGameTakesItsErrorPaths()
     {
         StartWithServer(server: false);
@@ -171,6 +190,12 @@ public class ServerTests : IDisposable
         DateTime now = NetTime.NTPTimeClient.GetInternetTime();
         Assert.Contains(log, l => l.StartsWith("NTP " + ServerSetting.Host + " failed"));
         Assert.True(Math.Abs((now - DateTime.Now).TotalSeconds) < 5);
+
+        // The network check finds nothing: the lucky wheel says so.
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.False(CheckNetwork.Instance.Available);
+        Assert.Equal(StaticGameScripts.GetSceneScript("MainMenu").GetScript("NoNet"), Text("HeadInfoPanel/BoutiqueWarn(Clone)/netWorkStr"));
     }
 
     [Fact]
