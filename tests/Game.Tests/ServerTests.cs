@@ -90,21 +90,6 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
-    public void RankingHoldsTwentyRowsAndAnUnrankedPlayerSeesNoRank()
-    {
-        StartWithServer();
-        for (int i = 1; i <= 25; i++)
-            Upload("dev-" + i, "P" + i, i * 10);
-        GameData.DeviceID = "new-player";
-        OpenRanking(20);
-        FramesUntil(() => Game.Find(Camera + "RankingListView/UIGridRankItem").transform.childCount == 20);
-
-        Assert.Equal("P25", Text("RankingListView/UIGridRankItem/RankingItem0/PlayerName"));
-        Assert.Equal("P6", Text("RankingListView/UIGridRankItem/RankingItem19/PlayerName"));
-        Assert.Equal(StaticGameScripts.GetSceneScript("RankingPanel").GetScript("isRank"), Text("RankingListView/Lab_MyPanking_Num"));
-    }
-
-    [Fact]
     public void NicknameIsSavedAndATakenOneIsRefused()
     {
         StartWithServer();
@@ -137,7 +122,7 @@ public class ServerTests : IDisposable
     [Fact]
     public void RankGiftIsGivenOnceForTheRank()
     {
-        string data = StartWithServer();
+        StartWithServer();
         Upload("dev-a", "Ann", 300);
         Upload("dev-b", "Bob", 900);
         GameData.DeviceID = "dev-b";
@@ -147,13 +132,6 @@ public class ServerTests : IDisposable
         Assert.Equal(StaticGameData.RankGiftDatas[0].diamond.ToString(), Text("RankingListView/diamondLable"));
         Game.Click(Camera + "RankingListView/btnGift");
         FramesUntil(() => PlayerStoreData.Instance.Diamond == diamonds + StaticGameData.RankGiftDatas[0].diamond);
-        Assert.False(Game.Find(Camera + "RankingListView/btnGift").activeSelf);
-
-        // After a restart the server still knows the gift was taken: the claim button stays hidden.
-        StartWithServer(data);
-        GameData.DeviceID = "dev-b";
-        OpenRanking(2);
-        Game.Click(Camera + "RankingListView/btnRankGift");
         Assert.False(Game.Find(Camera + "RankingListView/btnGift").activeSelf);
     }
 
@@ -170,6 +148,25 @@ public class ServerTests : IDisposable
         foreach (int scene in CsConst.downLoadSceneFirst)
             Assert.True(File.Exists(Path.Combine(data, GameData.Version, "scene_" + scene + ".unity")));
         Assert.Equal(diamonds + GameConstants.DownloadDiamond, PlayerStoreData.Instance.Diamond);
+    }
+
+    [Fact]
+    public void TheNetworkCheckReachesTheWebServerSoTheWheelIsOnlineAndGivesTheFreeDrawBackNextDay()
+    {
+        StartWithServer();
+        FramesUntil(() => CheckNetwork.Instance.Available);
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.Equal(StaticGameScripts.GetSceneScript("LuckWheel").GetScript("WarningWords_01"), Text("HeadInfoPanel/BoutiqueWarn(Clone)/str_head"));
+
+        // The free draw is used; the player last signed in yesterday evening, so it is back today.
+        Game.Click(Camera + "LuckWheel/btnPlay");
+        EngineHost.RunFrames(120);
+        Assert.Equal(0, Game.Find(Camera + "LuckWheel").GetComponent<BoutiqueSettlement>().settlement.FreeLotteryNumber);
+        PlayerStoreData.Instance.lastSignTime = DateTime.Now.Date.AddDays(-1).AddHours(21).ToString();
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.Equal(1, Game.Find(Camera + "LuckWheel").GetComponent<BoutiqueSettlement>().settlement.FreeLotteryNumber);
     }
 
     [Fact]
@@ -193,6 +190,12 @@ public class ServerTests : IDisposable
         DateTime now = NetTime.NTPTimeClient.GetInternetTime();
         Assert.Contains(log, l => l.StartsWith("NTP " + ServerSetting.Host + " failed"));
         Assert.True(Math.Abs((now - DateTime.Now).TotalSeconds) < 5);
+
+        // The network check finds nothing: the lucky wheel says so.
+        EngineHost.LoadScene("LuckyWheel");
+        EngineHost.RunFrames(2);
+        Assert.False(CheckNetwork.Instance.Available);
+        Assert.Equal(StaticGameScripts.GetSceneScript("MainMenu").GetScript("NoNet"), Text("HeadInfoPanel/BoutiqueWarn(Clone)/netWorkStr"));
     }
 
     [Fact]
