@@ -6,5 +6,5 @@ public class GameModeNGUI
 	/// <summary>
 	/// One player through the story maps.
 	/// </summary>
-	public const GameMode SINGLE_PLAYER = GameMode.NormalStory;
+	public const GameMode SINGLE_PLAYER = GameMode.SingleMission;
 }

@@ -166,6 +166,7 @@ namespace UnityEngine
 			{
 				string level = _pendingLevel;
 				_pendingLevel = null;
+				RunAsyncLoads();
 				LoadSceneNow(level);
 			}
 		}
@@ -741,12 +742,16 @@ namespace UnityEngine
 
 		// ---- levels ----
 
+		// As in Unity, a level load waits for the async loads asked for before it.
 		internal static void RequestLoadLevel(string name)
 		{
 			if (_inStep || _loadingDepth > 0)
 				_pendingLevel = name;
 			else
+			{
+				RunAsyncLoads();
 				LoadSceneNow(name);
+			}
 		}
 
 		internal static AsyncOperation RequestLoadLevelAsync(string name)

@@ -25,7 +25,7 @@ public class BattleTests
     /// A returning player's map, as the level select (or the menu scene from) leaves it: map, scene
     /// and mode set, then Loading.
     /// </summary>
-    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory, string from = null)
+    internal static void StartMap(int map, string scene, GameMode mode = GameMode.SingleMission, string from = null)
     {
         Game.Start();
         if (from != null)
@@ -126,6 +126,23 @@ public class BattleTests
         Game.Click("UI Root/Camera/ResurrectionView/btn_Close");
         EngineHost.RunFrames(10);
         Assert.Equal("SelectLevel", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ReviveForDiamondsPutsTheFallenHeroBackInTheBattle()
+    {
+        StartMap(101, "scene_1");
+        EngineHost.RunFrames(1500);
+        GameObject player = CommonFunction.getMainPlayer();
+        Assert.True(CommonFunction.isPlayerDead(player));
+        int diamond = PlayerStoreData.Instance.Diamond;
+
+        Game.Click("UI Root/Camera/ResurrectionView/btn_Resurrection");
+        EngineHost.RunFrames(30);
+        Assert.False(CommonFunction.isPlayerDead(player));
+        Assert.False(Window("ResurrectionView").activeInHierarchy);
+        Assert.Equal(diamond - CsConst.BASE_RESURRECTION_COST, PlayerStoreData.Instance.Diamond);
+        Assert.Equal("scene_1", Application.loadedLevelName);
     }
 
     [Fact]
