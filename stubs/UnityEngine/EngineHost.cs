@@ -630,7 +630,7 @@ namespace UnityEngine
 					Call(mb, name, arg, false);
 		}
 
-		static void RunStarts()
+		internal static void RunStarts()
 		{
 			while (_pendingStarts.Count > 0)
 			{

@@ -167,8 +167,11 @@ namespace UnityEngine
 
 		// ---- each frame ----
 
+		// Unity steps physics in the next frame's fixed update, after the Start of what this frame
+		// made or switched on.
 		static void Step()
 		{
+			EngineHost.RunStarts();
 			MoveBodies();
 			SendTriggers();
 		}

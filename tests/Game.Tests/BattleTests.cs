@@ -68,6 +68,14 @@ public class BattleTests
         EngineHost.RunFrames(1);
     }
 
+    /// <summary>From now on, collects the exceptions that the engine reports from the game's code.</summary>
+    internal static System.Collections.Generic.List<string> CatchExceptions()
+    {
+        var thrown = new System.Collections.Generic.List<string>();
+        EngineHost.Log = line => { if (line.StartsWith("Exception:")) thrown.Add(line); };
+        return thrown;
+    }
+
     static GameObject Window(string name)
     {
         return Game.Find("UI Root/Camera/" + name);
@@ -143,6 +151,33 @@ public class BattleTests
         Assert.False(Window("ResurrectionView").activeInHierarchy);
         Assert.Equal(diamond - CsConst.BASE_RESURRECTION_COST, PlayerStoreData.Instance.Diamond);
         Assert.Equal("scene_1", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AFireBottleBoughtInTheBattleShopBurnsTheZombiesAroundWhereItLandsThenBurnsOut()
+    {
+        StartMap(101, "scene_1");
+        var thrown = CatchExceptions();
+        Game.Click("UI Root/Camera/Anchor/MainPanel/btnShop");
+        EngineHost.RunFrames(5);
+        Game.Click("UI Root/Camera/BattleShopMonoView/UIGridShop/BattleShopItem(Clone)#1/bt1");
+        Game.Click("UI Root/Camera/BattleShopMonoView/UIGridShop/BattleShopItem(Clone)#1/bt2");
+        Game.Click("UI Root/Camera/BattleShopMonoView/BG");
+        Vector3 hero = CommonFunction.getMainPlayer().transform.position;
+        for (int i = 0; i < 60 && !GameData.battleSceneManager.spawnManager.aliveZombies.Any(z => Vector3.Distance(z.transform.position, hero) < 6f); i++)
+            EngineHost.RunFrames(10);
+        EnemyStatus[] zombies = GameData.battleSceneManager.spawnManager.aliveZombies.Select(z => z.GetComponent<EnemyStatus>()).ToArray();
+        float[] health = zombies.Select(z => z.currentHealth).ToArray();
+
+        Game.Click("UI Root/Camera/Anchor/MainPanel/Item0");
+        EngineHost.RunFrames(60);
+        GameObject fire = Game.Find("FireBurn(Clone)");
+        Assert.True(fire.activeSelf);
+        Assert.True(GamePool.inGCPool(Game.Find("GamePool/ItemSkill_2001(Clone)")));
+        Assert.Contains(zombies, z => z.currentHealth < health[System.Array.IndexOf(zombies, z)]);
+        EngineHost.RunFrames(150);
+        Assert.True(GamePool.inGCPool(fire));
+        Assert.Empty(thrown);
     }
 
     [Fact]
