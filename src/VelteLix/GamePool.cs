@@ -7,7 +7,8 @@ namespace VelteLix
 	/// <summary>
 	/// 对象池: makes objects from prefabs (by Resources path or by prefab object) and takes them
 	/// back. A returned object is hidden under the pool's own root, which survives scene loads,
-	/// and handed out again before a new copy is made. clearPool destroys the returned ones.
+	/// and handed out again before a new copy is made. clearPool hands the returned ones back to
+	/// the scene.
 	/// </summary>
 	public class GamePool
 	{
@@ -134,7 +135,9 @@ namespace VelteLix
 		}
 
 		/// <summary>
-		/// Destroys every returned object and forgets the loaded prefabs; objects still in use stay.
+		/// Forgets every returned object and the loaded prefabs. A returned object may still be
+		/// its owner's (a bullet of a gun's own list), so it is not destroyed: it goes back to the
+		/// scene, and the next scene load destroys it.
 		/// </summary>
 		public void clearPool()
 		{
@@ -145,7 +148,7 @@ namespace VelteLix
 					if (freeList[i] != null)
 					{
 						_prefabOfMap.Remove(freeList[i]);
-						Object.Destroy(freeList[i]);
+						freeList[i].transform.parent = null;
 					}
 				}
 				freeList.Clear();

@@ -181,6 +181,22 @@ public class BattleTests
     }
 
     [Fact]
+    public void ADefendBattleLostWhileTheHeroFiresEndsWithNoException()
+    {
+        StartMap(102, "scene_1");
+        var thrown = CatchExceptions();
+        HoldFire(() => TaskModule.Instance.SceneKills >= 2, 60);
+        int finger = Input.HostTouchDown(800, 200);
+        EngineHost.RunFrames(5);
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        GameObject.Find("DefendTurret").GetComponent<DefendTurret>().OnDamageApplying(1000000, zombie);
+        EngineHost.RunFrames(90);
+        Input.HostTouchUp(finger);
+        Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
+        Assert.Empty(thrown);
+    }
+
+    [Fact]
     public void PauseButtonStopsTheBattleAndContinueGoesOn()
     {
         StartMap(101, "scene_1");
