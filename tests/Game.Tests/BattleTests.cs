@@ -174,7 +174,7 @@ public class BattleTests
         GameObject fire = Game.Find("FireBurn(Clone)");
         Assert.True(fire.activeSelf);
         Assert.True(GamePool.inGCPool(Game.Find("GamePool/ItemSkill_2001(Clone)")));
-        Assert.Contains(zombies, z => z.currentHealth < health[System.Array.IndexOf(zombies, z)]);
+        Assert.Contains(true, zombies.Zip(health, (z, before) => z.currentHealth < before));
         EngineHost.RunFrames(150);
         Assert.True(GamePool.inGCPool(fire));
         Assert.Empty(thrown);
