@@ -25,7 +25,7 @@ public class BattleTests
     /// A returning player's map, as the level select (or the menu scene from) leaves it: map, scene
     /// and mode set, then Loading.
     /// </summary>
-    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory, string from = null)
+    internal static void StartMap(int map, string scene, GameMode mode = GameMode.SingleMission, string from = null)
     {
         Game.Start();
         if (from != null)
@@ -66,6 +66,14 @@ public class BattleTests
         }
         Input.HostTouchUp(finger);
         EngineHost.RunFrames(1);
+    }
+
+    /// <summary>From now on, collects the exceptions that the engine reports from the game's code.</summary>
+    internal static System.Collections.Generic.List<string> CatchExceptions()
+    {
+        var thrown = new System.Collections.Generic.List<string>();
+        EngineHost.Log = line => { if (line.StartsWith("Exception:")) thrown.Add(line); };
+        return thrown;
     }
 
     static GameObject Window(string name)
@@ -126,6 +134,66 @@ public class BattleTests
         Game.Click("UI Root/Camera/ResurrectionView/btn_Close");
         EngineHost.RunFrames(10);
         Assert.Equal("SelectLevel", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ReviveForDiamondsPutsTheFallenHeroBackInTheBattle()
+    {
+        StartMap(101, "scene_1");
+        EngineHost.RunFrames(1500);
+        GameObject player = CommonFunction.getMainPlayer();
+        Assert.True(CommonFunction.isPlayerDead(player));
+        int diamond = PlayerStoreData.Instance.Diamond;
+
+        Game.Click("UI Root/Camera/ResurrectionView/btn_Resurrection");
+        EngineHost.RunFrames(30);
+        Assert.False(CommonFunction.isPlayerDead(player));
+        Assert.False(Window("ResurrectionView").activeInHierarchy);
+        Assert.Equal(diamond - CsConst.BASE_RESURRECTION_COST, PlayerStoreData.Instance.Diamond);
+        Assert.Equal("scene_1", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AFireBottleBoughtInTheBattleShopBurnsTheZombiesAroundWhereItLandsThenBurnsOut()
+    {
+        StartMap(101, "scene_1");
+        var thrown = CatchExceptions();
+        Game.Click("UI Root/Camera/Anchor/MainPanel/btnShop");
+        EngineHost.RunFrames(5);
+        Game.Click("UI Root/Camera/BattleShopMonoView/UIGridShop/BattleShopItem(Clone)#1/bt1");
+        Game.Click("UI Root/Camera/BattleShopMonoView/UIGridShop/BattleShopItem(Clone)#1/bt2");
+        Game.Click("UI Root/Camera/BattleShopMonoView/BG");
+        Vector3 hero = CommonFunction.getMainPlayer().transform.position;
+        for (int i = 0; i < 60 && !GameData.battleSceneManager.spawnManager.aliveZombies.Any(z => Vector3.Distance(z.transform.position, hero) < 6f); i++)
+            EngineHost.RunFrames(10);
+        EnemyStatus[] zombies = GameData.battleSceneManager.spawnManager.aliveZombies.Select(z => z.GetComponent<EnemyStatus>()).ToArray();
+        float[] health = zombies.Select(z => z.currentHealth).ToArray();
+
+        Game.Click("UI Root/Camera/Anchor/MainPanel/Item0");
+        EngineHost.RunFrames(60);
+        GameObject fire = Game.Find("FireBurn(Clone)");
+        Assert.True(fire.activeSelf);
+        Assert.True(GamePool.inGCPool(Game.Find("GamePool/ItemSkill_2001(Clone)")));
+        Assert.Contains(true, zombies.Zip(health, (z, before) => z.currentHealth < before));
+        EngineHost.RunFrames(150);
+        Assert.True(GamePool.inGCPool(fire));
+        Assert.Empty(thrown);
+    }
+
+    [Fact]
+    public void ADefendBattleLostWhileTheHeroFiresEndsWithNoException()
+    {
+        StartMap(102, "scene_1");
+        var thrown = CatchExceptions();
+        HoldFire(() => TaskModule.Instance.SceneKills >= 2, 60);
+        int finger = Input.HostTouchDown(800, 200);
+        EngineHost.RunFrames(5);
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        GameObject.Find("DefendTurret").GetComponent<DefendTurret>().OnDamageApplying(1000000, zombie);
+        EngineHost.RunFrames(90);
+        Input.HostTouchUp(finger);
+        Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
+        Assert.Empty(thrown);
     }
 
     [Fact]
