@@ -196,10 +196,17 @@ public class BattleTests
     }
 
     [Fact]
-    public void EndlessEndsWhenThePlayerDies()
+    public void EndlessKillsScoreAndWhenThePlayerDiesThePointsGoToTheRecordAndTheRanking()
     {
         StartMap(1101, "scene_11", GameMode.EndlessChallenge);
-        EngineHost.RunFrames(1500);
+        HoldFire(() => TaskModule.Instance.SceneKills >= 3, 60);
+        int points = TaskModule.Instance.ScenePoints;
+        Assert.True(points > 0);
+        EngineHost.RunFrames(3000);
         Assert.True(Window("BattleFinishMonoView").activeInHierarchy);
+
+        Game.Click("UI Root/Camera/BattleFinishMonoView/Btn_ok");
+        Assert.True(PlayerStoreData.Instance.SelectedChar.endlessRecord.points >= points);
+        Assert.Equal(PlayerStoreData.Instance.SelectedChar.endlessRecord.points, (int)RankListManager.instance.score);
     }
 }
