@@ -69,7 +69,7 @@ public static class Scenes
     {
         if (GameObject.Find("GlobalData") != null)
             return;
-        Node("GlobalData", null, typeof(SoundFXController), typeof(GlobalPlayerInfo));
+        Node("GlobalData", null, typeof(SoundFXController), typeof(GlobalPlayerInfo), typeof(HeroChangeGun));
         // The phone SDKs' agents, under the names the game finds them by; each one but the build's
         // pay channel turns itself off on Start.
         Node("IPayForUnlockAgent", null, typeof(IPayForUnlockAgent));

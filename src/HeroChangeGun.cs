@@ -59,6 +59,7 @@ public class HeroChangeGun : MonoBehaviour
         LocalPlayerImp localPlayerImp = TempPlayer.AddComponent<LocalPlayerImp>();
         localPlayerImp.InitPlayer(PlayerStoreData.Instance.GetGamingCharData(boxWeaponInfo.WeaponId), true, false);
         singlCtrl.SetUse(localPlayerImp);
+        HandOverToBattle(TempPlayer, singlCtrl);
 
         if (GameData.zombieCameraFollow != null)
         {
@@ -85,13 +86,13 @@ public class HeroChangeGun : MonoBehaviour
         // 2-second wait would last far longer.
         Time.timeScale = 1.0f;
         yield return new WaitForSeconds(2);
-        Camera.main.GetComponent<BattleSceneNGUI>().WeaponActive();
+        GameData.battleSceneNGUI.WeaponActive();
         // With DurationTime = 10, the label shows 10 down to 0 over 11 one-second ticks. Once
         // leftSecond reaches -1, RebackHero runs and the loop ends.
         int leftSecond = CsConst.DurationTime;
         while (leftSecond >= 0)
         {
-            Camera.main.GetComponent<BattleSceneNGUI>().WeaponSetTime(leftSecond);
+            GameData.battleSceneNGUI.WeaponSetTime(leftSecond);
             yield return new WaitForSeconds(1);
             leftSecond--;
             Debug.Log("leftSecond = " + leftSecond);
@@ -125,6 +126,7 @@ public class HeroChangeGun : MonoBehaviour
         LocalPlayerImp localPlayerImp = model.AddComponent<LocalPlayerImp>();
         localPlayerImp.InitPlayer(PlayerStoreData.Instance.GetGamingCharData(), true, false);
         singlCtrl.SetUse(localPlayerImp);
+        HandOverToBattle(model, singlCtrl);
 
 
         if (GameData.zombieCameraFollow != null)
@@ -138,6 +140,19 @@ public class HeroChangeGun : MonoBehaviour
         // This keeps the restored hero alive across scene loads.
         DontDestroyOnLoad(model);
 
+    }
+
+    /// <summary>
+    /// The new hero takes the old one's place in the battle, as BattleSceneManager.changeWeapon
+    /// hands it on: the fire button, the auto aim and the battle's end read it from there.
+    /// </summary>
+    private void HandOverToBattle(GameObject hero, SinglePlayerController singlCtrl)
+    {
+        BattleSceneManager manager = GameData.battleSceneManager;
+        singlCtrl.enableAutoMoveFaceDir = manager.playerController.enableAutoMoveFaceDir;
+        singlCtrl.fire = manager.playerController.fire;
+        manager.player = hero;
+        manager.playerController = singlCtrl;
     }
 
     private void BuildScript(GameObject TempPlayer)
@@ -174,7 +189,7 @@ public class HeroChangeGun : MonoBehaviour
         GameObject cover = GamePool.spawn("FunctionPanel/GetWeapoonAni", true);
         Debug.Log("cover=" + cover);
         cover.name = "TempCover";
-        cover.transform.parent = GameObject.Find("BattleScene UI Root (2D)/Camera/Anchor/Panel").transform;
+        cover.transform.parent = GameData.battleSceneNGUI.mainPanel.transform;
         cover.transform.localPosition = new Vector3(505, -320, -5);
         cover.transform.localScale = new Vector3(0.3f, 0.3f, 1);
         cover.transform.localRotation = new Quaternion(0, 0, 0, 0);

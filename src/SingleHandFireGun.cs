@@ -63,6 +63,8 @@ public class SingleHandFireGun : Weapon {
             {
                 _qiangKouAnchor = _qiangKou.AddComponent<QiangKouAnchor>();
             }
+            // The hero aims from this muzzle too: a sprayer has no bullet spawner to give it one.
+            movementMoter.qiangKouAnchor = _qiangKouAnchor;
             _fireBullet.transform.localScale = Vector3.one;
             _fireBullet.transform.localPosition = Vector3.zero;
             _fireBullet.transform.localRotation = Quaternion.Euler(Vector3.zero);

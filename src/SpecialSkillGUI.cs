@@ -479,11 +479,11 @@ public class SpecialSkillGUI : MonoBehaviour
                     itemData.BuyType == 0);
             }
             else{
-                // Unlike the first-time path, this throws if the player has no record of the item.
+                CharacterItemData charItemData = PlayerStoreData.Instance.GetItem(itemData.ItemID);
                 button.SetItemButton(
                     itemData.ItemID, 
                     "bg_" + itemData.ItemID + "_100", 
-                    PlayerStoreData.Instance.GetItem(itemData.ItemID).number,
+                    charItemData == null ? 0 : charItemData.number,
                     itemData.Price,
                     itemData.BuyType == 0);
                 button.gameObject.SetActive(true);

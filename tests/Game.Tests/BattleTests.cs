@@ -23,9 +23,9 @@ public class BattleTests
 
     /// <summary>
     /// A returning player's map, as the level select (or the menu scene from) leaves it: map, scene
-    /// and mode set, then Loading.
+    /// and mode set (and what setUp changes in the save), then Loading.
     /// </summary>
-    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory, string from = null)
+    internal static void StartMap(int map, string scene, GameMode mode = GameMode.NormalStory, string from = null, System.Action setUp = null)
     {
         Game.Start();
         if (from != null)
@@ -39,6 +39,8 @@ public class BattleTests
         GlobalPlayerInfo.instance.currentMapID = map;
         GlobalPlayerInfo.instance.nextLevelName = scene;
         GlobalPlayerInfo.instance.currentGameMode = mode;
+        if (setUp != null)
+            setUp();
         EngineHost.LoadScene("Loading");
         EngineHost.RunFrames(400);
     }
@@ -208,5 +210,65 @@ public class BattleTests
         Game.Click("UI Root/Camera/BattleFinishMonoView/Btn_ok");
         Assert.True(PlayerStoreData.Instance.SelectedChar.endlessRecord.points >= points);
         Assert.Equal(PlayerStoreData.Instance.SelectedChar.endlessRecord.points, (int)RankListManager.instance.score);
+    }
+
+    /// <summary>A pickup of the drop table, dropped where the hero stands, as a killed zombie drops it.</summary>
+    static GameObject DropAtHero(int itemID)
+    {
+        Assert.Contains(StaticGameData.DropItemObjMap.Values, o => o.DropItems.Exists(d => d.ItemID == itemID));
+        DropItem zombie = new GameObject("Zombie").AddComponent<DropItem>();
+        zombie.transform.position = CommonFunction.getMainPlayer().transform.position;
+        GameObject drop = zombie.CreateItemDrop(itemID);
+        EngineHost.RunFrames(5);
+        return drop;
+    }
+
+    [Fact]
+    public void DroppedPickupsAreEatenForTheirEffect()
+    {
+        // Roy, whose try-out gun the gun pickup holds.
+        StartMap(101, "scene_1", setUp: () => PlayerStoreData.Instance.selectedCharID = 2);
+        GameObject hero = CommonFunction.getMainPlayer();
+        CharacterStatus status = hero.GetComponent<CharacterStatus>();
+        PlayerBuffManager buffs = hero.GetComponent<PlayerBuffManager>();
+
+        status.CurrentHp = status.MaxHp - 150;
+        Assert.False(DropAtHero(2101).activeSelf);
+        Assert.Equal(status.MaxHp - 50, status.CurrentHp);
+        int maxHp = status.MaxHp;
+        DropAtHero(2102);
+        Assert.True(buffs.HasBuff(PlayerBuff.ExtraHp));
+        Assert.True(status.MaxHp > maxHp);
+        DropAtHero(2106);
+        Assert.True(buffs.HasBuff(PlayerBuff.GatherGold));
+        DropAtHero(2105);
+        Assert.Equal("Roy-Double", CommonFunction.getMainPlayer().name);
+        Assert.Equal(41, CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().gamingCharData.gunID);
+    }
+
+    [Fact]
+    public void TheSuitcaseOfTheBossMapLendsItsGunToAWeakerOneAndPaysAStrongerOne()
+    {
+        StartMap(203, "scene_2", setUp: () => PlayerStoreData.Instance.Level = 10);
+        DropAtHero(2107);
+        GameObject hero = CommonFunction.getMainPlayer();
+        Assert.Equal("Coken-firegun", hero.name);
+        Assert.Same(hero, GameData.battleSceneManager.player);
+        System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+        EngineHost.Log = log.Add;
+        HoldFire(() => false, 3);
+        EngineHost.RunFrames(30);
+        EngineHost.Log = System.Console.WriteLine;
+        Assert.Contains(GameData.battleSceneManager.spawnManager.aliveZombies, z => z.GetComponent<EnemyStatus>().currentHealth < z.GetComponent<EnemyStatus>().MaxHP);
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));
+        EngineHost.RunFrames(30 * 11);
+        Assert.Equal("Coken-Pistol", CommonFunction.getMainPlayer().name);
+        Assert.Equal(1f, Time.timeScale);
+
+        PlayerStoreData.Instance.GetGun(GameConstants.DefaultGunID).grade = 4;
+        int gold = PlayerStoreData.Instance.Gold;
+        DropAtHero(2107);
+        Assert.Equal(gold + CsConst.ReimburseGold, PlayerStoreData.Instance.Gold);
+        Assert.Equal("Coken-Pistol", CommonFunction.getMainPlayer().name);
     }
 }
