@@ -261,9 +261,11 @@ public class BattleTests
         EngineHost.Log = System.Console.WriteLine;
         Assert.Contains(GameData.battleSceneManager.spawnManager.aliveZombies, z => z.GetComponent<EnemyStatus>().currentHealth < z.GetComponent<EnemyStatus>().MaxHP);
         Assert.DoesNotContain(log, l => l.Contains("Exception"));
+        Assert.True(GameData.battleSceneNGUI.ExperWeaponTime.gameObject.activeInHierarchy);
         EngineHost.RunFrames(30 * 11);
         Assert.Equal("Coken-Pistol", CommonFunction.getMainPlayer().name);
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(GameData.battleSceneNGUI.ExperWeaponTime.gameObject.activeInHierarchy);
 
         PlayerStoreData.Instance.GetGun(GameConstants.DefaultGunID).grade = 4;
         int gold = PlayerStoreData.Instance.Gold;
