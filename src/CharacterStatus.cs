@@ -43,7 +43,6 @@ public class CharacterStatus : MonoBehaviour
 	private PlayerBuffManager _buffManager;
 	private LevelData _levelData;
 	private int _baseMaxHp;
-	private int _lastMaxHp;
 	private float _gunWeightSpeed;
 	private float _reloadTime;
 	private HealthBar _healthBar;
@@ -86,6 +85,11 @@ public class CharacterStatus : MonoBehaviour
 			}
 			int hp = Mathf.Clamp(value, 0, MaxHp);
 			gamingCharData.hp = hp;
+			// The HUD reads the maximum first, so its label and bar are hp / the maximum of now.
+			if (onMaxHpChanged != null)
+			{
+				onMaxHpChanged(MaxHp);
+			}
 			if (onHpChanged != null)
 			{
 				onHpChanged(hp);
@@ -94,7 +98,6 @@ public class CharacterStatus : MonoBehaviour
 			{
 				_healthBar.SetHealth((float)hp / MaxHp);
 			}
-			CheckMaxHpChanged();
 		}
 	}
 
@@ -386,19 +389,6 @@ public class CharacterStatus : MonoBehaviour
 		if (_healthBar != null && MaxHp > 0)
 		{
 			_healthBar.SetHealth((float)CurrentHp / MaxHp);
-		}
-	}
-
-	private void CheckMaxHpChanged()
-	{
-		int maxHp = MaxHp;
-		if (maxHp != _lastMaxHp)
-		{
-			_lastMaxHp = maxHp;
-			if (onMaxHpChanged != null)
-			{
-				onMaxHpChanged(maxHp);
-			}
 		}
 	}
 }

@@ -153,6 +153,9 @@ public class BattleTests
         Assert.False(Window("ResurrectionView").activeInHierarchy);
         Assert.Equal(diamond - CsConst.BASE_RESURRECTION_COST, PlayerStoreData.Instance.Diamond);
         Assert.Equal("scene_1", Application.loadedLevelName);
+        // The HUD shows the revived hero's HP over his maximum.
+        CharacterStatus status = player.GetComponent<CharacterStatus>();
+        Assert.Equal(status.CurrentHp + "/" + status.MaxHp, GameData.battleSceneNGUI.labCurrentHp.text);
     }
 
     [Fact]
