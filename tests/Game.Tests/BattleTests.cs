@@ -325,13 +325,11 @@ public class BattleTests
         GameObject hero = CommonFunction.getMainPlayer();
         Assert.Equal("Coken-firegun", hero.name);
         Assert.Same(hero, GameData.battleSceneManager.player);
-        System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
-        EngineHost.Log = log.Add;
+        var thrown = CatchExceptions();
         HoldFire(() => false, 3);
         EngineHost.RunFrames(30);
-        EngineHost.Log = System.Console.WriteLine;
         Assert.Contains(GameData.battleSceneManager.spawnManager.aliveZombies, z => z.GetComponent<EnemyStatus>().currentHealth < z.GetComponent<EnemyStatus>().MaxHP);
-        Assert.DoesNotContain(log, l => l.Contains("Exception"));
+        Assert.Empty(thrown);
         Assert.True(GameData.battleSceneNGUI.ExperWeaponTime.gameObject.activeInHierarchy);
         EngineHost.RunFrames(30 * 11);
         Assert.Equal("Coken-Pistol", CommonFunction.getMainPlayer().name);
