@@ -299,6 +299,8 @@ public class CharacterStatus : MonoBehaviour
 	/// </summary>
 	public void CharacterResurrect()
 	{
+		// The main player's death stopped the game's time; the rebirth clip plays in it again.
+		Time.timeScale = 1;
 		StartCoroutine(Resurrect(true));
 	}
 

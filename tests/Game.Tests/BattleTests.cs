@@ -156,6 +156,13 @@ public class BattleTests
         // The HUD shows the revived hero's HP over his maximum.
         CharacterStatus status = player.GetComponent<CharacterStatus>();
         Assert.Equal(status.CurrentHp + "/" + status.MaxHp, GameData.battleSceneNGUI.labCurrentHp.text);
+        // The battle goes on: time runs and the hero fires again.
+        EngineHost.RunFrames(120);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(player.GetComponent<PadInput>().enabled);
+        int kills = TaskModule.Instance.SceneKills;
+        HoldFire(() => TaskModule.Instance.SceneKills > kills, 60);
+        Assert.True(TaskModule.Instance.SceneKills > kills);
     }
 
     [Fact]

@@ -158,6 +158,7 @@ public class ServerTests : IDisposable
         EngineHost.LoadScene("LuckyWheel");
         EngineHost.RunFrames(2);
         Assert.Equal(StaticGameScripts.GetSceneScript("LuckWheel").GetScript("WarningWords_01"), Text("HeadInfoPanel/BoutiqueWarn(Clone)/str_head"));
+        Assert.Equal("今天有一次免费抽奖机会", Text("HeadInfoPanel/BoutiqueWarn(Clone)/str_bottom"));
 
         // The free draw is used; the player last signed in yesterday evening, so it is back today.
         Game.Click(Camera + "LuckWheel/btnPlay");
