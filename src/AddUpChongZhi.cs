@@ -526,13 +526,15 @@ public class AddUpChongZhi : MonoBehaviour {
 	/// Changes the state of the button.
 	/// </summary>
 	private void ChangeBtnState(){
-		// When neither branch matches, the button's state is left as it was.
+		// The button is hidden for a claimed tier and shown for an unclaimed one.
 		if(PlayerStoreData.Instance.PrizeHaveOrNo[ClickID] && PlayerStoreData.Instance.AddUpGetPrizeStates[ClickID]){
 			
 			this.GetBtn.SetActive(false);
 		}else if(!PlayerStoreData.Instance.AddUpGetPrizeStates[ClickID]){
 			
 			this.GetBtn.SetActive(true);
+		}else{
+			this.GetBtn.SetActive(false);
 		}
 	}
 	
