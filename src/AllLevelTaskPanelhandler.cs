@@ -163,8 +163,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
     public void ShowItemPromotion()
     {
         this.DecideDiscountItem();
-        // discountItem is never reset in DecideDiscountItem, so after one pack pick this weapon
-        // branch cannot run again on this handler.
+        // DecideDiscountItem leaves only the chosen offer set, so exactly one branch runs.
         if (this.SaleWeapon != null && this.discountItem == null)
         {
             CheapSongData game = new CheapSongData();
@@ -281,6 +280,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
     private void DecideDiscountItem()
     {
         this.SaleWeapon = null;
+        this.discountItem = null;
         GlobalPlayerInfo info = GlobalPlayerInfo.instance;
         CharacterShopData data = StaticGameData.ShopWeapons[info.SelectedCharID];
         WeaponData data2 = StaticGameData.GetWeaponData(PlayerStoreData.Instance.SelectedChar.outfit.currentGunID);
@@ -317,13 +317,14 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         else
         {
             // Throws when no pack has discountRate > 0 at the player's level.
+            this.SaleWeapon = null;
             this.discountItem = list2[UnityEngine.Random.Range(0, list2.Count)];
             this.discountPrice = (int)((this.discountItem.Price * (100 - this.discountItem.discountRate)) / 100f);
         }
     }
 
     /// <summary>
-    /// The affordability check uses the full Price but the charge is discountPrice from the last
+    /// The affordability check and the charge use discountPrice from the last
     /// DecideDiscountItem, so that must run first.
     /// </summary>
     public bool BuyItemPack(ItemPackData packData)
@@ -331,7 +332,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         PlayerStoreData data = PlayerStoreData.Instance;
         if (packData.BuyType == 0)
         {
-            if (data.Gold >= packData.Price)
+            if (data.Gold >= this.discountPrice)
             {
                 data.Gold -= this.discountPrice;
                 this.StoreItem(packData);
@@ -341,7 +342,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             GetComponent<TaskStringAll>().ShowDiamondNotEnough(0);
             return false;
         }
-        if (data.Diamond >= packData.Price)
+        if (data.Diamond >= this.discountPrice)
         {
             data.Diamond -= this.discountPrice;
             this.StoreItem(packData);
@@ -369,8 +370,8 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Already owned weapons return true without charging. As with packs, the check uses Price
-    /// while discountPrice is taken.
+    /// Already owned weapons return true without charging. As with packs, the check and the charge
+    /// use discountPrice.
     /// </summary>
     public bool BuyWeapon(WeaponData weaponData)
     {
@@ -382,7 +383,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
 
         if (weaponData.payType == 0)
         {
-            if (instance.Gold >= weaponData.Price)
+            if (instance.Gold >= this.discountPrice)
             {
                 instance.Gold -= this.discountPrice;
                 PlayerStoreData.Instance.BuyGun(weaponData.id);
@@ -392,7 +393,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             GetComponent<TaskStringAll>().ShowDiamondNotEnough(0);
             return false;
         }
-        if (instance.Diamond >= weaponData.Price)
+        if (instance.Diamond >= this.discountPrice)
         {
             instance.Diamond -= this.discountPrice;
             PlayerStoreData.Instance.BuyGun(weaponData.id);
