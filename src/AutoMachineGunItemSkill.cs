@@ -55,6 +55,7 @@ public class AutoMachineGunItemSkill : ItemSkillBase
 
     public override void EndSkill()
     {
+        active = false;
         avaliable = true;
     }
 

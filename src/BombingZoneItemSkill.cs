@@ -36,6 +36,7 @@ public class BombingZoneItemSkill : ItemSkillBase
 	
 	public override void EndSkill()
 	{
+        active = false;
         avaliable = true;
 	}
 
