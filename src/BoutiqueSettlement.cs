@@ -504,8 +504,16 @@ public class BoutiqueSettlement : MonoBehaviour {
                         data.Type = Prizetype.Diamond;
                     }
                     // The refund for a maxed skill is half the upgrade price at the maximum level.
-                    // It is only returned, not credited here, unlike the other refunds.
+                    // It is credited here, like the other refunds.
                     data.Num = unUpGradePrice / 2;
+                    if (data.Type == Prizetype.Gold)
+                    {
+                        ShowUpdateGoldByBoutique(data.Num);
+                    }
+                    else
+                    {
+                        ShowUpdateDFI(data.Num);
+                    }
                     return data;
                 }
 
@@ -610,6 +618,10 @@ public class BoutiqueSettlement : MonoBehaviour {
                 break;
             case 4:
                 PlayerStoreData.Instance.Level += item.ValueNumber;
+                if (PlayerStoreData.Instance.Level >= CsConst.MaxLevel)
+                {
+                    PlayerStoreData.Instance.Level = CsConst.MaxLevel;
+                }
                 StarNumStr.text = PlayerStoreData.Instance.Level.ToString();
                 break;
         }

@@ -104,6 +104,25 @@ public class LuckyWheelTests
     }
 
     [Fact]
+    public void ASkillWonAtItsTopLevelIsPaidBackAtHalfItsTopPrice()
+    {
+        Game.Open("LuckyWheel");
+        TempItem skill = Game.Find(Wheel).GetComponent<ProductionBoutiques>().GetAssignLevelTempItem("4").Find(item => item.MainType == (int)BuyMainType.Skill);
+        SkillData data = StaticGameData.GetSkillData(skill.Type);
+        PlayerStoreData player = PlayerStoreData.Instance;
+        player.charData[0].UpgradeSkill(skill.Type, data.MaxSkillLv);
+        FillWheel(skill.Id);
+        int gold = player.Gold;
+        int diamonds = player.Diamond;
+        Spin();
+        int refund = data.GetUpgradePrice(data.MaxSkillLv) / 2;
+        bool inGold = data.UseGold(data.MaxSkillLv);
+        Assert.Equal(gold + (inGold ? refund : 0), player.Gold);
+        Assert.Equal(diamonds + (inGold ? 0 : refund), player.Diamond);
+        Assert.Equal("X" + refund, Game.Label(Wheel + "GetItem/NumLabel"));
+    }
+
+    [Fact]
     public void FiftyPointsWinThePointsPrizeAHeroToUnlock()
     {
         Game.Open("LuckyWheel");
