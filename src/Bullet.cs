@@ -202,6 +202,7 @@ public class Bullet : MonoBehaviour
                 {
                     this.triggerEvent(rayBulletHit.collider, true, rayBulletHit.normal);
                 }
+                _endDistance = 0;
             }
             else
             {
