@@ -320,11 +320,12 @@ public class BulletSpawner
 			{
 				Bullet bulletScript = singleBulletGo.GetComponent<Bullet>();
 				b = true;
-                // With preBulletGo set, that object is fired instead, but bulletScript still
-                // belongs to the pooled slot, so the pooled Bullet gets the updated settings.
+                // With preBulletGo set, that object is fired instead, and its own Bullet gets
+                // the updated settings.
                 if (preBulletGo != null)
                 {
                     singleBulletGo = preBulletGo;
+                    bulletScript = singleBulletGo.GetComponent<Bullet>();
                 }
 
                 // Direction must be set before the spread rotation, which is added onto it.
