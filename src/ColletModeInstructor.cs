@@ -37,9 +37,9 @@ public class ColletModeInstructor : BattleSceneManager
     
     public void GetCurrPoint(float x,float y)
     {
-        // A screen point at depth 0 lies on the camera's near position, so only x and y follow the
+        // The screen point is taken at the camera's near clip plane, so x and y follow the
         // screen.
-        Vector3 Point = Camera.mainCamera.ScreenToWorldPoint(new Vector3(x, y, 0));
+        Vector3 Point = Camera.mainCamera.ScreenToWorldPoint(new Vector3(x, y, Camera.mainCamera.nearClipPlane));
         NGUIx = Point.x;
         NGUIy = Point.y;
         NGUIz = Point.z;
