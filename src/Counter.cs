@@ -10,6 +10,7 @@ using UnityEngine;
 public class Counter
 {
     private static int iSceneId = 0;
+    private static bool bTimeAdded = false;
 
     public static bool OnEnterScene(int iScene)
     {
@@ -19,13 +20,14 @@ public class Counter
             return false;
         }
         iSceneId = iScene;
+        bTimeAdded = false;
         TaskModule.Instance.OnEnterScene(iScene);
         return true;
     }
 
     /// <summary>
-    /// Needs an open scene. Battle time is added here and again in OnExitScene, so one scene may
-    /// add its time twice.
+    /// Needs an open scene. Battle time is added here, and OnExitScene then does not add it again
+    /// for the same scene.
     /// </summary>
     public static bool OnCompleteScene(float fTime, int iChar, float fHp)
     {
@@ -39,6 +41,7 @@ public class Counter
         AchieveModule.Instance.OnCompleteScene(iSceneId, fHp, fTime);
         DailyTaskModule.Instance.OnAddBattleTime(fTime);
         DailyTaskModule.Instance.OnCompleteScene(iSceneId, fHp, fTime);
+        bTimeAdded = true;
         return true;
     }
 
@@ -51,8 +54,12 @@ public class Counter
         // Cleared before the modules are notified, so a later call can enter a new scene.
         iSceneId = 0;
         TaskModule.Instance.OnExitScene(fTime);
-        AchieveModule.Instance.OnAddBattleTime(fTime);
-        DailyTaskModule.Instance.OnAddBattleTime(fTime);
+        if (!bTimeAdded)
+        {
+            AchieveModule.Instance.OnAddBattleTime(fTime);
+            DailyTaskModule.Instance.OnAddBattleTime(fTime);
+        }
+        bTimeAdded = false;
         return true;
     }
 
