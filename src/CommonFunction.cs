@@ -1036,7 +1036,7 @@ public static class CommonFunction
 		List<AchieveData> be = PlayerStoreData.Instance.achieveData.achieveData;
 		var achieveDatas = from m in be
 		where m.State == TaskState.Finished
-		orderby DateTime.Parse (m.FinishTime) descending
+		orderby ReadFinishTime (m.FinishTime) descending
 			select m;
 		List<AchieveData> achieveDataList = new List<AchieveData> (achieveDatas);
 		foreach (AchieveData data in achieveDataList) {
@@ -1081,6 +1081,16 @@ public static class CommonFunction
 			GameData.achievements.Add (achievement);
 			GameData.AllShowAchieveItem.Add (accData);
 		}
+	}
+
+	/// <summary>
+	/// A saved finish time, or DateTime.MinValue when it cannot be read (written under another
+	/// culture), so that it sorts as the oldest.
+	/// </summary>
+	public static DateTime ReadFinishTime (string time)
+	{
+		DateTime result;
+		return DateTime.TryParse (time, out result) ? result : DateTime.MinValue;
 	}
 
 	/// <summary>

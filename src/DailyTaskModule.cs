@@ -107,9 +107,10 @@ public class DailyTaskModule
             }
             else
             {
-                DateTime lastFlushTime = DateTime.Parse(flushTime);
+                DateTime lastFlushTime;
                 // Comparing only DayOfYear treats the same date in different years as no change.
-                if (dateTime.DayOfYear != lastFlushTime.DayOfYear)
+                // A stamp that cannot be read is treated as a new day.
+                if (!DateTime.TryParse(flushTime, out lastFlushTime) || dateTime.DayOfYear != lastFlushTime.DayOfYear)
                 {
                     this.CheckTask();
                     this.m_DailyTaskData.flushDailyTaskTime = dateTime.ToString();

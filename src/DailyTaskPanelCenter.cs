@@ -183,14 +183,15 @@ public class DailyTaskPanelCenter : MonoBehaviour
 
         private void ShowProgressBar(DailyTaskItemCenter dailyTaskItem, DailyTaskData data, DailyTask dailyTask)
         {
-            // Finished tasks show their finish date as yyyy-MM-dd. DateTime.Parse throws
-            // FormatException if FinishTime cannot be parsed.
+            // Finished tasks show their finish date as yyyy-MM-dd, or FinishTime as stored if it
+            // cannot be parsed.
             if (data != null && data.State == TaskState.Finished)
             {
                 dailyTaskItem.notLight.GetComponent<UITexture>().enabled = false;
                 dailyTaskItem.ButtonNotGetAhReward.gameObject.SetActive(false);
                 dailyTaskItem.DoneTime.text = "完成";
-                dailyTaskItem.DoneTime.text = DateTime.Parse(data.FinishTime).ToString("yyyy-MM-dd");
+                DateTime doneTime;
+                dailyTaskItem.DoneTime.text = DateTime.TryParse(data.FinishTime, out doneTime) ? doneTime.ToString("yyyy-MM-dd") : data.FinishTime;
                 dailyTaskItem.DoneTime.color = Color.green;
             }
             else if (data != null)
@@ -340,9 +341,9 @@ public class DailyTaskPanelCenter : MonoBehaviour
 
         List<DailyTaskData> SortByTime(List<DailyTaskData> list)
         {
-            // Keeps only finished tasks, sorted newest first. An unparsable FinishTime throws
-            // while the list is being built.
-            var result = from m in list where m.State == TaskState.Finished orderby DateTime.Parse(m.FinishTime) descending select m;
+            // Keeps only finished tasks, sorted newest first. An unparsable FinishTime sorts as
+            // the oldest.
+            var result = from m in list where m.State == TaskState.Finished orderby CommonFunction.ReadFinishTime(m.FinishTime) descending select m;
             return new List<DailyTaskData>(result);
         }
 

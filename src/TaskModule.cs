@@ -99,17 +99,18 @@ public class TaskModule {
                 // CheckTask only fills maps that have no task yet; tasks kept from the previous
                 // day are not cleared here, so a map keeps its old missions and their progress.
                 CheckTask();
-                // The stamp is stored with DateTime.ToString and read back with DateTime.Parse,
-                // both culture dependent; the two must run under the same culture or Parse can
-                // throw or misread.
+                // The stamp is stored with DateTime.ToString and read back with DateTime.TryParse,
+                // both culture dependent; the two must run under the same culture or the stamp
+                // can fail to read or misread.
                 m_TaskData.flushTime = date.ToString();
             }
             else
             {
-                DateTime refreshDate = DateTime.Parse(time);
+                DateTime refreshDate;
                 // Only the day of year is compared, not the year, so two dates exactly one year
                 // apart on the same day count as the same day and no reroll happens.
-                if (date.DayOfYear != refreshDate.DayOfYear)
+                // A stamp that cannot be read is treated as a new day.
+                if (!DateTime.TryParse(time, out refreshDate) || date.DayOfYear != refreshDate.DayOfYear)
                 {
                     Debug.Log("Check Task");
                     CheckTask();

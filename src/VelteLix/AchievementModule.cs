@@ -321,9 +321,10 @@ namespace VelteLix
 				achieve.notLight.GetComponent<UITexture>().enabled = false;
 				achieve.ButtonNotGetAhReward.gameObject.SetActive(false);
 				achieve.DoneTime.text = "完成";
-				// FinishTime must parse with DateTime.Parse, otherwise this throws. The date
-				// overwrites the text set just above.
-				achieve.DoneTime.text = DateTime.Parse(data.FinishTime).ToString("yyyy-MM-dd");
+				// The date, or FinishTime as stored if it cannot be parsed, overwrites the text
+				// set just above.
+				DateTime doneTime;
+				achieve.DoneTime.text = DateTime.TryParse(data.FinishTime, out doneTime) ? doneTime.ToString("yyyy-MM-dd") : data.FinishTime;
                 achieve.DoneTime.color = Color.green;
 			}
 			else if(data != null) //已接取
@@ -377,10 +378,10 @@ namespace VelteLix
         //完成的任务的排序
         private List<AchieveData> SortByTime(List<AchieveData> list)
         {
-        // Only finished entries with a parsable FinishTime can be sorted, newest first.
+        // Only finished entries, newest first; an unparsable FinishTime sorts as the oldest.
         var sortList = 
 		     	from m in list where m.State==TaskState.Finished
-		     	orderby DateTime.Parse(m.FinishTime) descending
+		     	orderby CommonFunction.ReadFinishTime(m.FinishTime) descending
                 select m;
         List<AchieveData> li=new List<AchieveData>(sortList);
 		return li;     

@@ -269,8 +269,8 @@ namespace VelteLix
 		}
 
 		/// <summary>
-		/// Finished tasks show their finish date as yyyy-MM-dd, so FinishTime must be parseable by
-		/// DateTime.Parse. Other tasks show Arg over Value2, for example "3/5".
+		/// Finished tasks show their finish date as yyyy-MM-dd, or FinishTime as stored if it cannot
+		/// be parsed. Other tasks show Arg over Value2, for example "3/5".
 		/// </summary>
 		private void ShowProgressBar (DailyTaskItemCenter dailyTaskItem, DailyTaskData data, DailyTask dailyTask)
 		{		
@@ -278,7 +278,8 @@ namespace VelteLix
                 dailyTaskItem.notLight.GetComponent<UITexture>().enabled = false;
                 dailyTaskItem.ButtonNotGetAhReward.enabled = true;
                 dailyTaskItem.DoneTime.text = "完成";
-                dailyTaskItem.DoneTime.text =  DateTime.Parse(data.FinishTime).ToString("yyyy-MM-dd");
+                DateTime doneTime;
+                dailyTaskItem.DoneTime.text = DateTime.TryParse(data.FinishTime, out doneTime) ? doneTime.ToString("yyyy-MM-dd") : data.FinishTime;
 				dailyTaskItem.DoneTime.color = Color.green;
 			}else if (data != null) {
                 dailyTaskItem.notLight.GetComponent<UITexture>().enabled = true;
@@ -397,9 +398,8 @@ namespace VelteLix
 		
 		private List<DailyTaskData> SortByTime (List<DailyTaskData> list)
 		{
-			// Unfinished entries are dropped. Each FinishTime must be parseable, or the sort
-			// throws.
-			var sortedQuery = list.Where(m =>m.State == TaskState.Finished).OrderByDescending(m=>DateTime.Parse(m.FinishTime));
+			// Unfinished entries are dropped. An unparsable FinishTime sorts as the oldest.
+			var sortedQuery = list.Where(m =>m.State == TaskState.Finished).OrderByDescending(m=>CommonFunction.ReadFinishTime(m.FinishTime));
 			return new List<DailyTaskData>(sortedQuery);
 		}
 

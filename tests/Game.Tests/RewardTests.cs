@@ -320,4 +320,55 @@ public class RewardTests
         Assert.True(Click(Camera + "GiftTaskView/Btn_ClosePanel"));
         Assert.False(Game.Find(Camera + "GiftTaskView").activeSelf);
     }
+
+    [Fact]
+    public void DailyTasksStampedInAnotherDateFormatAreRefreshedAtStart()
+    {
+        string data = Game.Start();
+        PlayerStoreData.Instance.dailyTaskData.flushDailyTaskTime = "30.06.2016 10:00:00";
+        PlayerStoreData.Instance.SaveData();
+        EngineHost.RunFrames(90);
+
+        Game.Start(data);
+        Assert.NotEqual("30.06.2016 10:00:00", PlayerStoreData.Instance.dailyTaskData.flushDailyTaskTime);
+    }
+
+    [Fact]
+    public void TasksFinishedUnderAnotherDateFormatStillShowInTheirWindows()
+    {
+        // Finished on a phone set to German, read after it was set to English.
+        const string stamp = "31.12.2026 23:59:59";
+        DailyTask skills = StaticGameData.GetDailyTask(41);
+        Achievement achievement = StaticGameData.GetAchievement(31);
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        try
+        {
+            string data = Game.Start();
+            for (int i = 0; i < skills.Value2; i++)
+                Counter.OnUseSkill(0);
+            PlayerStoreData.Instance.dailyTaskData.TryGetDailyTaskData(41).FinishTime = stamp;
+            AchieveData done = PlayerStoreData.Instance.achieveData.GetAchieveData(31);
+            done.State = TaskState.Finished;
+            done.FinishTime = stamp;
+            PlayerStoreData.Instance.SaveData();
+            EngineHost.RunFrames(90);
+
+            Game.Start(data);
+            EngineHost.LoadScene("SelectHero");
+            EngineHost.RunFrames(40);
+            Click(Camera + "DailySignView/Btn_ClosePanel");
+            Assert.True(Click(Camera + "btnDailyTask"));
+            Assert.Equal(stamp, Row(Camera + "DailyTaskPanel/DailyTaskUIGrid", "Context1", skills.Des).Find("DoneTime").GetComponent<UILabel>().text);
+            Assert.True(Click(Camera + "DailyTaskPanel/Panel/btnClose"));
+            Assert.True(Click(Camera + "btnAchievement"));
+            Assert.Equal(stamp, Row(Camera + "AchievementView/UIGridAchieveItem", "Title", achievement.Name).Find("DoneTime").GetComponent<UILabel>().text);
+            Assert.True(Click(Camera + "AchievementView/btnMission"));
+            Assert.Equal(stamp, Row(Camera + "DailyTaskView/UIGridDailyMissionItem", "Context1", skills.Des).Find("DoneTime").GetComponent<UILabel>().text);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
 }
