@@ -60,7 +60,10 @@ public class DamagableBarrel : DamagableItem {
 		this.collider.enabled = false;
 		PlayDestroySound ();
 		//destroy health bar
-		VelteLix.GamePool.despawn(healthBar.gameObject);
+		if (healthBar != null) {
+			VelteLix.GamePool.despawn(healthBar.gameObject);
+			healthBarGo = null;
+		}
 		TaskModule.Instance.OnDestroyObj(objId);
 		StartCoroutine (WaitForDestroyObject ());
 	}
