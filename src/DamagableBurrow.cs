@@ -20,8 +20,12 @@ public class DamagableBurrow : DamagableItem {
 			if(Life < 0){
 				if(mainRender)
 					mainRender.material.color = DamagedColor;
-				if (healthBar)
+				if (healthBar) {
+					HealthChange -= healthBar.SetHealth;
 					VelteLix.GamePool.despawn(healthBar.gameObject);
+					healthBar = null;
+					healthBarGo = null;
+				}
 			}
 		}
 	}
