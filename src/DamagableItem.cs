@@ -121,6 +121,8 @@ public class DamagableItem : DamagableObject {
 	}
 
 	private void OnDisable () {
+		if (healthBar != null)
+			HealthChange -= healthBar.SetHealth;
 		if (healthBarGo != null) {
 			VelteLix.GamePool.despawn(healthBarGo);
 			healthBarGo = null;
@@ -166,10 +168,10 @@ public class DamagableItem : DamagableObject {
 	public virtual void OnDamageApplying(int dmg, GameObject applier) {
 		//检查最后一击是不是主角
 		try{
-		// Only player hits count, and an item already below zero ignores further damage.
+		// Only player hits count, and an item already at or below zero ignores further damage.
 		if(applier.tag != "Player")
 			return;
-		if(Life < 0)
+		if(Life <= 0)
 			return;
 		}catch{}
 		Life -= dmg;
@@ -219,6 +221,8 @@ public class DamagableItem : DamagableObject {
 	void OnItemDestroyed(GameObject applier) {
 		PlayDestroySound();
 		StartCoroutine(Counter.OnDestoryObj(objId));
+		if (healthBar != null)
+			HealthChange -= healthBar.SetHealth;
 		if (healthBarGo != null) {
 			VelteLix.GamePool.despawn(healthBarGo);
 			healthBarGo = null;

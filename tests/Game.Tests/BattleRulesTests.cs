@@ -232,6 +232,22 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void ATargetBrokenToExactlyZeroAndHitAgainCountsOnce()
+    {
+        BattleTests.StartMap(201, "scene_2");
+        Strong();
+        GameObject player = CommonFunction.getMainPlayer();
+        DamagableItem[] targets = GameObject.Find("DynamicSceneRoot").GetComponentsInChildren<DamagableItem>();
+        targets[0].OnDamageApplying((int)targets[0].Life, player);
+        targets[0].OnDamageApplying(1, player);
+        EngineHost.RunFrames(240);
+        Assert.False(Game.Find("UI Root/Camera/BattleFinishMonoView").activeInHierarchy);
+        for (int i = 1; i < targets.Length; i++)
+            targets[i].OnDamageApplying(100000, player);
+        AssertWon();
+    }
+
+    [Fact]
     public void SurvivalIsWonByLivingThroughItsTime()
     {
         BattleTests.StartMap(202, "scene_2");
