@@ -59,7 +59,7 @@ public class DefendMapTypeCheck : MonoBehaviour
         {
             return ;
         }
-        _cloneXiaoGuo.transform.rotation =  new Quaternion(270f,0f,0f,1f);
+        _cloneXiaoGuo.transform.rotation =  Quaternion.Euler(270f,0f,0f);
         // The effect floats 1.5 units above the turret.
         _cloneXiaoGuo.transform.position = new Vector3(point.x, point.y + 1.5f, point.z);
         particles = _cloneXiaoGuo.GetComponentsInChildren<ParticleSystem>();
