@@ -76,6 +76,9 @@ public class DropItem : MonoBehaviour {
 			dropMethod.TryDropGold(ActualDropGold);
 		}
 		if(!StaticGameData.DropItemObjMap.ContainsKey(itemName)){
+			if(goldItemMutual && prob < goldProb){
+				dropMethod.TryDropGold(ActualDropGold);
+			}
 			return;
 		}
 		float testProb = 0;

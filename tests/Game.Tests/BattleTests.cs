@@ -301,6 +301,27 @@ public class BattleTests
         return drop;
     }
 
+    class GoldDrops : DropItemMethodBase
+    {
+        public int gold;
+        public GoldDrops(DropItem dropScript) : base(dropScript) {}
+        public override void TryDropGold(int goldAmount) { gold += goldAmount; }
+    }
+
+    [Fact]
+    public void AnObjectWithNoDropTableStillDropsItsGold()
+    {
+        StartMap(101, "scene_1");
+        DropItem box = new GameObject("Box").AddComponent<DropItem>();
+        box.itemName = "Box";
+        box.goldProb = 1;
+        box.ActualDropGold = 16;
+        GoldDrops drops = new GoldDrops(box);
+        box.dropMethod = drops;
+        box.OnDropItem();
+        Assert.Equal(16, drops.gold);
+    }
+
     [Fact]
     public void DroppedPickupsAreEatenForTheirEffect()
     {
