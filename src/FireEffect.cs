@@ -87,8 +87,8 @@ public class FireEffect : MonoBehaviour {
 		_renderArray = this.GetComponentsInChildren<SkinnedMeshRenderer>();
 		_hitFlash = this.GetComponent<HitFlash>();
 		_startTime = Time.time;
-		// The delay is read when the wait begins, so a later call that changes the delay only
-		// takes effect through a fresh enable.
+		// The wait rechecks the start time and delay each frame, so a later call that changes
+		// the delay takes effect at once.
 		StartCoroutine(Flash());
 	}
 	void OnDisable() {
@@ -111,7 +111,9 @@ public class FireEffect : MonoBehaviour {
 		if (enemyStatus == null) {
 			yield break;
 		}
-		yield return new WaitForSeconds(_delayTime);
+		while (Time.time < _startTime + _delayTime) {
+			yield return null;
+		}
 
 		// A zero stored speed means no freeze happened, so the speed is left alone.
 		if (_oldSpeed > 0) {
