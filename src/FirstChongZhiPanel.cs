@@ -44,6 +44,7 @@ public class FirstChongZhiPanel : MonoBehaviour {
 
     private void InitPanelItem(List<ShouChongItem> jiangpin)
     {
+        shouChong = jiangpin;
 
         int Id = 0;
         for (int i = 0; i < PrizeLists.Count; i++)
