@@ -82,8 +82,8 @@ public class FlyingDiscBullet : Bullet {
             RaycastHit rcHit = new RaycastHit();
             if (!Physics.Raycast(ray, out rcHit))
                 return;   
-            // This reflects the hit point, not the travel direction, about the surface normal.
-            Vector3 v = Vector3.Reflect(rcHit.point, rcHit.normal);
+            // This reflects the travel direction about the surface normal.
+            Vector3 v = Vector3.Reflect(transform.forward, rcHit.normal);
             transform.forward = v;
             Vector3 euler = transform.rotation.eulerAngles;
             // Pitch and roll are cleared so the disc keeps flying flat on the ground plane after
