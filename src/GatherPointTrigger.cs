@@ -77,9 +77,9 @@ public class GatherPointTrigger : MonoBehaviour
 
 		CharacterStatus charState = other.gameObject.GetComponent<CharacterStatus>();
 		OnCollectionBuffBegin(charState);
-		// Started before the object is deactivated, and Unity stops coroutines on inactive
-		// objects, so the buff effect may never be despawned here.
-		StartCoroutine(WaitForCD());
+		// Run on the player, because Unity stops coroutines on inactive objects and this object
+		// is deactivated next.
+		charState.StartCoroutine(WaitForCD());
 		gameObject.SetActive(false);
 		//朝collectArea报告
 		gatherArea.OnCollect();
