@@ -486,6 +486,7 @@ public class GlobalPlayerInfo : MonoBehaviour
         string actionName = (string)evt.data["button"];
 
         VelteLix.AlertModule.instance.hide();
+        VelteLix.AlertModule.instance.removeEventListener(VelteLix.Events.ALERT_EVENT, unlockCharacter);
         if (actionName == "Y")
         {
             // Switches to the newly unlocked character, keeping the current one if none was
