@@ -116,6 +116,8 @@ public class GuideUI : MonoBehaviour
 
     private GUIStyle shopButtonStyle;
 
+    private Coroutine autoCloseRoutine;
+
     /// <summary>
     /// Lazily attaches the component to the main camera on first use, so every access returns that
     /// same instance.
@@ -505,8 +507,18 @@ public class GuideUI : MonoBehaviour
         // Opening a board turns off the finger, mask and click blocker; the board's own
         // full-screen button does the blocking.
         ResetFingerGuideUIState();
-        StartCoroutine(WaitForAutoClose());
+        StopAutoCloseTimer();
+        autoCloseRoutine = StartCoroutine(WaitForAutoClose());
      }
+
+    private void StopAutoCloseTimer()
+    {
+        if (autoCloseRoutine != null)
+        {
+            StopCoroutine(autoCloseRoutine);
+            autoCloseRoutine = null;
+        }
+    }
 
     public void ShowGuideInfoBroad(ShowInfoFunc broadUIFunc, NotifyInfoFun onComfirmFunc,float delay=0)
     {
@@ -517,6 +529,7 @@ public class GuideUI : MonoBehaviour
             return;
         }
 
+        StopAutoCloseTimer();
         showYesButton = true;
         this.showGuideBroad = true;
         this.infoFunc = broadUIFunc;

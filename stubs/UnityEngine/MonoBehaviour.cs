@@ -53,6 +53,12 @@ namespace UnityEngine
 			EngineHost.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null)
+				routine.Stop();
+		}
+
 		public void StopAllCoroutines()
 		{
 			EngineHost.StopCoroutines(this, null);
