@@ -33,8 +33,10 @@ public class GunFlashLight : MonoBehaviour {
 	private Renderer[] _renders = null;
     private Transform _tempFlashParent;
     private float particleDelay = 0.3f;
+    private bool _flashStarted = false;
 	void Start()
 	{
+        light = GetComponent<Light>();
         if (light != null)
         {
             light.enabled = false;
@@ -52,9 +54,15 @@ public class GunFlashLight : MonoBehaviour {
 		}
 
 		StartCoroutine(flashLight());
+		_flashStarted = true;
 	}
     void OnEnable()
     {
+        if (_flashStarted)
+        {
+            StopAllCoroutines();
+            StartCoroutine(flashLight());
+        }
         if (light != null)
         {
             light.enabled = false;
@@ -115,6 +123,10 @@ public class GunFlashLight : MonoBehaviour {
         }
         else
         {
+            if (light != null)
+            {
+                light.enabled = false;
+            }
             light = null;
         }
 
