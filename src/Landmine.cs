@@ -29,6 +29,17 @@ public class Landmine : UnityEngine.MonoBehaviour
 		StartCoroutine(WaitForStart());
 	}
 	
+	void OnEnable()
+	{
+		GetComponentInChildren<UnityEngine.Renderer>().enabled
+			= true;
+		GetComponentInChildren<UnityEngine.ParticleSystem>().Play();
+		GetComponent<UnityEngine.Collider>().enabled
+			= false;
+			
+		StartCoroutine(WaitForStart());
+	}
+	
 	void Update()
 	{
 		

@@ -193,6 +193,25 @@ public class BattleTests
     }
 
     [Fact]
+    public void ALandmineTakenAgainFromThePoolArmsAndGoesOffAgain()
+    {
+        StartMap(101, "scene_1");
+        var thrown = CatchExceptions();
+        EngineHost.RunFrames(90);
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First(z => z.collider.enabled);
+            GameObject mine = GamePool.spawn("Skill/Landmine", true);
+            mine.transform.position = new Vector3(30, 0, 30 - 20 * i);
+            EngineHost.RunFrames(40);
+            zombie.transform.position = mine.transform.position;
+            EngineHost.RunFrames(2);
+            Assert.True(GamePool.inGCPool(mine));
+        }
+        Assert.Empty(thrown);
+    }
+
+    [Fact]
     public void ADefendBattleLostWhileTheHeroFiresEndsWithNoException()
     {
         StartMap(102, "scene_1");
