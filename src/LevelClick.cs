@@ -183,18 +183,26 @@ public class LevelClick : MonoBehaviour
                 if(VelteLix.GameData.levelPanelManager!=null){
                     VelteLix.GameData.levelPanelManager.refleshLevelTop();
                 }
-                string spriteName ="btn_checkpoint_5";
-                UIButton button = ButtonGo.GetComponent<UIButton>();
-                CommonFunction.ChangeButtonStatus(button, spriteName);
+                if(ButtonGo!=null){
+                    string spriteName ="btn_checkpoint_5";
+                    UIButton button = ButtonGo.GetComponent<UIButton>();
+                    CommonFunction.ChangeButtonStatus(button, spriteName);
 
-                setItemNameAndMapId(ButtonGo);
+                    setItemNameAndMapId(ButtonGo);
+                }else{
+                    ChlidLevelClickByID(mapID);
+                }
 
                 CommonFunction.pushMessage(StaticGameScripts.GetSceneScript("SelectLevel").GetScript("UnLockNewMapID"), true, false, true);
             }else{
                 CommonFunction.showMoneyPurchasePanel(true);
             }
         }else{
-            setItemNameAndMapId(ButtonGo);
+            if(ButtonGo!=null){
+                setItemNameAndMapId(ButtonGo);
+            }else{
+                ChlidLevelClickByID(mapID);
+            }
         }
     }
 
@@ -206,9 +214,12 @@ public class LevelClick : MonoBehaviour
     {
         string sceneID = id.ToString().Substring(0, 1);
         int realsceneid = int.Parse(sceneID);
-        if (PlayerStoreData.Instance.IsSceneAccessable(realsceneid))
+        this.ClickMapID = id;
+        this.ClickSceneID = realsceneid;
+        ButtonGo = null;
+        if (PlayerStoreData.Instance.IsSceneAccessable(realsceneid) || PlayerStoreData.Instance.UnLockMapIDs.Contains(id))
         {//有访问此场景的权限
-            if (PlayerStoreData.Instance.IsMapAccessable(id))
+            if (PlayerStoreData.Instance.IsMapAccessable(id) || PlayerStoreData.Instance.UnLockMapIDs.Contains(id))
             { 
                 GlobalPlayerInfo.instance.nextLevelName = StaticGameData.SceneDatas[id / 100 - 1].sceneName;
 
