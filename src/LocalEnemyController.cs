@@ -75,10 +75,11 @@ public class LocalEnemyController : EnemyController {
 
     public override void ApplyDamage(BuffDmgInfo dmgInfo) {
 
-        // A hit with a duration is spread into ticks: the per-second damage is applied every 0.2
-        // s. For example, 30 damage over 3 s gives ticks of 10 each, 15 in all.
+        // A hit with a duration is spread into ticks: dmg is the damage per second, and a 0.2 s
+        // share of it is applied every 0.2 s. For example, 10 per second over 3 s gives ticks of 2
+        // each, 15 in all.
         if(dmgInfo.duration > 0) {
-            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmgInfo.dmg/dmgInfo.duration, 3, dmgInfo.applier, dmgInfo.dmgType, 0), dmgInfo.duration));
+            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmgInfo.dmg*0.2f, 3, dmgInfo.applier, dmgInfo.dmgType, 0), dmgInfo.duration));
             return;
         }
         

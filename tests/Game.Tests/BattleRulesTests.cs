@@ -50,6 +50,21 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void DamageOverTimeTakesItsPerSecondDamageForEachSecondOfItsDuration()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        EnemyStatus status = GameData.battleSceneManager.spawnManager.aliveZombies.First().GetComponent<EnemyStatus>();
+        float health = status.currentHealth;
+        float tick = status.CalculateActualDamage(health * 0.05f);
+
+        // A burn of a quarter of the health per second, for 2 s, as FireBurn sets it off.
+        status.GetComponent<LocalEnemyController>().ApplyDamage(new BuffDmgInfo(health * 0.25f, BuffTypes.DMG, CommonFunction.getMainPlayer(), DamageType.Item, 2));
+        EngineHost.RunFrames(90);
+        Assert.InRange(health - status.currentHealth, tick * 9.5f, tick * 11.5f);
+    }
+
+    [Fact]
     public void TenKillsInAStreakShowAndDropTheTablesRewardAndAPauseOfMoreThanTwoSecondsStartsAgain()
     {
         BattleTests.StartMap(101, "scene_1");
