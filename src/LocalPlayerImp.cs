@@ -158,12 +158,11 @@ public class LocalPlayerImp : PlayerControllerImp
 
     public override void OnGetGold(int gold)
     {
-        // The adjusted amount is computed, but the store, tasks and statistics all receive the raw
-        // gold value.
+        // The adjusted amount is computed, and the store, tasks and statistics all receive it.
         int actualGold = charState.ActualCollectGold(gold);
-        PlayerStoreData.Instance.Gold += gold;
-        TaskModule.Instance.OnCollectGold(gold);
-        playerStatistics.OnCollectGold(gold);
+        PlayerStoreData.Instance.Gold += actualGold;
+        TaskModule.Instance.OnCollectGold(actualGold);
+        playerStatistics.OnCollectGold(actualGold);
     }
 
     public override void OnGetBuff(PlayerBuff buffID, float duration, float buffValue)

@@ -365,6 +365,18 @@ public class BattleTests
     }
 
     [Fact]
+    public void AGoldBuffRaisesTheGoldThatTheHeroCollects()
+    {
+        StartMap(101, "scene_1");
+        PlayerController hero = CommonFunction.getMainPlayer().GetComponent<PlayerController>();
+        hero.OnTryAddBuff(PlayerBuff.ExtraGold, 10, 0.5f);
+        int gold = PlayerStoreData.Instance.Gold;
+
+        hero.OnTryCollectGold(100);
+        Assert.Equal(gold + 150, PlayerStoreData.Instance.Gold);
+    }
+
+    [Fact]
     public void TheSuitcaseOfTheBossMapLendsItsGunToAWeakerOneAndPaysAStrongerOne()
     {
         StartMap(203, "scene_2", setUp: () => PlayerStoreData.Instance.Level = 10);
