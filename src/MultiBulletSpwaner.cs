@@ -116,10 +116,10 @@ public class MultiBulletSpwaner : BulletSpawner
                 // centered on the aim.
                 singleBulletGo.transform.rotation = singleBulletGo.transform.rotation * angleOff;
 
-                // Pushes each bullet a random 0.1 to 0.6 of bulletForwad along its own fan angle
-                // so the bullets do not overlap at the muzzle; bulletForwad is not normalized, so
-                // a far aim target pushes them farther.
-                singleBulletGo.transform.position += angleOff * bulletForwad * MathUtil.random(0.1f, 0.6f);
+                // Pushes each bullet a random 0.1 to 0.6 of the unit bulletForwad along its own fan angle
+                // so the bullets do not overlap at the muzzle; the push does not depend on how far
+                // the aim target is.
+                singleBulletGo.transform.position += angleOff * bulletForwad.normalized * MathUtil.random(0.1f, 0.6f);
                 singleBulletGo.SetActive(true);
                 Bullet bulletScript = singleBulletGo.GetComponent<Bullet>();
                 bulletScript.enabled = true;
