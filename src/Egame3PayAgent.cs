@@ -118,7 +118,7 @@ public class Egame3PayAgent : MonoBehaviour
             else
             {
                 Debug.Log("5pay success  is  null ; OnEgameCancel:"+OnEgameCancel);
-                OnEgameCancel();
+                if (OnEgameCancel != null) OnEgameCancel();
             }
 
         }
@@ -132,13 +132,13 @@ public class Egame3PayAgent : MonoBehaviour
             else
             {
                 Debug.Log("7pay faild is null, OnEgameCancel:" + OnEgameCancel);
-                OnEgameCancel();
+                if (OnEgameCancel != null) OnEgameCancel();
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
             Debug.Log("8eorror  data=" + code+" OnEgameCancel:"+OnEgameCancel);
-            OnEgameCancel();
+            if (OnEgameCancel != null) OnEgameCancel();
         }
 
     }

@@ -116,7 +116,7 @@ public class EgamePayAgent : MonoBehaviour
             }
             else
             {
-                OnEgameCancel();
+                if (OnEgameCancel != null) OnEgameCancel();
                 Debug.Log("pay success  is  null ");
             }
             
@@ -130,13 +130,13 @@ public class EgamePayAgent : MonoBehaviour
             }
             else
             {
-                OnEgameCancel();
+                if (OnEgameCancel != null) OnEgameCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnEgameCancel();
+            if (OnEgameCancel != null) OnEgameCancel();
             Debug.Log("eorror  data=" + code);
         }
 

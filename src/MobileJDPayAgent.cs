@@ -107,7 +107,7 @@ public class MobileJDPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("pay success  is  null ");
-                OnMobileJDCancel();
+                if (OnMobileJDCancel != null) OnMobileJDCancel();
             }
             
         }
@@ -121,12 +121,12 @@ public class MobileJDPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("pay faild is null");
-                OnMobileJDCancel();
+                if (OnMobileJDCancel != null) OnMobileJDCancel();
             }
         }
         else
         {
-            OnMobileJDCancel();
+            if (OnMobileJDCancel != null) OnMobileJDCancel();
             Debug.Log("eorror  data=" + code);
         }
 

@@ -109,7 +109,7 @@ public class MobileMMPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("PayResult=Pay Success2");
-                OnMobileMMCancel();
+                if (OnMobileMMCancel != null) OnMobileMMCancel();
                 Debug.Log("pay success  is  null ");
             }
 
@@ -123,13 +123,13 @@ public class MobileMMPayAgent : MonoBehaviour
             }
             else
             {
-                OnMobileMMCancel();
+                if (OnMobileMMCancel != null) OnMobileMMCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnMobileMMCancel();
+            if (OnMobileMMCancel != null) OnMobileMMCancel();
             Debug.Log("eorror  data=" + code);
         }
 

@@ -147,7 +147,7 @@ public class NbSdkPayAgent : MonoBehaviour
             else
             {
                 //////91购买成功后并没有赋值初始化
-                OnNbPayCancel();
+                if (OnNbPayCancel != null) OnNbPayCancel();
                 Debug.Log("pay success  is  null ");
             }
 
@@ -161,21 +161,20 @@ public class NbSdkPayAgent : MonoBehaviour
             }
             else
             {
-                OnNbPayCancel();
+                if (OnNbPayCancel != null) OnNbPayCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnNbPayCancel();
+            if (OnNbPayCancel != null) OnNbPayCancel();
             Debug.Log("eorror  data=" + code);
         }
-
-        if (code.Equals(PHONE_LOGIN_SUCCESS))
+        else if (code.Equals(PHONE_LOGIN_SUCCESS))
         {
             if (Application.loadedLevelName != "BeginScene")
             {
-                OnNbPayCancel();
+                if (OnNbPayCancel != null) OnNbPayCancel();
                 IsBuyToken = true;
                 StartPayment(value, info, "-1");
             }

@@ -128,7 +128,7 @@ public class Unicom3PayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) OnUnicomCancel();
                 Debug.Log("pay success  is  null ");
             }
         }
@@ -141,13 +141,13 @@ public class Unicom3PayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) OnUnicomCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {	//登陆失败
-            OnUnicomCancel();
+            if (OnUnicomCancel != null) OnUnicomCancel();
             Debug.Log("eorror  data=" + code);
         }
     }

@@ -124,7 +124,7 @@ public class UnicomPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("pay success  is  null ");
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) OnUnicomCancel();
             }
         }
         else if (code.Equals(PHONE_PAYMENT_FAILURE))
@@ -136,13 +136,13 @@ public class UnicomPayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) OnUnicomCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {	//登陆失败
-            OnUnicomCancel();
+            if (OnUnicomCancel != null) OnUnicomCancel();
             Debug.Log("eorror  data=" + code);
         }
     }

@@ -106,7 +106,7 @@ public class XiaoMiPayAgent : MonoBehaviour
             }
             else
             {
-                OnXMPayCancel();
+                if (OnXMPayCancel != null) OnXMPayCancel();
                 Debug.Log("pay success  is  null ");
             }
         }
@@ -119,13 +119,13 @@ public class XiaoMiPayAgent : MonoBehaviour
             }
             else
             {
-                OnXMPayCancel();
+                if (OnXMPayCancel != null) OnXMPayCancel();
                 Debug.Log("pay faild is null");
             }
         }
         else if (type.Equals(PHONE_LOGIN_FAILURE))
         {	//登陆失败
-            OnXMPayCancel();
+            if (OnXMPayCancel != null) OnXMPayCancel();
             Debug.Log("eorror  data=" + type);
         }
     }

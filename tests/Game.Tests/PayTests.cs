@@ -227,4 +227,19 @@ public class PayTests
         Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
         Assert.False(BattleConversionModule.instance.isZhiFu);
     }
+
+    [Fact]
+    public void NinetyOnesRefusedLoginAtTheStartWithNoPurchaseOpenIsNoError()
+    {
+        Game.Start();
+        GlobalPlayerInfo.instance.payChannel = IAPPlugin.NbPay;
+        Object.Destroy(Game.Find("MobileMMPayAgent"));
+        NbSdkPayAgent agent = Scenes.Node("I91MobileAgent", null, typeof(NbSdkPayAgent)).GetComponent<NbSdkPayAgent>();
+        EngineHost.RunFrames(1);
+        var thrown = BattleTests.CatchExceptions();
+        agent.CanBeginScene("");
+        EngineHost.RunFrames(3);
+        Assert.Single(Payments("ndLogin"));
+        Assert.Empty(thrown);
+    }
 }
