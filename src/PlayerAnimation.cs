@@ -70,6 +70,7 @@ public class MoveAnimState : AnimStateBase
                 if (shootState.Active)
                 {
                     shootState.OnExitState();
+                    shootState.shoot = false;
                 }
                 AnimationState run = animController.animation[animController.run.name];
                 run.weight = 1 - idleWeight;
@@ -110,10 +111,10 @@ public class MoveAnimState : AnimStateBase
                 // bestAnimation is always set here, since every distance is below Infinity, unless
                 // every entry of moveAnimations is null. In that case the dereference fails.
                 animController.animation.CrossFade(bestAnimation.clip.name, 0.05f);
-                // Playback rate is actual speed over the clip's authored speed. The components of
-                // velocity are summed rather than taking a magnitude. Example: speed 3 against a
+                // Playback rate is actual speed over the clip's authored speed, taken as the
+                // magnitude of its velocity. Example: speed 3 against a
                 // clip velocity of (0,0,1.5) plays at 2x.
-                animController.animation[bestAnimation.clip.name].speed = animController.speed / Mathf.Abs(bestAnimation.velocity.x + bestAnimation.velocity.y + bestAnimation.velocity.z);
+                animController.animation[bestAnimation.clip.name].speed = animController.speed / bestAnimation.velocity.magnitude;
             }
         }
         else
