@@ -103,9 +103,10 @@ public class PlayerControllerImp : MonoBehaviour
 	// Sync shoot dir
 	public virtual void SyncShootDir(Vector2 dir, Transform lookAtTransform)
 	{
-		// Repeated input equal to the last direction is ignored, so walk speed and facing are only
-		// recomputed on change.
+		// Repeated input equal to the last direction skips the joystick state update, so walk speed
+		// is only recomputed on change. Facing and aim are still refreshed every call.
 		if(MathUtil.comparePosition(_oldShootDir,dir)){
+			BodyRotation(dir, lookAtTransform);
 			return;
 		}
 		_oldShootDir.x=dir.x;
