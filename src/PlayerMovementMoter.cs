@@ -171,6 +171,10 @@ public class PlayerMovementMoter : MonoBehaviour {
     public Vector3 shootTargetPosition {
         get { return _shootTargetPosition; }
         set {
+            if (MathUtil.comparePosition(value, Vector3.zero)) {
+                _shootTargetPosition = Vector3.zero;
+                return;
+            }
             Vector3 targetPos, standardPos, sourcePosOfWeapon;
             float tempDistance = 10.0f;
             targetPos = value;
@@ -231,7 +235,7 @@ public class PlayerMovementMoter : MonoBehaviour {
         Vector3 newDir = newFaceDir;
 
         // 射撃もしてないが、移動してる時
-        if (MathUtil.comparePosition(FaceDir, Vector3.zero) &&
+        if (MathUtil.comparePosition(newFaceDir, Vector3.zero) &&
             !MathUtil.comparePosition(MoveDir, Vector3.zero) &&
             rightJoystickActive == false) {
             newDir = MoveDir;
