@@ -876,7 +876,7 @@ public class PlayerStoreData
         bool upLevel = false;
         // Leftover experience carries over, and several levels can be gained at once. With 100
         // needed per level, 80 + 250 = 330 becomes level +3 with 30 left.
-        while (Exp >= StaticGameData.GetLevelExp(Level))
+        while (Level < CsConst.MaxLevel && Exp >= StaticGameData.GetLevelExp(Level))
         {
             Exp -= StaticGameData.GetLevelExp(Level);
             // The selected hero loses the same amount that was needed for the player level. Its

@@ -88,4 +88,14 @@ public class SaveTests
         Assert.True(PlayerStoreData.Instance.firstPlayGame);
         Assert.Equal(CommonFunction.GetInitGold(), PlayerStoreData.Instance.Gold);
     }
+
+    [Fact]
+    public void ExperienceRaisesTheLevelNoFurtherThanTheTop()
+    {
+        Game.Start();
+        PlayerStoreData player = PlayerStoreData.Instance;
+        player.Level = CsConst.MaxLevel - 1;
+        Assert.True(player.AddExp(20000));
+        Assert.Equal(CsConst.MaxLevel, player.Level);
+    }
 }
