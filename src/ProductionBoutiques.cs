@@ -188,7 +188,7 @@ public class ProductionBoutiques : MonoBehaviour
             temp.Level = int.Parse(node.Attributes["Level"].Value);
             temp.MainType = int.Parse(node.Attributes["MainType"].Value);
             temp.Type = int.Parse(node.Attributes["Type"].Value);
-            temp.Odds = float.Parse(node.Attributes["Odds"].Value);
+            temp.Odds = float.Parse(node.Attributes["Odds"].Value, System.Globalization.CultureInfo.InvariantCulture);
             temp.ValueNumber = int.Parse(node.InnerText);
             // The "bg_" prefix is removed again by ParseImagePath when saving, e.g. "gold" becomes
             // "bg_gold" here and "gold" on save.
