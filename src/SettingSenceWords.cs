@@ -60,7 +60,7 @@ public class SettingSenceWords : MonoBehaviour
 			keys = new string[]{"btnNetPanelSure", "btnNetPanelClose", "WebWarn", "0", "HasNet", "Cancel", "Sure"};
 			break;
 		case PanelName.MuitGameName:
-			keys = new string[]{"btnCanelNamePanel", "btnClickSureBtn", "WarnName_head_00", "WarnName_head_01", "0", "InputNameWarmTips", "InputNameWord", "Cancel", "Sure"};
+			keys = new string[]{"btnCanelNamePanel", "btnClickSureBtn", "WarnName_head_00", "WarnName_head_01", "0", "InputNameWarmTips", "InputNameWord", "Sure", "Cancel"};
 			break;
 		case PanelName.MuitGamePass:
 			keys = new string[]{"btnPassPanelSure", "btnPassPanelClose", "Warn_head_00", "0", "InputPassWord", "Cancel", "Sure"};
@@ -93,7 +93,7 @@ public class SettingSenceWords : MonoBehaviour
 	{
 		if (key == "HasNet") {
 			// Splits the HasNet text every 15 characters.
-			return InsertFormat (StaticGameScripts.GetSceneScript ("MainMenu").GetScript (key), 15, "/r/n");
+			return InsertFormat (StaticGameScripts.GetSceneScript ("MainMenu").GetScript (key), 15, "\n");
 		}
 		
 		return StaticGameScripts.GetSceneScript ("MainMenu").GetScript (key);
