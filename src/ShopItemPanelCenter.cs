@@ -600,10 +600,13 @@ public class ShopItemPanelCenter : MonoBehaviour
             shoptask.ItemPic.MakePixelPerfect();
             shoptask.LeftUpPic.gameObject.SetActive(false);
 
-            shoptask.LeftDownPic2.gameObject.SetActive(false);
-            shoptask.LeftDownPic1.gameObject.SetActive(true);
-            // The price shown is always the level-1 upgrade price, whatever level the skill is at.
-            shoptask.LeftDown.text = skillData.GetUpgradePrice(1).ToString();
+            // The price and currency icon shown are those of the next level the upgrade would buy.
+            CharacterSkillData ownedSkill = PlayerStoreData.Instance.SelectedChar.GetSkill(skillData.SkillID);
+            int priceLevel = ownedSkill != null ? Mathf.Min(ownedSkill.skillLevel + 1, skillData.MaxSkillLv) : 1;
+            bool payGold = skillData.UseGold(priceLevel);
+            shoptask.LeftDownPic2.gameObject.SetActive(!payGold);
+            shoptask.LeftDownPic1.gameObject.SetActive(payGold);
+            shoptask.LeftDown.text = skillData.GetUpgradePrice(priceLevel).ToString();
             shoptask.RightDown.gameObject.SetActive(false);
 
 
@@ -653,6 +656,7 @@ public class ShopItemPanelCenter : MonoBehaviour
                     // label.
                     if (currentLevel == skillData.MaxSkillLv)
                     {
+                        shoptask.LeftDownPic2.gameObject.SetActive(false);
                         shoptask.LeftDownPic1.gameObject.SetActive(false);
                         shoptask.LeftDown.gameObject.SetActive(false);
                         GameObjectUtil.show(shoptask.ButtonSkill1.gameObject);

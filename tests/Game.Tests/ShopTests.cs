@@ -92,6 +92,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void ASkillCardShowsThePriceAndMoneyOfItsNextLevel()
+    {
+        Game.Open("ShopNew");
+        PlayerStoreData player = PlayerStoreData.Instance;
+        SkillData skill = StaticGameData.CharSkillData[1][0];
+        player.SelectedChar.UpgradeSkill(skill.SkillID, 2);
+        Game.Click(Shop + "ButtonSkill");
+        const string Card = "UI Root/Camera/ScollViewShop/ShopUiGrid/ShopTaskItem(Clone)/";
+        Assert.Equal(skill.GetUpgradePrice(3).ToString(), Game.Label(Card + "LeftDown"));
+        Assert.Equal(skill.UseGold(3), Game.Find(Card + "LeftDownPic1").activeSelf);
+        Assert.Equal(!skill.UseGold(3), Game.Find(Card + "LeftDownPic2").activeSelf);
+    }
+
+    [Fact]
     public void NotEnoughGoldUpgradesNothingAndTheBillingItOpensAnswersUnpaid()
     {
         Game.Open("ShopNew");
