@@ -11,6 +11,11 @@ public class ShowChangeGun : MonoBehaviour {
 	void Start () {
         weaponInfo.transform.localScale = new Vector3(0.3f, 0.3f, 1);
 	}
+
+	void OnEnable () {
+        timeflag = 0;
+        weaponInfo.transform.localScale = new Vector3(0.3f, 0.3f, 1);
+	}
 	
     void Update()
     {

@@ -377,6 +377,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheCoverOfATrialGunClosesItselfForEverySuitcase()
+    {
+        StartMap(203, "scene_2", setUp: () => PlayerStoreData.Instance.Level = 10);
+        for (int i = 0; i < 2; i++)
+        {
+            DropAtHero(2107);
+            GameObject cover = Game.Find("UI Root/Camera/Anchor/MainPanel/TempCover");
+            Assert.True(cover.activeSelf);
+            EngineHost.RunFrames(90);
+            Assert.True(GamePool.inGCPool(cover));
+            EngineHost.RunFrames(30 * 12);
+        }
+    }
+
+    [Fact]
     public void TheSuitcaseOfTheBossMapLendsItsGunToAWeakerOneAndPaysAStrongerOne()
     {
         StartMap(203, "scene_2", setUp: () => PlayerStoreData.Instance.Level = 10);
