@@ -99,9 +99,12 @@ public class SingleHandFireGun : Weapon {
         base.StartFire();
         Debug.Log("SingleHandFireGun StartFire");
 
-        _fireBullet.show();
+        if (_fireBullet != null)
+        {
+            _fireBullet.show();
 
-        showParticles();
+            showParticles();
+        }
     }
     public override void StopFire(bool destory = false)
     {
@@ -187,7 +190,7 @@ public class SingleHandFireGun : Weapon {
         }
         float delay = 0.2f;
         _fireClose = false;
-        while (this.enabled)
+        while (this.enabled && _fireBullet != null)
         {
             // The spray turns off if fire is released or no shot has been made for one second.
             if (Time.time - _shootTime > 1.0f || (_playerController != null &&  !_playerController.fire))
@@ -214,7 +217,7 @@ public class SingleHandFireGun : Weapon {
                 yield return new WaitForSeconds(CDTime);
             }
         }
-        // Reached only when the component is disabled, letting the next shot start a new tick.
+        // Reached when the component is disabled or the bullet was returned to the pool, letting the next shot start a new tick.
         _fireClose = true;
 
         hideParticles();
