@@ -180,6 +180,8 @@ public class SlotMachineController : MonoBehaviour
 		if (IsFree.Equals (1)) {
 
 			int propD = 5;
+			if (!isInput)
+				return;
 			if (CheckCurrorDFI (propD)) {
 				Spin ();
 			} else {

@@ -225,4 +225,19 @@ public class LuckyWheelTests
         Assert.Equal(startDiamonds - 5 + diamonds.ValueNumber, player.Diamond);
         Assert.Equal(diamonds.ValueNumber + "钻石", Game.Label(Slot + "GetRewardPanel/RewardDes"));
     }
+
+    [Fact]
+    public void APullWhileTheReelsTurnCostsNothing()
+    {
+        Game.Open("LuckyWheel");
+        PlayerStoreData player = PlayerStoreData.Instance;
+        Game.Click(Slot + "MachinePanel/PullRod");
+        EngineHost.RunFrames(150);
+        int diamonds = player.Diamond;
+
+        Game.Click(Slot + "MachinePanel/PullRod");
+        EngineHost.RunFrames(30);
+        Game.Click(Slot + "MachinePanel/PullRod");
+        Assert.Equal(diamonds - 5, player.Diamond);
+    }
 }
