@@ -40,7 +40,7 @@ public class SlotMachineData : MonoBehaviour
 			it.Type = int.Parse (node.Attributes ["Type"].Value);
 			it.ValueNumber = int.Parse (node.Attributes ["Number"].Value);
 			it.PropID = node.Attributes ["PropID"].Value;
-			it.Odds = float.Parse (node.Attributes ["Probability"].Value);
+			it.Odds = float.Parse (node.Attributes ["Probability"].Value, System.Globalization.CultureInfo.InvariantCulture);
 			
 			list.Add (it);
 		}

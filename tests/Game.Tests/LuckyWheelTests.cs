@@ -227,6 +227,23 @@ public class LuckyWheelTests
     }
 
     [Fact]
+    public void TheSlotMachinesOddsReadAlikeOnAPhoneSetToGerman()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Game.Open("LuckyWheel");
+            SlotMachineDataManager manager = Game.Find(Slot).GetComponent<SlotMachineDataManager>();
+            Assert.Equal(0.3f, manager.isFreeData[0].Odds);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void APullWhileTheReelsTurnCostsNothing()
     {
         Game.Open("LuckyWheel");
