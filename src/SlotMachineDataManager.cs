@@ -128,25 +128,25 @@ public class SlotMachineDataManager : MonoBehaviour
 			ShowUpdateGoldByBoutique (item.ValueNumber);
 			data.Type = SlotMachinePrizetype.Gold;
 			data.Num = item.ValueNumber;
-			return null;
+			return data;
 			
 		case 2:
 			ShowUpdateGoldByBoutique (item.ValueNumber);
 			data.Type = SlotMachinePrizetype.Gold;
 			data.Num = item.ValueNumber;
-			return null;
+			return data;
 			
 		case 3:
 			ShowUpdateGoldByBoutique (item.ValueNumber);
 			data.Type = SlotMachinePrizetype.Gold;
 			data.Num = item.ValueNumber;
-			return null;
+			return data;
 			
 		case 4:
 			ShowUpdateDFI (item.ValueNumber);
 			data.Type = SlotMachinePrizetype.Diamond;
 			data.Num = item.ValueNumber;
-			return null;
+			return data;
 
 		default:
 			return null;
