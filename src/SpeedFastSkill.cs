@@ -30,6 +30,7 @@ public class SpeedFastSkill : SkillBase {
         // The mover holds its own speed, so it must be refreshed after the bonus changes.
         controller.GetComponent<PlayerMovementMoter>().WalkSpeed = status.MSpeed;
 
+        timeLeft = duration;
         active = true;
         avaliable = false;
         
@@ -41,7 +42,7 @@ public class SpeedFastSkill : SkillBase {
 
         if (timeLeft > 0) {
             timeLeft -= Time.deltaTime;
-            buff.duration = timeLeft;
+            if (buff != null) buff.duration = timeLeft;
         } else {
             EndSkill();
         }
@@ -51,6 +52,7 @@ public class SpeedFastSkill : SkillBase {
         status.buffManager.RemoveBuff(PlayerBuff.SpeedFast);
         // The same amount is subtracted, so bonuses stacked by other sources stay intact.
         status.buffAttribute.mSpeedPer -= speedIncreasePer;
+        controller.GetComponent<PlayerMovementMoter>().WalkSpeed = status.MSpeed;
         active = false;
         VelteLix.GamePool.despawn(fx);
     }
