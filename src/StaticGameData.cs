@@ -83,8 +83,7 @@ public static class StaticGameData
     }
 
     /// <summary>
-    /// Rebuilds a fresh map on every call, but the row list is cached after the first load, so the
-    /// map is filled only on that first call and every later call returns an empty map.
+    /// Rebuilds a fresh map on every call from the row list, which is cached after the first load.
     /// </summary>
     public static Dictionary<int, WaveLevelInfoClean> WaveLevelInfoDatas
     {
@@ -97,6 +96,8 @@ public static class StaticGameData
             {
                 TextAsset asset = SceneTools.LoadResources("WaveLevelInfo", typeof(TextAsset)) as TextAsset;
                 waveLevelInfoDataList = WaveLevelInfoData.LoadWaveLevelInfoData(asset.text);
+            }
+            {
 
                 // Zero doubles as "no group yet", so a row whose ID is 0 first in the file would
                 // be appended to a null group.
@@ -127,9 +128,9 @@ public static class StaticGameData
                         waveLevelInfoClean.powerClean.Add(waveLevelInfoDataList[i].power);//战力
                     }
 
-                    // Throws KeyNotFoundException or ArgumentOutOfRangeException unless weapon 71
-                    // exists with at least three rows.
-                    Debug.Log("~~~~~~~~~~waveLevelInfoCleanMap:" + waveLevelInfoCleanMap[71].dmgClean[2]);
+                    // Logs only when weapon 71 exists with at least three rows.
+                    if (waveLevelInfoCleanMap.ContainsKey(71) && waveLevelInfoCleanMap[71].dmgClean.Count > 2)
+                        Debug.Log("~~~~~~~~~~waveLevelInfoCleanMap:" + waveLevelInfoCleanMap[71].dmgClean[2]);
                 }
             }
             return waveLevelInfoCleanMap;
@@ -303,9 +304,9 @@ public static class StaticGameData
                     }
                     else
                     {
-                        // Concat is lazy and its result is discarded, so characters that already
-                        // have skills keep only their own.
-                        skillData[charID].Concat(list);
+                        // Characters that already have skills get the full list appended to
+                        // their own.
+                        skillData[charID].AddRange(list);
                     }
 
                 }
