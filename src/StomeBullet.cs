@@ -43,8 +43,8 @@ public class StomeBullet : Bullet {
 			// 射击方向撞墙
             RaycastHit rcHit = new RaycastHit();
             if (Physics.Raycast(ray, out rcHit, putBulletRange)) {
-                // This uses the hit object's origin, not the hit point.
-                _targetPos = rcHit.transform.position;
+                // This uses the hit point on the object.
+                _targetPos = rcHit.point;
             } else {
                 _targetPos = ray.GetPoint(2);
             }
@@ -119,7 +119,7 @@ public class StomeBullet : Bullet {
         while (this.enabled) {
             // The first tick waits 1 second, and the total lifetime stays timeCounter: with 7,
             // ticks stop after about 7 seconds since enabling.
-            if (Time.time - _startTime > timeCounter - sizeDelay) {
+            if (Time.time - _startTime > timeCounter) {
                 this.enabled = false;
                 hideParticles();
                 yield break;
