@@ -197,6 +197,7 @@ public class TaskStringAll : MonoBehaviour {
     {
         contentStr.text =StaticGameScripts.GetSceneScript("SelectLevel").GetScript("UnlockEndlessGameMode");
         SureButton.GetComponent<UIButtonMessage>().functionName = "UnlockEndlessMode";
+        CloseButton.GetComponent<UIButtonMessage>().functionName = "WaitMin";
         OpenUnLockWindow();
     }
 
