@@ -51,6 +51,7 @@ public class TeddyDecoyItemSkill : ItemSkillBase
 
     public override void EndSkill()
     {
+        active = false;
         avaliable = true;
     }
 
