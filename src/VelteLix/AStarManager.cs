@@ -182,7 +182,7 @@ namespace VelteLix
         {
             NavMeshPath path = new NavMeshPath();
             NavMesh.CalculatePath(srcPos, destPos, 1, path);
-            if (path.corners != null && path.corners.Length > 0)
+            if (path.status == NavMeshPathStatus.PathComplete && path.corners != null && path.corners.Length > 0)
             {
                 return true;
             }

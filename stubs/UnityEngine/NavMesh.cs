@@ -15,10 +15,12 @@ namespace UnityEngine
 				if (!c.isTrigger && Physics.RaycastCollider(c, ray, d.magnitude, out hit))
 				{
 					path.corners = new Vector3[0];
+					path.status = NavMeshPathStatus.PathInvalid;
 					return false;
 				}
 			}
 			path.corners = new Vector3[] { sourcePosition, targetPosition };
+			path.status = NavMeshPathStatus.PathComplete;
 			return true;
 		}
 	}

@@ -4,5 +4,6 @@ namespace UnityEngine
 	public sealed class NavMeshPath
 	{
 		public Vector3[] corners = new Vector3[0];
+		public NavMeshPathStatus status = NavMeshPathStatus.PathInvalid;
 	}
 }
