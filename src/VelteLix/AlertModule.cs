@@ -70,6 +70,7 @@ namespace VelteLix
             // _data is cleared after dispatch so the next dialog does not carry over the previous
             // payload.
             this._data = null;
+            yesCallPointer = null;
 
             if (noCallPointer != null)
             {
@@ -87,6 +88,7 @@ namespace VelteLix
             _event.data.put("data", this._data);
             this.dispatch(_event);
             this._data = null;
+            noCallPointer = null;
             if (yesCallPointer != null)
             {
                 yesCallPointer(null);
