@@ -17,8 +17,8 @@ namespace VelteLix
         private UnityEngine.GameObject _container;
 
         /// <summary>
-        /// Material name to the list of CombineInstance for that material. Rebuilt whenever
-        /// _needRefresh is set.
+        /// Material name to the list of CombineInstance for that material. Rebuilt on every
+        /// tick.
         /// </summary>
         private HashMap _matMap;
         /// <summary>
@@ -218,7 +218,7 @@ namespace VelteLix
 
         /// <summary>
         /// Rebuilds the merged mesh of every material each call, because bullet transforms change
-        /// every frame. Regrouping by material happens only when _needRefresh is set.
+        /// every frame. Hiding of unused merged objects happens only when _needRefresh is set.
         /// </summary>
         private void tick(Events evt)
         {
@@ -233,7 +233,7 @@ namespace VelteLix
             BulletCombineBean info = null;
             UnityEngine.GameObject go = null;
 
-            if (_needRefresh)
+            bool regroup = _needRefresh;
             {
                 _needRefresh = false;
 
@@ -278,6 +278,7 @@ namespace VelteLix
 
                 // Hides every merged object. The loop below re-enables only those whose material
                 // still has entries, so materials no longer used stay hidden.
+                if (regroup)
                 for (int i = 0; i < _matGoList.Count; ++i)
                 {
                     go = _matGoList[i];
@@ -292,8 +293,8 @@ namespace VelteLix
                 }
             }
 
-            // Between refreshes the same lists are reused. Their CombineInstance transforms were
-            // captured at refresh time, so they are not re-read here.
+            // The lists are rebuilt every call, so their CombineInstance transforms are read
+            // from the bullets' current positions.
             ArrayList keyList = _matMap.getKeyList();
 
             for (int i = 0; i < keyList.Count; ++i)
