@@ -214,7 +214,10 @@ namespace VelteLix
             Debug.Log("closeClick");
             hide();
 
-            GameData.eventHandleFunction.SetActiveRotate(true);
+            if (GameData.eventHandleFunction != null)
+            {
+                GameData.eventHandleFunction.SetActiveRotate(true);
+            }
         }
 
         #endregion

@@ -92,7 +92,10 @@ namespace VelteLix {
 
         private void hideComplete(Events evt)
         {
-            GameData.eventHandleFunction.SetActiveRotate(true);
+            if (GameData.eventHandleFunction != null)
+            {
+                GameData.eventHandleFunction.SetActiveRotate(true);
+            }
             // The sign-in gift opens at most once per run, guarded by GameData.recvGiftWin, and
             // only if cancel was pressed and a gift can be claimed.
             if (_alertDaySign && PlayerStoreData.Instance.checkGetGift() 

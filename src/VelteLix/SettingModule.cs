@@ -91,7 +91,10 @@ namespace VelteLix
 
             // Volume changes are saved only when the window closes.
             PlayerStoreData.Instance.SaveData();
-            GameData.eventHandleFunction.SetActiveRotate(true);
+            if (GameData.eventHandleFunction != null)
+            {
+                GameData.eventHandleFunction.SetActiveRotate(true);
+            }
     
         }
 
