@@ -155,7 +155,7 @@ namespace VelteLix
             BuffDmgInfo bulletInfo = (BuffDmgInfo)obj;
             if (bulletInfo == null)
             {
-                bulletInfo = new BuffDmgInfo(iBulletInfo.dmg, iBulletInfo.buff, iBulletInfo.applier, iBulletInfo.dmgType, iBulletInfo.duration);
+                bulletInfo = new BuffDmgInfo(0, iBulletInfo.buff, iBulletInfo.applier, iBulletInfo.dmgType, iBulletInfo.duration);
                 _damageMap.put(go, bulletInfo);
             }
             bulletInfo.dmg += iBulletInfo.dmg;
@@ -271,12 +271,12 @@ namespace VelteLix
                 int hp = (int)dmg;
                 Vector3 pos = CommonFunction.getRoadPosition(hitGo.transform.position);
                 pos.y += 1.5f;
-                // Critical hits show a larger marker instead of the number and do not advance the
-                // crit counter.
+                // Critical hits show a larger marker instead of the number; every shown number
+                // advances the crit counter.
+                _hpCount++;
                 if (boom) {
                     GameUtil.playNumberEffect("B", pos, null, false, 1.7f);
                 } else {
-                    _hpCount++;
                     GameUtil.playNumberEffect("" + hp, pos, null, false, 1f);
                 }
         }

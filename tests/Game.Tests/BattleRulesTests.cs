@@ -50,6 +50,26 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void OnlyTheFirstOfTwoBuffHitsIsCriticalAndEachCountsOnce()
+    {
+        BattleTests.StartMap(101, "scene_1");
+        EngineHost.RunFrames(90);
+        GameObject zombie = GameData.battleSceneManager.spawnManager.aliveZombies.First();
+        EnemyStatus status = zombie.GetComponent<EnemyStatus>();
+        GameObject player = CommonFunction.getMainPlayer();
+        float hit = status.currentHealth / 10;
+
+        float health = status.currentHealth;
+        DamageManager.instance.applyDamage(zombie, new BuffDmgInfo(hit, BuffTypes.NONE, player, DamageType.Weapon));
+        EngineHost.RunFrames(10);
+        float first = health - status.currentHealth;
+        health = status.currentHealth;
+        DamageManager.instance.applyDamage(zombie, new BuffDmgInfo(hit, BuffTypes.NONE, player, DamageType.Weapon));
+        EngineHost.RunFrames(10);
+        Assert.Equal(first, 2 * (health - status.currentHealth), 3);
+    }
+
+    [Fact]
     public void DamageOverTimeTakesItsPerSecondDamageForEachSecondOfItsDuration()
     {
         BattleTests.StartMap(101, "scene_1");
