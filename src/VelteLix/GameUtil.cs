@@ -11,6 +11,7 @@ namespace VelteLix {
     public class GameUtil {
         private static GameObject _lookAtGoParent = null;
         private static GameObject _lookAtGoChild = null;
+        private static bool _sinPathIsHalf = false;
 
         //判断2D对象是否在屏幕内的判定边界
         private static int isInScreenBorder = 50;
@@ -129,10 +130,10 @@ namespace VelteLix {
 
         //直接改变颜色
         public static void changeColorNow(GameObject go, Color color) {
-            if (go == null || go.renderer == null || go.renderer.material == null) {
+            if (go == null) {
                 return;
             }
-            if (go.renderer.material.HasProperty("_Color")) {
+            if (go.renderer != null && go.renderer.material != null && go.renderer.material.HasProperty("_Color")) {
                 go.renderer.material.SetColor("_Color", color);
             }
 
@@ -143,10 +144,10 @@ namespace VelteLix {
                 if (t.name == "TouchBox" || t.name == "Shadow")
                     continue;
 
-                if (t == null || t.renderer == null || t.renderer.material == null) {
+                if (t == null) {
                     continue;
                 }
-                if (t.renderer.material.HasProperty("_Color")) {
+                if (t.renderer != null && t.renderer.material != null && t.renderer.material.HasProperty("_Color")) {
                     t.renderer.material.SetColor("_Color", color);
                 }
                 if (t.childCount > 0) {
@@ -1061,9 +1062,9 @@ namespace VelteLix {
             float arc;
             float arc2;
             int POINTNUM = simulateGravitySplitTime().Length;
-            // The sine table is kept in GameData and rebuilt only when it is missing or its length
-            // differs from the point count.
-            if (sinPath == null || sinPath.Length != POINTNUM) {
+            // The sine table is kept in GameData and rebuilt only when it is missing, its length
+            // differs from the point count, or it was built for the other arc mode.
+            if (sinPath == null || sinPath.Length != POINTNUM || _sinPathIsHalf != isHalf) {
                 sinPath = new float[POINTNUM];
                 arc2 = Mathf.PI / 2;
                 if (isHalf) {
@@ -1084,6 +1085,7 @@ namespace VelteLix {
                     }
                 }
                 GameData.sinPath = sinPath;
+                _sinPathIsHalf = isHalf;
             }
             float dis_X = destPos.x - srcPos.x;
             float dis_Y = destPos.y - srcPos.y;
