@@ -214,6 +214,7 @@ namespace VelteLix{
 					str = str2.Substring(i, 1);
 					// Each digit picks a sprite named "<digit>_1", e.g. "3_1".
 					ShaShangLiNumbers[i].spriteName = str + "_1";
+					ShaShangLiNumbers[i].gameObject.SetActive(true);
 			}
 		}
 		
