@@ -18,6 +18,7 @@ namespace VelteLix{
 		private AudioPlayer _audioPlayer;
 		private NUIInterface _view;
 		private bool _aniShow;
+		private int _hideToken;
 		
 		private Dispatcher.Method _backMethod;
 		private object _backData;
@@ -285,6 +286,7 @@ namespace VelteLix{
 			show();
 		}
 		public virtual void show(){
+			_hideToken++;
 			_isShow = true;
 			GameObjectUtil.showUI(_view.gameObject);
 			
@@ -311,6 +313,7 @@ namespace VelteLix{
 		}
 		
 		public virtual void showNoSetCamera(){
+			_hideToken++;
 			_isShow = true;
 			GameObjectUtil.showUI(_view.gameObject);
 			
@@ -335,7 +338,12 @@ namespace VelteLix{
 				endPos.y = GameConstants.normalScreenH;
 				TweenPosition.Begin(_view.gameObject,_aniShowDelay,endPos);
 				// The actual hide runs after the tween, with a 0.05 s margin.
-				BatchManager.instance.addTask(null,new Dispatcher.Method(animationShowComplete),_aniShowDelay+.05f);
+				int token = ++_hideToken;
+				BatchManager.instance.addTask(null,new Dispatcher.Method(delegate(Events evt){
+					if(token == _hideToken){
+						animationShowComplete(evt);
+					}
+				}),_aniShowDelay+.05f);
 			}else{
 				GameObjectUtil.hideUI(_view.gameObject);
 				v = _view.gameObject.transform.localPosition;
