@@ -335,6 +335,8 @@ namespace VelteLix
         }
         private void display()
         {
+            // A hide still animating must not finish after this show and hide the view again.
+            BatchManager.instance.removeTask(animationHideComplete);
             // Deactivated first so the SetActive(true) in delayAnimationShow restarts the view
             // even if it was already visible.
             if (_view.gameObject.activeSelf)
