@@ -225,7 +225,7 @@ namespace VelteLix
 			_window = _gameObject.GetComponent<UIPanel>();
             // Root depth is stored before the scan so displayRefreshLayer can measure child
             // offsets from it.
-            _panelDepthMap.put(_window, _window.depth);
+            if (_window != null) { _panelDepthMap.put(_window, _window.depth); }
 			bool hadEvent = false;
 			bool hadUI = false;
 			string strKey;
