@@ -86,7 +86,12 @@ namespace VelteLix
 
             // Clears the previous error first; a failed check writes its own message again.
             _root.LabError.text = string.Empty;
-            if (CheckNameLenth(_root.InPlayerName.label.text))
+            string nickName = _root.InPlayerName.label.text;
+            if (nickName == StaticGameScripts.GetSceneScript("RankingPanel").GetScript("InputNickName"))
+            {
+                nickName = string.Empty;
+            }
+            if (CheckNameLenth(nickName))
             {
 
                 RankListManager.instance.playerName = _root.InPlayerName.label.text;

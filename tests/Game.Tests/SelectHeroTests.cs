@@ -165,4 +165,16 @@ public class SelectHeroTests
         Assert.Equal("名字太长或含有非法字符", Game.Label(Name + "LabError"));
         Assert.Equal(string.Empty, PlayerStoreData.Instance.nickName);
     }
+
+    [Fact]
+    public void NicknameWindowTakesItsUntouchedPromptAsAnEmptyName()
+    {
+        OpenSelectHero();
+        const string Name = "UI Root/Camera/PlayerNameView/";
+        GameData.eventHandleFunction.ShowPlayerName();
+        EngineHost.RunFrames(2);
+
+        Game.Click(Name + "ImgSure");
+        Assert.Equal("名字不能为空", Game.Label(Name + "LabError"));
+    }
 }
