@@ -297,9 +297,23 @@ namespace VelteLix
 				return;
 			}
 			GameObjectUtil.show(lineBean.go);
-			// Each shown line sits one _lineH lower than the previous; _minH resets to _lineWaitH
-			// only when the list empties on a later tick.
-			_minH = _minH - _lineH;
+			// Each shown line takes the highest slot below _lineWaitH, one _lineH apart, that no
+			// listed line still holds.
+			_minH = topPosY - _lineH;
+			bool slotTaken = true;
+			while (slotTaken)
+			{
+				slotTaken = false;
+				foreach (PushLineBean other in _popUpGoList)
+				{
+					if (other != lineBean && other.go != null && Mathf.Approximately(other.go.transform.localPosition.y, _minH))
+					{
+						slotTaken = true;
+						_minH = _minH - _lineH;
+						break;
+					}
+				}
+			}
 			Vector3 pos = _topPos;
 			pos.y = _minH;
 			lineGo.transform.localPosition = pos;

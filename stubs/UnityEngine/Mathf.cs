@@ -28,6 +28,12 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 
+		/// <summary>Whether two floats differ by no more than their rounding error.</summary>
+		public static bool Approximately(float a, float b)
+		{
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
+		}
+
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		/// <summary>Rounds halves to the even number, as Unity does.</summary>
 		public static float Round(float f) { return (float)Math.Round(f); }
