@@ -214,13 +214,13 @@ namespace VelteLix
 			//show 3D talk
             GameObject roleGo = SceneTalkManager.instance.findRoleByID(talkBean.xml.roleID);
             talkBean.chatCloudPlayer = playChatCloud(roleGo, talkBean.xml.chatMessage);
-            SceneTalkID talkID = roleGo.GetComponent<SceneTalkID>();
+            SceneTalkID talkID = roleGo != null ? roleGo.GetComponent<SceneTalkID>() : null;
             if (talkID != null)
             {
                 talkID.canAttack = false;
             }
 		    #region 播放 聊天 动作
-            if (talkBean.xml.chatAniName != string.Empty)
+            if (roleGo != null && talkBean.xml.chatAniName != string.Empty)
             {
                 Animation ani = roleGo.animation;
                 if (ani != null)
