@@ -170,6 +170,11 @@ public class BoutiqueSettlement : MonoBehaviour {
         }
         
 	}
+    void OnDestroy()
+    {
+        if (diamondSync != null) PlayerStoreData.Instance.onDiamondChanged -= diamondSync;
+        if (goldSync != null) PlayerStoreData.Instance.onGoldChanged -= goldSync;
+    }
     void OnGoldChanged(int gold)
     {
         if (GoldNumStr != null)

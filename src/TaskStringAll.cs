@@ -83,9 +83,15 @@ public class TaskStringAll : MonoBehaviour {
         diamondSync = new OnPlayerValueChanged(OnDiamondChanged);
         goldSync = new OnPlayerValueChanged(OnGoldChanged);
 
-        // The handlers subscribe here and are never removed in the shown code.
+        // The handlers subscribe here and are removed in OnDestroy.
         PlayerStoreData.Instance.onDiamondChanged += diamondSync;
         PlayerStoreData.Instance.onGoldChanged += goldSync;
+    }
+
+    void OnDestroy()
+    {
+        if (diamondSync != null) PlayerStoreData.Instance.onDiamondChanged -= diamondSync;
+        if (goldSync != null) PlayerStoreData.Instance.onGoldChanged -= goldSync;
     }
 
     private void OnGoldChanged(int gold)

@@ -58,6 +58,8 @@ namespace VelteLix
         {
             base.OnDestroy();
             _instance = null;
+            if (diamondSync != null) PlayerStoreData.Instance.onDiamondChanged -= diamondSync;
+            if (goldSync != null) PlayerStoreData.Instance.onGoldChanged -= goldSync;
         }
 
         /// <summary>
@@ -193,6 +195,8 @@ namespace VelteLix
                 }
             }
 
+            if (diamondSync != null) PlayerStoreData.Instance.onDiamondChanged -= diamondSync;
+            if (goldSync != null) PlayerStoreData.Instance.onGoldChanged -= goldSync;
             diamondSync = new OnPlayerValueChanged(OnDiamondChanged);
             goldSync = new OnPlayerValueChanged(OnGoldChanged);
             // The labels are kept in sync through these delegates. The fields hold the same
