@@ -139,10 +139,8 @@ public class VerticalTouchSlidePanel
     public void AddView(ITouchSlidePanelView view)
     {
         views.Add(view);
-        // Geometry is only set up once. Views added after the first do not update totalPage or
-        // maxPosY.
-        if (height == 0)
-            SetViewAttribute(views[0].Height);
+        // Geometry is recomputed on every add, so totalPage and maxPosY cover all views.
+        SetViewAttribute(views[0].Height);
     }
 
     /// <summary>
@@ -275,9 +273,9 @@ public class VerticalTouchSlidePanel
                 autoSlideUp = true;
                 currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, 0, 500);
             }
-            else if (currentPosY < -maxPosY)
+            else if (currentPosY < -Mathf.Max(maxPosY, 0))
             {
-                autoSlideTargetPos = -maxPosY;
+                autoSlideTargetPos = -Mathf.Max(maxPosY, 0);
                 autoSlideUp = false;
                 currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500, 0);
             }
