@@ -10,7 +10,7 @@ public class ZombieAIOnHitFallState : ZombieAIState
 	private float force = 80f;
 	private float upForce = 0.1f;
 	
-	private HitFallState step = HitFallState.back;
+	private HitFallState step = HitFallState.none;
 
 	private int hitBackCount = 0;
 
@@ -143,6 +143,8 @@ public class ZombieAIOnHitFallState : ZombieAIState
 		{
 			movementMoter.stopMove = false;
 		}
+
+		step = HitFallState.none;
 	}
 	
 	private void Update () 
