@@ -14,7 +14,7 @@ public class ZombieAIOnHitState : ZombieAIState
 	private bool _boom = false;
 	
 	private float _backDistance = 0.06f;
-	private HitBackState _step = HitBackState.back;
+	private HitBackState _step = HitBackState.none;
 	private float _pauseDelay = 0.2f;
 
 	private float _moveSpeed = 8f;
@@ -136,6 +136,8 @@ public class ZombieAIOnHitState : ZombieAIState
 		{
 			movementMoter.stopMove = false;
 		}
+
+		_step = HitBackState.none;
 	}
 
 	private void Update ()
