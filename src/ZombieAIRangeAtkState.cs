@@ -45,6 +45,7 @@ public class ZombieAIRangeAtkState : ZombieAIBaseAtkState {
 		
 		// 时机，考虑在动画的某处
 		yield return new WaitForSeconds( startAtkTime );
+		if( !enabled ) yield break;
 		// Spawned after the delay, so the shot uses shootPoint's pose at that moment, not at
 		// attack start.
 		bulletInstance = GamePool.spawn(bulletPrefab, shootPoint.position, shootPoint.rotation, true);
