@@ -19,12 +19,14 @@ public class ZombieAIThrowAttackState : ZombieAIBaseAtkState {
         animation.Blend(aiController.attackAnim.name, 0f);
         rigidbody.isKinematic = false;
         CancelInvoke("PredictFaceDir");
+        StopCoroutine("ThrowBomb");
+        animateAtk = false;
         base.OnDisable();
     }
 
     protected override void OnStartAttack() {
         base.OnStartAttack();
-        StartCoroutine(ThrowBomb());
+        StartCoroutine("ThrowBomb");
     }
 
     IEnumerator ThrowBomb() {
