@@ -139,14 +139,13 @@ public class ZombieBossSpawn : MonoBehaviour {
 	private IEnumerator SummonWave () {
 		while (isActive) {
 			GameData.battleSceneNGUI.ShowWaveInfo(0, 0);
-			// Stopping SummonWave by name from inside itself ends only the entry started by name,
-			// and SpawnWaveZombie restarts fresh below each cycle.
-			StopCoroutine("SummonWave");
+			// SpawnWaveZombie restarts fresh below each cycle.
 			StopCoroutine("SpawnWaveZombie");
 			if (unspawnZombies != null) {
 				unspawnZombies.Clear();
 			}
 			int totalZombieThisWave = 0;
+			totalUnspawnZombieNum = 0;
 			unspawnZombies = new List<WaveZombie>();
 			int count = SummonWaveInfo.zombieList.Count;
 			for (int i = 0; i < count; i++) {
@@ -160,8 +159,8 @@ public class ZombieBossSpawn : MonoBehaviour {
 				zombie.singleTime = wave.singleTime;
 				
 				unspawnZombies.Add(zombie);
-				// totalUnspawnZombieNum is never reset here, so minions left from earlier cycles
-				// keep adding to the remaining count.
+				// totalUnspawnZombieNum is reset before this loop, so it counts only this cycle's
+				// minions.
 				totalUnspawnZombieNum += wave.num;
 				totalZombieThisWave += wave.num;
 			}
@@ -189,13 +188,13 @@ public class ZombieBossSpawn : MonoBehaviour {
 	}
 	
 	protected void SpawnZombie (Vector3 pos) {
-		// The count is taken down before the check, so when it reaches zero summoning stops
-		// without spawning; e.g. a total of 5 spawns 4.
-		totalUnspawnZombieNum--;
+		// The count is checked before it is taken down, so when it reaches zero summoning stops
+		// without spawning; e.g. a total of 5 spawns 5.
 		if (totalUnspawnZombieNum == 0) {
 			startSummon = false;
 			return ;
 		}
+		totalUnspawnZombieNum--;
 		int index = Random.Range(0, unspawnZombies.Count);
 		WaveZombie wave = unspawnZombies[index];
 		_spawnCD = wave.singleTime;

@@ -292,6 +292,29 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void TheBossSummonsEveryMinionOfItsWaveAndSummonsThemAgainAfterItsCooldown()
+    {
+        BattleTests.StartMap(203, "scene_2");
+        Strong();
+        ZombieSpawnManager spawner = GameData.battleSceneManager.spawnManager;
+        int waveSize = spawner.waveData.zombieWaves[1].zombieList.Sum(z => z.num);
+        // The minions are shot down as they come, so the cap on living zombies does not hold them back.
+        System.Action<int> fightFor = seconds =>
+        {
+            for (int i = 0; i < seconds; i++)
+            {
+                foreach (GameObject minion in spawner.aliveZombies.Where(z => z.GetComponent<EnemyStatus>().data.MonsterID != 1101).ToArray())
+                    DamageManager.instance.applyDamage(minion, new BulletInfo { dmg = 1000000, shooter = CommonFunction.getMainPlayer() });
+                EngineHost.RunFrames(30);
+            }
+        };
+        fightFor(20);
+        Assert.Equal(waveSize, TaskModule.Instance.SceneKills);
+        fightFor(45);
+        Assert.Equal(waveSize * 2, TaskModule.Instance.SceneKills);
+    }
+
+    [Fact]
     public void BossIsWonWhenTheBossDies()
     {
         BattleTests.StartMap(203, "scene_2");
