@@ -345,6 +345,9 @@ public class ZombieSpawnManager : MonoBehaviour
 			if (zombieObj.GetComponent<ZombieAIStateController>().CurrentState == ZombieState.UnderGround)
 			{
 				zombieObj.SetActive(true);
+				EnemyStatus status = zombieObj.GetComponent<EnemyStatus>();
+				status.data = StaticGameData.MonsterDatas[status.data.MonsterID];
+				status.Level = zombieLevel;
 				//设置死亡对象出生
 				zombieObj.SendMessage("SetBirthPos", pos);
 				zombieObj.GetComponent<EnemyController>().SetState(ZombieState.Birthing);
@@ -507,6 +510,10 @@ public class ZombieSpawnManager : MonoBehaviour
 		
 		// findCount is how many slots were filled. If no area was within the cap it stays 0 and
 		// findAreas[0] is null.
+		if (findCount == 0)
+		{
+			return GlobalRandomPosition();
+		}
 		int index = UnityEngine.Random.Range(0,findCount);
 		SpawnArea closeArea = findAreas[index];
 
