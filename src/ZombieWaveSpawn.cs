@@ -232,12 +232,12 @@ public class ZombieWaveSpawn : MonoBehaviour
 	{
 		_waveZombies.Clear();
 		_waveZombieCount = 0;
-		// Past the last wave, normal mode steps back 20 waves (for example, 25 waves at index 25
-		// goes back to 5), while kill mode restarts at 0.
+		// Past the last wave, normal mode steps back 20 waves, not below 0 (for example, 25 waves
+		// at index 25 goes back to 5), while kill mode restarts at 0.
 		if (_waveIndex >= SpawnManager.waveData.zombieWaves.Count)
 		{
 			if(!isKillZombieMode){
-				_waveIndex -= 20;
+				_waveIndex = Mathf.Max(0, _waveIndex - 20);
 			}else{
 				_waveIndex = 0;
 			}

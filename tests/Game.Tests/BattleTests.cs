@@ -309,6 +309,25 @@ public class BattleTests
         Assert.Equal(PlayerStoreData.Instance.SelectedChar.endlessRecord.points, (int)RankListManager.instance.score);
     }
 
+    [Fact]
+    public void EndlessGoesOnWithItsFirstWavesAgainAfterItsLastOne()
+    {
+        StartMap(1101, "scene_11", GameMode.EndlessChallenge);
+        var thrown = CatchExceptions();
+        CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
+        ZombieSpawnManager spawner = GameData.battleSceneManager.spawnManager;
+        ZombieEndlessWaveSpawn waves = spawner.GetComponent<ZombieEndlessWaveSpawn>();
+        int waveCount = spawner.waveData.zombieWaves.Count;
+        for (int i = 0; i < 200 && waves.playedWaveCount <= waveCount; i++)
+        {
+            foreach (GameObject zombie in spawner.aliveZombies.ToArray())
+                DamageManager.instance.applyDamage(zombie, new BulletInfo { dmg = 1000000, shooter = CommonFunction.getMainPlayer() });
+            EngineHost.RunFrames(30);
+        }
+        Assert.Equal(waveCount + 1, waves.playedWaveCount);
+        Assert.Empty(thrown);
+    }
+
     /// <summary>A pickup of the drop table, dropped where the hero stands, as a killed zombie drops it.</summary>
     static GameObject DropAtHero(int itemID)
     {
