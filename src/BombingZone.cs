@@ -41,7 +41,7 @@ public class BombingZone : UnityEngine.MonoBehaviour {
 			UnityEngine.GameObject missle = GamePool.spawn(MisslePrefab, RandomPosition(), q, true);
 			Missle script = missle.GetComponent<Missle>();
 			script.dmgLayers = this.dmgLayers;
-			script.info = new BuffDmgInfo(dmgPerMissle, 1, setter, DamageType.Other);
+			script.info = new BuffDmgInfo(dmgPerMissle, BuffTypes.HIT_BACK, setter, DamageType.Other);
 			yield return new UnityEngine.WaitForSeconds(frequency);	
 		}
 		

@@ -80,7 +80,7 @@ public class DamagableBurrow : DamagableItem {
 		if(script == null) script = explosion.AddComponent<ExplosionDmg>();
 		script.dmgObjectLayer = dmgLayers;
 		script.dmgInfo = new BuffDmgInfo(CsConst.CalculateZombieHealth(baseDmg , StaticGameData.GetMapLevel(playerInfo.currentMapID, playerInfo.currentGameMode), 0.8f),
-		                                 1, applier, DamageType.Other, 0);
+		                                 BuffTypes.HIT_BACK, applier, DamageType.Other, 0);
 		script.delayTime = 0.5f;
 		yield return new WaitForSeconds(0.5f);
 		if(destroyAnim)

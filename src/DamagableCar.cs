@@ -53,7 +53,7 @@ public class DamagableCar : DamagableItem {
 			if(script == null) script = explosion.AddComponent<ExplosionDmg>();
 			script.dmgObjectLayer = dmgMask;
 			// Explosion damage uses dmg, which setBaseLife may have replaced with the table value.
-			script.dmgInfo = new BuffDmgInfo(CsConst.CalculateZombieHealth(dmg, StaticGameData.GetMapLevel(playerInfo.currentMapID, playerInfo.currentGameMode), 0.8f), 1, applier, DamageType.SceneObj, 0);
+			script.dmgInfo = new BuffDmgInfo(CsConst.CalculateZombieHealth(dmg, StaticGameData.GetMapLevel(playerInfo.currentMapID, playerInfo.currentGameMode), 0.8f), BuffTypes.HIT_BACK, applier, DamageType.SceneObj, 0);
 		}
 		this.enabled = false;
 	}

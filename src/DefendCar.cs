@@ -69,7 +69,7 @@ public class DefendCar : DamagableItem {
 			if(script == null) script = explosion.AddComponent<ExplosionDmg>();
 			// Layer 0 with zero damage makes the explosion visual only.
 			script.dmgObjectLayer = 0;
-			script.dmgInfo = new BuffDmgInfo(0, 1, applier, DamageType.SceneObj, 0);
+			script.dmgInfo = new BuffDmgInfo(0, BuffTypes.HIT_BACK, applier, DamageType.SceneObj, 0);
 		}
 		if(observer){
 			observer.SendMessage("OnDefendObjectDestroyed");

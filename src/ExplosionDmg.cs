@@ -72,12 +72,12 @@ public class ExplosionDmg : MonoBehaviour {
 	}
 	
 	protected virtual void AffectZombie (GameObject zombie) {
-        BuffDmgInfo bdi = new BuffDmgInfo(dmgInfo.dmg, 1, dmgInfo.applier, dmgInfo.dmgType, 0);
+        BuffDmgInfo bdi = new BuffDmgInfo(dmgInfo.dmg, BuffTypes.HIT_BACK, dmgInfo.applier, dmgInfo.dmgType, 0);
         VelteLix.DamageManager.instance.applyDamage(zombie, bdi);
 	}
 	
 	protected virtual void AffectCharacter (GameObject character) {
-        BuffDmgInfo bdi = new BuffDmgInfo(playerDmgInfo.dmg, 1, playerDmgInfo.applier, playerDmgInfo.dmgType, 0);
+        BuffDmgInfo bdi = new BuffDmgInfo(playerDmgInfo.dmg, BuffTypes.HIT_BACK, playerDmgInfo.applier, playerDmgInfo.dmgType, 0);
         VelteLix.DamageManager.instance.applyDamage(character, bdi);
     }
 	

@@ -33,7 +33,7 @@ public class GasTankItem : DamagableItem
         // Explosion damage scales with the current map level, taking 80 percent of the computed
         // health value.
         ed.dmgInfo = new BuffDmgInfo(CsConst.CalculateZombieHealth(dmg, StaticGameData.GetMapLevel(playerInfo.currentMapID, playerInfo.currentGameMode), 0.8f)	// 满血80%
-            , 1, applier, DamageType.SceneObj, 0f);
+            , BuffTypes.HIT_BACK, applier, DamageType.SceneObj, 0f);
 
 		// 隐藏物体
 		disableAllRender();

@@ -79,7 +79,7 @@ public class Landmine : UnityEngine.MonoBehaviour
 				
 				if(dSqr < radiusSqr)
 				{
-					DamageManager.instance.applyDamage(zombie, new BuffDmgInfo(maxDmg, 1, setter, DamageType.Skill));
+					DamageManager.instance.applyDamage(zombie, new BuffDmgInfo(maxDmg, BuffTypes.HIT_BACK, setter, DamageType.Skill));
 				}
 				
 			}

@@ -79,7 +79,7 @@ public class LocalEnemyController : EnemyController {
         // share of it is applied every 0.2 s. For example, 10 per second over 3 s gives ticks of 2
         // each, 15 in all.
         if(dmgInfo.duration > 0) {
-            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmgInfo.dmg*0.2f, 3, dmgInfo.applier, dmgInfo.dmgType, 0), dmgInfo.duration));
+            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmgInfo.dmg*0.2f, BuffTypes.DMG, dmgInfo.applier, dmgInfo.dmgType, 0), dmgInfo.duration));
             return;
         }
         

@@ -12,7 +12,7 @@ public class RebirthAOE : ExplosionDmg {
 	protected override void OnEnable()
 	{
 		time = 1.5f;
-		dmgInfo = new BuffDmgInfo(dmg, 1, player,DamageType.Other);
+		dmgInfo = new BuffDmgInfo(dmg, BuffTypes.HIT_BACK, player,DamageType.Other);
 		Debug.Log("[RebirthAOE] Start Rebirth");
 	}
  

@@ -73,7 +73,7 @@ public class RocketBullet : Bullet {
 
         // A direct hit adds separate damage on top of the explosion.
         if ((targetLayer & (int)damageObjectLayer) > 0) {
-            BuffDmgInfo dmg = new BuffDmgInfo(bulletInfo.dmg, 1, bulletInfo.shooter, DamageType.Other, 0);
+            BuffDmgInfo dmg = new BuffDmgInfo(bulletInfo.dmg, BuffTypes.HIT_BACK, bulletInfo.shooter, DamageType.Other, 0);
             VelteLix.DamageManager.instance.applyDamage(other.gameObject, dmg);
         }
     }

@@ -80,7 +80,7 @@ public class ZombieAIDeadSuicideState : ZombieAIState
             dmgCtrl = effectObj.AddComponent<ExplosionDmg>();
         }
         // Blast damage equals the zombie's Atk stat, read before health-driven data could change.
-        dmgCtrl.dmgInfo = new BuffDmgInfo(atkDmg, 1, gameObject, DamageType.Other, 0f);
+        dmgCtrl.dmgInfo = new BuffDmgInfo(atkDmg, BuffTypes.HIT_BACK, gameObject, DamageType.Other, 0f);
         dmgCtrl.dmgObjectLayer = dmgLayer;
 
         // 机关触发条件

@@ -60,7 +60,7 @@ public class ZombieAISprintAtkState : ZombieAIBaseAtkState
 
 			if (Controller.Target.Distance < dis)
 			{
-				DamageManager.instance.applyDamage(Controller.Target.targetTransform.gameObject, new BuffDmgInfo(atkDmg, 0, gameObject, DamageType.Other, 0f));
+				DamageManager.instance.applyDamage(Controller.Target.targetTransform.gameObject, new BuffDmgInfo(atkDmg, BuffTypes.NONE, gameObject, DamageType.Other, 0f));
 				hasApplyAttack = true;
 			}
 		}

@@ -116,13 +116,13 @@ public class ZombieAISuicideAtkState : ZombieAIBaseAtkState
         // playerDmgInfo always names the zombie.
         if(Controller.Target != null && !Controller.Target.IsNull && Controller.Target.targetTransform)
         {
-            boomObj.dmgInfo = new BuffDmgInfo(atkDmg, 1, Controller.Target.targetTransform.gameObject, DamageType.Other, 0);
+            boomObj.dmgInfo = new BuffDmgInfo(atkDmg, BuffTypes.HIT_BACK, Controller.Target.targetTransform.gameObject, DamageType.Other, 0);
         }
         else
         {
-            boomObj.dmgInfo = new BuffDmgInfo(atkDmg, 1, this.gameObject, DamageType.Other, 0);
+            boomObj.dmgInfo = new BuffDmgInfo(atkDmg, BuffTypes.HIT_BACK, this.gameObject, DamageType.Other, 0);
         }
-        boomObj.playerDmgInfo = new BuffDmgInfo(atkDmg, 1, this.gameObject, DamageType.Other, 0);
+        boomObj.playerDmgInfo = new BuffDmgInfo(atkDmg, BuffTypes.HIT_BACK, this.gameObject, DamageType.Other, 0);
         boomObj.dmgObjectLayer = dmgLayer;
 
         EnemyStatus status = this.GetComponent<EnemyStatus>();

@@ -73,7 +73,7 @@ public class ZombieAttackFX : MonoBehaviour
 		if(!hasAppliedDmg)
 		if(other.gameObject.tag == "Player" || other.gameObject.tag == "ZombieTarget")
 		{
-			DamageManager.instance.applyDamage(other.gameObject, new BuffDmgInfo(AtkDmg, 0, this.rootZombie, DamageType.Other));
+			DamageManager.instance.applyDamage(other.gameObject, new BuffDmgInfo(AtkDmg, BuffTypes.NONE, this.rootZombie, DamageType.Other));
 			hasAppliedDmg = true;
 		}
 	}
