@@ -389,7 +389,7 @@ public class EnemyStatus : DamagableObject
             // ZombieBuffManager on the object.
             switch (buffID)
             {
-                case 1:
+                case BuffTypes.HIT_BACK:
                     //火焰附着伤害
                     if (aiController.CurrentState != ZombieState.Alive && aiController.HasState(ZombieState.HitBack))
                     {
@@ -404,7 +404,7 @@ public class EnemyStatus : DamagableObject
                         tag = true;
                     }
                     break;
-                case 2:
+                case BuffTypes.BURN:
                     //燃烧效果存在
                     this.GetComponent<ZombieBuffManager>().AddBuff(ZombieBuff.Burning);
                     break;
