@@ -201,7 +201,7 @@ public class DailyTaskPanelCenter : MonoBehaviour
                 int arg = data.Arg;
 				
             	//特殊处理胜利场次数量
-            	if (dailyTask.MainType == 6 && dailyTask.Type == 1)
+            	if (dailyTask.MainType == (int)AchieveType.SYSTEM && dailyTask.Type == (int)SystemAchieve.BATTLE_TIME)
             	{
             		arg = 0;
             	}
@@ -223,7 +223,7 @@ public class DailyTaskPanelCenter : MonoBehaviour
                 int arg = 0;
 				
             	//特殊处理胜利场次数量
-            	if (dailyTask.MainType == 6 && dailyTask.Type == 1)
+            	if (dailyTask.MainType == (int)AchieveType.SYSTEM && dailyTask.Type == (int)SystemAchieve.BATTLE_TIME)
             	{
             		arg = 0;
             	}

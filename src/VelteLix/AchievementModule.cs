@@ -333,7 +333,7 @@ namespace VelteLix
                 achieve.ButtonNotGetAhReward.gameObject.SetActive(true);
                 int Arg = data.Arg;
                 // MainType 6 with Type 1 always shows zero progress, whatever Arg holds.
-                if(achievement.MainType == 6&& achievement.Type==1)
+                if(achievement.MainType == (int)AchieveType.SYSTEM && achievement.Type == (int)SystemAchieve.BATTLE_TIME)
                 {
                     Arg = 0;
                 }
@@ -357,7 +357,7 @@ namespace VelteLix
                 achieve.ButtonNotGetAhReward.gameObject.SetActive(true);
 				achieve.FinishIcon.gameObject.SetActive(false);
                 int Arg = 0;
-                if(achievement.MainType == 6&& achievement.Type==1)
+                if(achievement.MainType == (int)AchieveType.SYSTEM && achievement.Type == (int)SystemAchieve.BATTLE_TIME)
                 {
                     Arg = 0;
                 }

@@ -286,7 +286,7 @@ namespace VelteLix
                 dailyTaskItem.ButtonNotGetAhReward.enabled = true;
                 int value = data.Arg;
                 // Tasks with MainType 6 and Type 1 always display 0 progress.
-                if (dailyTask.MainType == 6 && dailyTask.Type == 1) {
+                if (dailyTask.MainType == (int)AchieveType.SYSTEM && dailyTask.Type == (int)SystemAchieve.BATTLE_TIME) {
 					value = 0;
 				}
 				float deffnum = (float)value/(float)dailyTask.Value2;
@@ -299,7 +299,7 @@ namespace VelteLix
                 dailyTaskItem.ButtonNotGetAhReward.enabled = true;
                 dailyTaskItem.FinishIcon.GetComponent<UITexture>().enabled = false;
                 int value = 0;
-                if (dailyTask.MainType == 6 && dailyTask.Type == 1)
+                if (dailyTask.MainType == (int)AchieveType.SYSTEM && dailyTask.Type == (int)SystemAchieve.BATTLE_TIME)
                 {
                     value = 0;
                 }
