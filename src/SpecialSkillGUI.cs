@@ -154,17 +154,17 @@ public class SpecialSkillGUI : MonoBehaviour
     {
         ItemData item = StaticGameData.GetItem(itemID);
         if(item == null) return;
-        if(buttonInteractives[index] != null && buttonInteractives[index].ItemID == 2007){
+        if(buttonInteractives[index] != null && buttonInteractives[index].ItemID == SpecialSkillsController.HealItemID){
             buttonInteractives[index].altButton = null;
             buttonInteractives[2].button.itemSkillID = itemID;
             buttonInteractives[2].altButton = null;
         }
         AddItemSkillButton(item, index);
 
-        if(itemID == 2007){
+        if(itemID == SpecialSkillsController.HealItemID){
             buttonInteractives[2].altButton = buttonInteractives[index].button;
             buttonInteractives[index].altButton = buttonInteractives[2].button;
-            buttonInteractives[2].button.itemSkillID = 2007;
+            buttonInteractives[2].button.itemSkillID = SpecialSkillsController.HealItemID;
         }
     }
 
@@ -184,7 +184,7 @@ public class SpecialSkillGUI : MonoBehaviour
         if(item == null)
             return;
         
-        if(itemID == 2007){
+        if(itemID == SpecialSkillsController.HealItemID){
             buttonInteractives[2].altButton = null;//父道具
         }
 
@@ -229,7 +229,7 @@ public class SpecialSkillGUI : MonoBehaviour
     private void LoadItemButtons()
     {
         //父按钮
-        AddItemSkillButton(StaticGameData.GetItem(2007), 3);
+        AddItemSkillButton(StaticGameData.GetItem(SpecialSkillsController.HealItemID), 3);
         // A slot holding 2007 is paired with slot 3 so that using either one disables and updates
         // both.
         for(int i = 0 ; i < 3 ; ++i)
@@ -238,10 +238,10 @@ public class SpecialSkillGUI : MonoBehaviour
             if(item == null)
                 continue;
             AddItemSkillButton(item,  i);
-            if(item.ItemID == 2007){
+            if(item.ItemID == SpecialSkillsController.HealItemID){
                 buttonInteractives[3].altButton = buttonInteractives[i].button;
                 buttonInteractives[i].altButton = buttonInteractives[3].button;
-                buttonInteractives[i].altButton.itemSkillID = 2007;//子按钮
+                buttonInteractives[i].altButton.itemSkillID = SpecialSkillsController.HealItemID;//子按钮
             }
         }
     }
@@ -282,7 +282,7 @@ public class SpecialSkillGUI : MonoBehaviour
         ItemButton itemButton = button.GetComponent<ItemButton>();
         Debug.Log("OnItemButtonPressed : enabled:" + enabled + " SkillID:" + itemButton.itemSkillID);
 
-        if(itemButton.itemSkillID == 2007)
+        if(itemButton.itemSkillID == SpecialSkillsController.HealItemID)
             CommonFunction.gamePointHandle(VelteLix.GamePointState.APPLY_HP_COUNT);
         else
             CommonFunction.gamePointHandle(VelteLix.GamePointState.APPLY_PROP_COUNT, itemButton.itemSkillID.ToString());

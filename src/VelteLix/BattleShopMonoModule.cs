@@ -96,7 +96,7 @@ namespace VelteLix
             // StaticGameData.ItemList after that are not picked up.
             if (charcaterItems.Count == 0) {
                 for (int i = 0; i < items.Count; i++) {
-                    if (items[i].ItemID != 2007)
+                    if (items[i].ItemID != SpecialSkillsController.HealItemID)
                         charcaterItems.Add(items[i]);
                 }
             }
