@@ -420,23 +420,23 @@ public class BoutiqueSettlement : MonoBehaviour {
         PrizeData data = null;
         switch (temp.MainType)
         {
-            case 1:
+            case (int)BuyMainType.Character:
                 data = TokenDetail(temp);
                 break;
             case 2:
 
                 playerStore.BuyItem(temp.Type, temp.ValueNumber);
                 break;
-            case 3:
+            case (int)BuyMainType.Weapon:
                 data = WeaponReturnPackage(temp);
                 break;
-            case 4:
+            case (int)BuyMainType.Skill:
                 data = SkillReturenPackage(temp);
                 break;
-            case 5:
+            case (int)BuyMainType.Innate:
                 data = TrainReturenPackage(temp);
                 break;
-            case 6:
+            case (int)BuyMainType.Role:
                 Debug.Log("进入解锁人物。。。。。。。。。。。。。");
                 data = CharacterUnLockReturenPackage(temp);
                 break;
