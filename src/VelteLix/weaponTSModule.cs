@@ -71,7 +71,7 @@ namespace VelteLix {
 			// The sprite name is "bg_" plus the weapon's modelName. If there is no weapon, the
 			// bare "bg_" is used.
 			string spName="bg_";
-            WeaponData dataWeapon = returnWeaponName();
+            WeaponData dataWeapon = returnWeaponData();
             if (dataWeapon != null)
 				spName+=dataWeapon.modelName;
 
@@ -147,10 +147,9 @@ namespace VelteLix {
             }
         }
 
-        private WeaponData returnWeaponName()
+        private WeaponData returnWeaponData()
         {
-            WeaponData gunID = StaticGameData.GetWeaponData(GameData.tryOutGunID);
-            return gunID;
+            return StaticGameData.GetWeaponData(GameData.tryOutGunID);
         }
 
         /// <summary>
