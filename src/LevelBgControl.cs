@@ -12,8 +12,8 @@ public class LevelBgControl : MonoBehaviour {
     {
         if (levelBgEffect != null && levelBg != null)
         {
-            float scaleWidth = (float)levelBg.width / (float)1229;
-            float scaleHeight = (float)levelBg.height / (float)768;
+            float scaleWidth = (float)levelBg.width / 1229f;
+            float scaleHeight = (float)levelBg.height / 768f;
 
             levelBgEffect.transform.localScale = new Vector3(scaleWidth, scaleHeight, 1);
         }      

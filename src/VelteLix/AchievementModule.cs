@@ -204,7 +204,7 @@ namespace VelteLix
                         achievePart.transform.parent = GameObject.Find ("UIGridAchieveItem").transform;
                         // Items are stacked 133 units apart, so the third item (j = 2) sits at y =
                         // -266.
-                        achievePart.transform.localPosition = new Vector3(0.0f,-1*partScale*j,(float)-550);
+                        achievePart.transform.localPosition = new Vector3(0.0f,-1*partScale*j,-550f);
                         achievePart.transform.localRotation = new Quaternion(0, 0, 0, 0);
                         achievePart.transform.localScale = new Vector3(1f, 1f, 1f);
                         achieveItemListClone.Add(achievePart);
@@ -236,7 +236,7 @@ namespace VelteLix
                         Debug.Log("AchievementItem is null~");
                     }
                     achievePart.transform.parent = GameObject.Find ("UIGridAchieveItem").transform;
-                    achievePart.transform.localPosition = new Vector3(0.0f,-1*partScale*j,(float)-550);
+                    achievePart.transform.localPosition = new Vector3(0.0f,-1*partScale*j,-550f);
                     achievePart.transform.localRotation = new Quaternion(0, 0, 0, 0);
                     achievePart.transform.localScale = new Vector3(1f, 1f, 1f);
                     achieveItemListClone.Add(achievePart);
