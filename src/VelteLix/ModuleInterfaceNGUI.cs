@@ -18,7 +18,6 @@ namespace VelteLix{
 		private AudioPlayer _audioPlayer;
 		private NUIInterface _view;
 		private bool _aniShow;
-		private int _hideToken;
 		
 		private Dispatcher.Method _backMethod;
 		private object _backData;
@@ -286,7 +285,8 @@ namespace VelteLix{
 			show();
 		}
 		public virtual void show(){
-			_hideToken++;
+			// A hide still tweening must not finish after this show and hide the window again.
+			BatchManager.instance.removeTask(animationShowComplete);
 			_isShow = true;
 			GameObjectUtil.showUI(_view.gameObject);
 			
@@ -313,7 +313,8 @@ namespace VelteLix{
 		}
 		
 		public virtual void showNoSetCamera(){
-			_hideToken++;
+			// A hide still tweening must not finish after this show and hide the window again.
+			BatchManager.instance.removeTask(animationShowComplete);
 			_isShow = true;
 			GameObjectUtil.showUI(_view.gameObject);
 			
@@ -338,12 +339,7 @@ namespace VelteLix{
 				endPos.y = GameConstants.normalScreenH;
 				TweenPosition.Begin(_view.gameObject,_aniShowDelay,endPos);
 				// The actual hide runs after the tween, with a 0.05 s margin.
-				int token = ++_hideToken;
-				BatchManager.instance.addTask(null,new Dispatcher.Method(delegate(Events evt){
-					if(token == _hideToken){
-						animationShowComplete(evt);
-					}
-				}),_aniShowDelay+.05f);
+				BatchManager.instance.addTask(null,new Dispatcher.Method(animationShowComplete),_aniShowDelay+.05f);
 			}else{
 				GameObjectUtil.hideUI(_view.gameObject);
 				v = _view.gameObject.transform.localPosition;
