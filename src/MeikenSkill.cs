@@ -32,8 +32,6 @@ public class MeikenSkill : SkillBase {
         fx.transform.parent = controller.transform;
         fx.transform.localPosition = new Vector3(0, 1, 0);
 
-        controller.StartCoroutine(WaitForAnimEnd());
-
 
         //枪隐藏
         foreach (Transform gun in controller.GetComponent<Weapon>().gunTransforms) {
@@ -54,6 +52,8 @@ public class MeikenSkill : SkillBase {
             status.CurrentHp = status.MaxHp;
         // active is never set true, so the base update logic treats it as not running.
         avaliable = false;
+        // Started last: with no clip, EndSkill runs at once and shows the guns hidden above again.
+        controller.StartCoroutine(WaitForAnimEnd());
     }
 
     public override void UpdateSkill() {

@@ -206,6 +206,22 @@ public class BattleRulesTests
         AssertWon();
     }
 
+    [Fact]
+    public void RoysHealIsTakenAtOnceAndHerGunsShowAgainWhenItEnds()
+    {
+        BattleTests.StartMap(101, "scene_1", setUp: () => PlayerStoreData.Instance.selectedCharID = 2);
+        GameObject hero = CommonFunction.getMainPlayer();
+        CharacterStatus status = hero.GetComponent<CharacterStatus>();
+        status.CurrentHp = status.MaxHp - 200;
+        Renderer[] guns = hero.GetComponent<Weapon>().gunTransforms.Where(g => g).SelectMany(g => g.GetComponentsInChildren<Renderer>()).Where(r => r.name != "MuzzleFlash").ToArray();
+        Assert.NotEmpty(guns);
+
+        hero.GetComponent<PlayerController>().TryUseSkill(5007);
+        EngineHost.RunFrames(5);
+        Assert.Equal(status.MaxHp - 50, status.CurrentHp);
+        Assert.All(guns, r => Assert.True(r.enabled));
+    }
+
     static void Strong()
     {
         CommonFunction.getMainPlayer().GetComponent<CharacterStatus>().CurrentHp = 100000;
