@@ -36,7 +36,7 @@ public class DefendCar : DamagableItem {
 	}
 
 	protected override int CalculateMaxLife (int level) {
-		return CsConst.CalculateZombieAtkDmg(baseLife, level);
+		return CsConst.CalculateDefendBarrelHP(baseLife, level);
 	}
 	
 	public override void OnDamageApplying (int dmg, GameObject applier) {

@@ -20,8 +20,7 @@ public class DefendTurret : DamagableItem {
 	public GameObject observer;
 
 	protected override int CalculateMaxLife (int level) {
-		// The logged value uses a different formula from the returned one.
-		Debug.Log("Barrel Max Life " + CsConst.CalculateZombieAtkDmg(baseLife, level) + " | baselife : " + baseLife + " | level : " + level);
+		Debug.Log("Barrel Max Life " + CsConst.CalculateDefendBarrelHP(baseLife, level) + " | baselife : " + baseLife + " | level : " + level);
 		return CsConst.CalculateDefendBarrelHP(baseLife, level);
 	}
 	

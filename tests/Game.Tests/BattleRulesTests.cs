@@ -207,6 +207,22 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void TheDefendCarsLifeGrowsWithTheMapsLevelAsTheOtherDefendObjectsDo()
+    {
+        Game.Start();
+        GlobalPlayerInfo.instance.currentMapID = GameData.CurrentSenceMapID = 204;
+        GameObject car = new GameObject("DefendCar");
+        car.SetActive(false);
+        car.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        DefendCar defend = car.AddComponent<DefendCar>();
+        defend.objName = "DefendCar";
+        car.SetActive(true);
+
+        Assert.Equal(1500, defend.baseLife);
+        Assert.Equal(CsConst.CalculateDefendBarrelHP(1500, StaticGameData.GetMapData(204).Level), defend.MaxLife);
+    }
+
+    [Fact]
     public void RoysHealIsTakenAtOnceAndHerGunsShowAgainWhenItEnds()
     {
         BattleTests.StartMap(101, "scene_1", setUp: () => PlayerStoreData.Instance.selectedCharID = 2);
