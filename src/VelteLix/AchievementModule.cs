@@ -415,11 +415,9 @@ namespace VelteLix
             Achievement achievement = StaticGameData.GetAchievement(data.AchieveId);
             CommonFunction.gamePointHandle(GamePointState.GET_ACHIEVEGIFT,achievement.Des);
 
-            // The success notice and the money refresh run before the check for an already-claimed
-            // reward, so they also run on a repeated click.
+            // The success notice runs before the check for an already-claimed reward, so it also
+            // runs on a repeated click.
             CommonFunction.ShowSuccess(StaticGameScripts.GetSceneScript("Shop").GetScript("BuyGetPriceSuccess"),true);
-            Debug.Log("领取成就奖励后钻石数:"+ PlayerStoreData.Instance.Diamond);
-            CommonFunction.refreshMoney();
 
             for (int i = 0; i < achieveItemCenters.Count; i++)
             {
@@ -434,6 +432,8 @@ namespace VelteLix
                         
 
                     PlayerStoreData.Instance.Diamond += achievement.GainMoney;
+                    Debug.Log("领取成就奖励后钻石数:"+ PlayerStoreData.Instance.Diamond);
+                    CommonFunction.refreshMoney();
                   
                     achieveItemCenters[i].data.receiveGift = 2;
                     achieveItemCenters[i].ButtonGetAhReward.gameObject.SetActive(false);

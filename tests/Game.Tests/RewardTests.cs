@@ -188,8 +188,11 @@ public class RewardTests
         Assert.Equal("0/" + StaticGameData.GetAchievement(11).Value2, Row(grid, "Title", StaticGameData.GetAchievement(11).Name).Find("DoneTime").GetComponent<UILabel>().text);
         int diamonds = player.Diamond;
         GameObject claim = Row(grid, "Title", skills.Name).Find("ButtonGetAhReward").gameObject;
+        var logged = new System.Collections.Generic.List<string>();
+        EngineHost.Log = logged.Add;
         Assert.True(UICamera.Click(claim));
         Assert.Equal(diamonds + skills.GainMoney, player.Diamond);
+        Assert.Contains("领取成就奖励后钻石数:" + (diamonds + skills.GainMoney), logged);
         Assert.False(UICamera.Click(claim));
         Assert.Equal(diamonds + skills.GainMoney, player.Diamond);
         Assert.Equal(0, player.isNewAchieveNum);
