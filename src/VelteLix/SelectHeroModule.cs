@@ -221,6 +221,7 @@ namespace VelteLix
             if (GlobalPlayerInfo.instance.selectCharSceneInfo.defaultCharID != 0)
             {
                 Debug.Log("defaultCharID=" + GlobalPlayerInfo.instance.selectCharSceneInfo.defaultCharID);
+                PlayerStoreData.Instance.selectedCharID = GlobalPlayerInfo.instance.selectCharSceneInfo.defaultCharID;
 
                 initShowHero(GlobalPlayerInfo.instance.selectCharSceneInfo.defaultCharID);
             }

@@ -58,6 +58,18 @@ public class SelectHeroTests
     }
 
     [Fact]
+    public void TheScenesDefaultHeroBecomesTheSelectedOne()
+    {
+        Game.Start();
+        GlobalPlayerInfo.instance.selectCharSceneInfo.defaultCharID = 2;
+        EngineHost.LoadScene("SelectHero");
+        EngineHost.RunFrames(40);
+
+        Assert.Contains("露丝", Game.Label(View + "HeroName"));
+        Assert.Equal(2, PlayerStoreData.Instance.selectedCharID);
+    }
+
+    [Fact]
     public void UnlockPricesBelowFiveThousandArePaidInDiamonds()
     {
         OpenSelectHero();
