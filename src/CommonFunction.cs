@@ -686,9 +686,11 @@ public static class CommonFunction
 	//获取运营商 1为移动，2为联通，3为电信，0为未知
 	private static void getMobilePhoneYYS ()
 	{
-		using (AndroidJavaClass playerClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-			using (AndroidJavaObject jo = playerClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
-				GameData.simiYYS = StringUtil.chgInt (CallAndroidMethod ("getMobilePhoneType"));
+		if (GameConstants.StartAndroid) {
+			using (AndroidJavaClass playerClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject jo = playerClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					GameData.simiYYS = StringUtil.chgInt (CallAndroidMethod ("getMobilePhoneType"));
+				}
 			}
 		}
 		Debug.Log ("运营商编码  : " + GameData.simiYYS);
